@@ -13,7 +13,7 @@ using SysFramework.Tools.SysGridView2;
 using SysFramework.Tools.SysGridView2.Model;
 using TORTEZA.FileSystemItems;
 using TORTEZA.FileSystemUIComponent.Classes;
-using SysFramework.Tools.SysGridView2.Enumerators;
+using SysFramework.Tools.SysGridView2.Enumerators; using Enumerators = SysFramework.Tools.SysGridView2.Enumerators;
 using DevComponents.DotNetBar.SuperGrid;
 using DevComponents.DotNetBar.SuperGrid.Style;
 

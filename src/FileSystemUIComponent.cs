@@ -2728,7 +2728,7 @@ namespace TORTEZA.FileSystemUIComponent
                     Directory.CreateDirectory(strTempPath);
                 }
                 p_FileName = RemoveInvalidCharsFromFileName(p_FileName);
-                p_ExtractedFilePath = this.objFSUICompPresenter.ExtractFileForPreview(strTempPath, p_FileName, p_objSysFileID, this.ReaderID);
+                p_ExtractedFilePath = objFSUICompPresenter.ExtractFileForPreview(strTempPath, p_FileName, p_objSysFileID, this.ReaderID);
             }
             catch (Exception ex)
             {
@@ -3496,7 +3496,7 @@ namespace TORTEZA.FileSystemUIComponent
                     }
                     // Collapses the root of the clicked node, not the node itself; Expand does the
                     // same with ExpandAll.
-                    this.objFSUICompPresenter.GetRoot(tn).Collapse();
+                    objFSUICompPresenter.GetRoot(tn).Collapse();
                 }
             }
             catch (Exception ex)
@@ -3537,7 +3537,7 @@ namespace TORTEZA.FileSystemUIComponent
                                 tn = this.sysTreeViewSearch.GetNodeAt(m_intXAxis, m_intYAxis);
                             break;
                     }
-                    this.objFSUICompPresenter.GetRoot(tn).ExpandAll();
+                    objFSUICompPresenter.GetRoot(tn).ExpandAll();
                 }
             }
             catch (Exception ex)
@@ -3802,7 +3802,7 @@ namespace TORTEZA.FileSystemUIComponent
                         break;
 
                     case "Check Pre-requisite":
-                        this.objFSUICompPresenter.CheckPreRequisiteClick(false);
+                        objFSUICompPresenter.CheckPreRequisiteClick(false);
                         break;
                     case "About Us":
                         this.aboutUsToolStripMenuItem_Click(aboutUsToolStripMenuItem, new EventArgs());

@@ -1075,5 +1075,21 @@ namespace TORTEZA.FileSystemUIComponent
         /// This member is used to store tagged items with their respective readerID's(Partition root directory)
         /// </summary>
         internal Dictionary<string, List<object>> ReaderIDToSelectedFoldersMap; 
+
+        /// <summary>
+        /// True for the mail files whose details the mail file view shows (PST, OST, EDB, EML,
+        /// EMLX and MBOX).
+        /// </summary>
+        internal bool CanPreviewFile(string p_strFileName)
+        {
+            string strExtension = Classes.Settings.GetExtension(p_strFileName).ToLower();
+            return new List<string> { ".pst", ".ost", ".edb", ".eml", ".emlx", ".mbox" }.Contains(strExtension);
+        }
+
+        /// <summary>True for a name the mail file view shows, including names without an extension (MBOX).</summary>
+        internal bool MBOXView(string p_strFileName)
+        {
+            return !string.IsNullOrEmpty(p_strFileName) && (!p_strFileName.Contains(".") || CanPreviewFile(p_strFileName));
+        }
     }
 }

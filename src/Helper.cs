@@ -915,7 +915,7 @@ namespace TORTEZA.FileSystemUIComponent
                     extractFileParams.strFileName = strFileName;
                     if (!string.IsNullOrEmpty(strReaderId))
                     {
-                        extractFileParams.string_0 = strReaderId;
+                        extractFileParams.strReaderID = strReaderId;
                     }
                     extractFileParams.blExtractAndPreview = true;
                     extractFileParams.blIsPartial = true;
@@ -977,7 +977,7 @@ namespace TORTEZA.FileSystemUIComponent
                     extractFileParams.strFileName = strFileName;
                     if (!string.IsNullOrEmpty(strReaderId))
                     {
-                        extractFileParams.string_0 = strReaderId;
+                        extractFileParams.strReaderID = strReaderId;
                     }
                     extractFileParams.blExtractAndPreview = true;
                     RemoveAllFiles();
@@ -1065,7 +1065,7 @@ namespace TORTEZA.FileSystemUIComponent
                     extractFileParams.strFileName = strFileName;
                     if (!string.IsNullOrEmpty(strReaderId))
                     {
-                        extractFileParams.string_0 = strReaderId;
+                        extractFileParams.strReaderID = strReaderId;
                     }
                     extractFileParams.blExtractAndPreview = false;
                     RemoveAllFiles();
@@ -1122,7 +1122,7 @@ namespace TORTEZA.FileSystemUIComponent
                     extractFileParams.strFileName = strFileName;
                     if (!string.IsNullOrEmpty(strReaderId))
                     {
-                        extractFileParams.string_0 = strReaderId;
+                        extractFileParams.strReaderID = strReaderId;
                     }
                     RemoveAllFiles();
                     extractFileParams.blExtractAndPreview = true;
@@ -1292,6 +1292,17 @@ namespace TORTEZA.FileSystemUIComponent
                 LogError(p_objExc);
             }
             return result;
+        }
+
+        /// <summary>The row's file path (the body of a mail item), when it has one.</summary>
+        internal bool TryGetBodyPath(DataGridViewRow Row, out string p_strBodyPath)
+        {
+            p_strBodyPath = null;
+            if (Row != null && Row.DataGridView.Columns.Contains("File Path") && Row.Cells["File Path"].Value != null)
+            {
+                p_strBodyPath = Row.Cells["File Path"].Value.ToString();
+            }
+            return !string.IsNullOrEmpty(p_strBodyPath);
         }
 
         internal bool IsValidFileName(string p_strFileName)

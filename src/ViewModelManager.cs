@@ -2382,6 +2382,26 @@ namespace TORTEZA.FileSystemUIComponent
             return flag;
         }
 
+        /// <summary>True when the extracted file at the path holds a mail (MBOX or EML) the viewer can show.</summary>
+        internal bool GetFileContentForPreview(string p_strFilePath)
+        {
+            try
+            {
+                return !string.IsNullOrEmpty(p_strFilePath) && File.Exists(p_strFilePath) && IsMimeBoundryFile(p_strFilePath);
+            }
+            catch (Exception exc)
+            {
+                LogError(exc);
+                return false;
+            }
+        }
+
+        /// <summary>Checks the extracted file for preview in the mail view; true when it can be shown there.</summary>
+        internal bool PreviewFile(string p_strFilePath)
+        {
+            return GetFileContentForPreview(p_strFilePath);
+        }
+
         #endregion Methods
     }
 }

@@ -9,7 +9,7 @@ using TORTEZA.FileSystemUIComponent.Classes;
 using SysFramework.Tools;
 using SysFramework.Tools.SysDataGridView;
 using SysFramework.Widgets.SysMessagingPreviewList;
-using TORTEZA.FileSystemUIComponent.Common;
+using static TORTEZA.FileSystemUIComponent.Common;
 using TORTEZA.FileSystemUIComponent.Properties;
 
 

@@ -1,0 +1,8 @@
+using System.Windows.Forms;
+
+namespace SysFramework.Tools.PrinoVextrip
+{
+    public class PrinoVextrip : ToolStrip
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using System.Windows.Forms;
+
+namespace SysFramework.Tools.SysMenuStrip
+{
+    public class SysMenuStrip : MenuStrip
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using System.Windows.Forms;
+
+namespace SysFramework.Tools.SysPictureBox
+{
+    public class SysPictureBox : PictureBox
+    {
+    }
+}

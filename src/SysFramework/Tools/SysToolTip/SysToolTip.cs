@@ -1,0 +1,8 @@
+using System.Windows.Forms;
+
+namespace SysFramework.Tools.SysToolTip
+{
+    public class SysToolTip : ToolTip
+    {
+    }
+}

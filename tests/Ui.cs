@@ -1,0 +1,175 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using System.Windows.Forms;
+using DiscUtils;
+using DiscUtils.Fat;
+using DiscUtils.Partitions;
+using DiscUtils.Streams;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace TORTEZA.FileSystemUIComponent.Tests
+{
+    /// <summary>
+    /// Runs test bodies on one UI thread with a message loop, as the program runs, and answers
+    /// the modal alerts the program shows.
+    /// </summary>
+    internal static class Ui
+    {
+        private static Control s_objInvoker;
+
+        public static void Run(Action p_objBody)
+        {
+            if (s_objInvoker == null)
+            {
+                ManualResetEvent objReady = new ManualResetEvent(false);
+                Thread objThread = new Thread(() =>
+                {
+                    s_objInvoker = new Control();
+                    s_objInvoker.CreateControl();
+                    objReady.Set();
+                    Application.Run();
+                });
+                objThread.IsBackground = true;
+                objThread.SetApartmentState(ApartmentState.STA);
+                objThread.Start();
+                objReady.WaitOne();
+            }
+            Exception objError = null;
+            s_objInvoker.Invoke((MethodInvoker)delegate
+            {
+                try
+                {
+                    p_objBody();
+                }
+                catch (Exception ex)
+                {
+                    objError = ex;
+                }
+            });
+            if (objError != null)
+            {
+                ExceptionDispatchInfo.Capture(objError).Throw();
+            }
+        }
+
+        /// <summary>Pumps messages until the condition holds.</summary>
+        public static void WaitFor(Func<bool> p_objCondition, int p_intTimeoutMs = 30000)
+        {
+            Stopwatch objWatch = Stopwatch.StartNew();
+            while (!p_objCondition())
+            {
+                if (objWatch.ElapsedMilliseconds > p_intTimeoutMs)
+                {
+                    throw new TimeoutException("Condition not met in time.");
+                }
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+        }
+
+        public static void Pump(int p_intMs)
+        {
+            Stopwatch objWatch = Stopwatch.StartNew();
+            while (objWatch.ElapsedMilliseconds < p_intMs)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+        }
+
+        /// <summary>
+        /// Answers the next alerts as they open, in order, by clicking the button with that text;
+        /// their messages are collected in the returned list.
+        /// </summary>
+        public static System.Collections.Generic.List<string> Answer(params string[] p_arrButtons)
+        {
+            System.Collections.Generic.List<string> lstMessages = new System.Collections.Generic.List<string>();
+            System.Collections.Generic.Queue<string> objAnswers = new System.Collections.Generic.Queue<string>(p_arrButtons);
+            System.Windows.Forms.Timer objTimer = new System.Windows.Forms.Timer { Interval = 50 };
+            objTimer.Tick += delegate
+            {
+                Form objAlert = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "AlertForm" && f.Visible);
+                if (objAlert == null || objAnswers.Count == 0)
+                {
+                    return;
+                }
+                lstMessages.Add(objAlert.Controls["lblMessage"].Text);
+                string strButton = objAnswers.Dequeue();
+                objAlert.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == strButton).PerformClick();
+                if (objAnswers.Count == 0)
+                {
+                    objTimer.Stop();
+                }
+            };
+            objTimer.Start();
+            return lstMessages;
+        }
+
+        public static T Field<T>(object p_objOwner, string p_strName)
+        {
+            return (T)p_objOwner.GetType().GetField(p_strName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(p_objOwner);
+        }
+
+        public static void Call(object p_objOwner, string p_strMethod, params object[] p_arrArgs)
+        {
+            p_objOwner.GetType().GetMethod(p_strMethod, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public,
+                null, p_arrArgs.Select(a => a.GetType()).ToArray(), null).Invoke(p_objOwner, p_arrArgs);
+        }
+    }
+
+    /// <summary>
+    /// A FAT disk image with one partition, written where the DiskImages setting points
+    /// (disk.img beside the tests), and a fresh current directory for the scan store.
+    /// </summary>
+    internal static class TestDisk
+    {
+        public static readonly string ImagePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "disk.img");
+
+        public static void Create(string p_strLabel, params Tuple<string, byte[]>[] p_arrFiles)
+        {
+            using (FileStream objStream = System.IO.File.Create(ImagePath))
+            using (DiscUtils.Raw.Disk objDisk = DiscUtils.Raw.Disk.Initialize(objStream, Ownership.None, 32 * 1024 * 1024))
+            {
+                BiosPartitionTable.Initialize(objDisk, WellKnownPartitionType.WindowsFat);
+                using (FatFileSystem objFs = FatFileSystem.FormatPartition(objDisk, 0, p_strLabel))
+                {
+                    foreach (Tuple<string, byte[]> objFile in p_arrFiles)
+                    {
+                        string strFolder = Path.GetDirectoryName(objFile.Item1.Replace('\\', '/')).Replace('/', '\\');
+                        if (strFolder.Length > 0)
+                        {
+                            objFs.CreateDirectory(strFolder);
+                        }
+                        if (objFile.Item2 != null)
+                        {
+                            using (Stream objOut = objFs.OpenFile(objFile.Item1, FileMode.Create, FileAccess.ReadWrite))
+                            {
+                                objOut.Write(objFile.Item2, 0, objFile.Item2.Length);
+                            }
+                        }
+                    }
+                }
+            }
+            string strWork = Path.Combine(Path.GetTempPath(), "fsuic-tests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(strWork);
+            Directory.SetCurrentDirectory(strWork);
+        }
+
+        public static Tuple<string, byte[]> File(string p_strPath, byte[] p_bytData)
+        {
+            return Tuple.Create(p_strPath, p_bytData);
+        }
+
+        public static Tuple<string, byte[]> Folder(string p_strPath)
+        {
+            return Tuple.Create(p_strPath + "\\x", (byte[])null);
+        }
+    }
+}
