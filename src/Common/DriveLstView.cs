@@ -6,14 +6,21 @@ namespace Common
     /// <summary>
     /// The partition list: a ListView that tells how far it is scrolled and raises Scroll when
     /// that changes (checked on a short timer, as the list's own scroll bars report nothing).
+    /// Controls placed on it beside its items are shifted by ITEM_MARGIN, since Mono lays large
+    /// icons out from the left edge where Windows centres them in their spacing, and a spacer
+    /// is kept as the control added last, which Mono's ListView leaves undrawn.
     /// </summary>
     public class DriveLstView : ListView
     {
+        private const int ITEM_MARGIN = 20;
         private readonly Timer m_objScrollTimer = new Timer();
+        private readonly Label m_lblSpacer = new Label();
         private int m_intLastPosition;
+        private bool m_blSpacerPending;
 
         public DriveLstView()
         {
+            m_lblSpacer.Size = System.Drawing.Size.Empty;
             m_objScrollTimer.Interval = 200;
             m_objScrollTimer.Tick += delegate
             {
@@ -40,6 +47,25 @@ namespace Common
         public int position
         {
             get { return Items.Count == 0 ? 0 : Items[0].Position.Y - Items[0].Bounds.Y; }
+        }
+
+        protected override void OnControlAdded(ControlEventArgs e)
+        {
+            base.OnControlAdded(e);
+            if (e.Control != m_lblSpacer)
+            {
+                e.Control.Left += ITEM_MARGIN;
+                if (IsHandleCreated && !m_blSpacerPending)
+                {
+                    m_blSpacerPending = true;
+                    BeginInvoke((MethodInvoker)delegate
+                    {
+                        m_blSpacerPending = false;
+                        Controls.Remove(m_lblSpacer);
+                        Controls.Add(m_lblSpacer);
+                    });
+                }
+            }
         }
 
         protected override void OnHandleCreated(EventArgs e)

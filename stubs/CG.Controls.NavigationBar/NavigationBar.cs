@@ -35,9 +35,10 @@ namespace CG.Controls.NavigationBar
     }
 
     /// <summary>
-    /// Holds ExNavigationPanels added to its Controls. A click on a panel's button selects that
-    /// panel and raises Click. A panel hidden from outside (Visible = false) loses its button but
-    /// can still be selected from code. PanelsVisible limits the number of buttons.
+    /// Holds ExNavigationPanels added to its Controls, one above the other; the selected one is
+    /// brought to the front. A click on a panel's button selects that panel and raises Click. A
+    /// panel hidden from outside (Visible = false) loses its button but can still be selected
+    /// from code, which shows it. PanelsVisible limits the number of buttons.
     /// </summary>
     public class ExNavigationBar : Control
     {
@@ -68,7 +69,7 @@ namespace CG.Controls.NavigationBar
             set
             {
                 m_intPanelsVisible = value;
-                UpdateButtons();
+                PerformLayout();
             }
         }
 
@@ -83,11 +84,9 @@ namespace CG.Controls.NavigationBar
                 }
                 m_objSelected = value;
                 m_blSwitching = true;
-                foreach (ExNavigationPanel objPanel in m_lstPanels)
-                {
-                    objPanel.Visible = objPanel == value;
-                }
+                value.Visible = true;
                 m_blSwitching = false;
+                value.BringToFront();
                 PerformLayout();
                 Invalidate();
             }
@@ -124,7 +123,7 @@ namespace CG.Controls.NavigationBar
             {
                 SelectedPanel = objPanel;
             }
-            UpdateButtons();
+            PerformLayout();
         }
 
         protected override void OnControlRemoved(ControlEventArgs e)
@@ -147,7 +146,7 @@ namespace CG.Controls.NavigationBar
                     SelectedPanel = m_lstPanels[0];
                 }
             }
-            UpdateButtons();
+            PerformLayout();
         }
 
         internal void PanelVisibilitySet(ExNavigationPanel p_objPanel, bool p_blVisible)
@@ -155,42 +154,40 @@ namespace CG.Controls.NavigationBar
             if (!m_blSwitching && m_dictHidden.ContainsKey(p_objPanel))
             {
                 m_dictHidden[p_objPanel] = !p_blVisible;
-                UpdateButtons();
+                PerformLayout();
             }
         }
 
-        private void UpdateButtons()
+        /// <summary>The panels whose buttons show: not hidden, at most PanelsVisible of them.</summary>
+        private List<ExNavigationPanel> ShownButtons()
         {
-            int intShown = 0;
+            List<ExNavigationPanel> lstShown = new List<ExNavigationPanel>();
             foreach (ExNavigationPanel objPanel in m_lstPanels)
             {
-                Button btnPanel = m_dictButtons[objPanel];
-                btnPanel.Text = objPanel.Text;
-                btnPanel.Image = objPanel.PanelImage;
-                btnPanel.Visible = !m_dictHidden[objPanel] && intShown < m_intPanelsVisible;
-                if (btnPanel.Visible)
+                if (!m_dictHidden[objPanel] && lstShown.Count < m_intPanelsVisible)
                 {
-                    intShown++;
+                    lstShown.Add(objPanel);
                 }
             }
-            PerformLayout();
+            return lstShown;
         }
 
         protected override void OnLayout(LayoutEventArgs e)
         {
             base.OnLayout(e);
-            int intBottom = ClientSize.Height;
-            for (int i = m_lstPanels.Count - 1; i >= 0; i--)
-            {
-                Button btnPanel = m_dictButtons[m_lstPanels[i]];
-                if (btnPanel.Visible)
-                {
-                    intBottom -= BUTTON_HEIGHT;
-                    btnPanel.SetBounds(1, intBottom, ClientSize.Width - 2, BUTTON_HEIGHT);
-                }
-            }
+            List<ExNavigationPanel> lstShown = ShownButtons();
+            int intBottom = ClientSize.Height - lstShown.Count * BUTTON_HEIGHT;
             foreach (ExNavigationPanel objPanel in m_lstPanels)
             {
+                Button btnPanel = m_dictButtons[objPanel];
+                btnPanel.Text = objPanel.Text;
+                btnPanel.Image = objPanel.PanelImage;
+                bool blShown = lstShown.Contains(objPanel);
+                btnPanel.Visible = blShown;
+                if (blShown)
+                {
+                    btnPanel.SetBounds(1, intBottom + lstShown.IndexOf(objPanel) * BUTTON_HEIGHT, ClientSize.Width - 2, BUTTON_HEIGHT);
+                }
                 objPanel.SetBounds(1, HEADER_HEIGHT, ClientSize.Width - 2, Math.Max(0, intBottom - HEADER_HEIGHT));
             }
         }
