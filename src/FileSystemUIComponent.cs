@@ -914,6 +914,7 @@ namespace TORTEZA.FileSystemUIComponent
                 toolStripBtn_Extract.Enabled = true;
                 // Swaps the roots built during the scan into both trees and re-enables them.
                 UpdateTreeNodes();
+                UpdateDatabaseForFolderID();
                 m_blIsScanning = false;
                 m_ObjScanLoadingMode = false;
                 Common.LogFile.Error(("End time : " + DateTime.Now.ToString()));

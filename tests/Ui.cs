@@ -42,7 +42,7 @@ namespace TORTEZA.FileSystemUIComponent.Tests
                 objReady.WaitOne();
             }
             Exception objError = null;
-            s_objInvoker.Invoke((MethodInvoker)delegate
+            IAsyncResult objRun = s_objInvoker.BeginInvoke((MethodInvoker)delegate
             {
                 try
                 {
@@ -53,6 +53,19 @@ namespace TORTEZA.FileSystemUIComponent.Tests
                     objError = ex;
                 }
             });
+            if (!objRun.AsyncWaitHandle.WaitOne(120000))
+            {
+                // A dialog nobody answers blocks the test: close the open dialogs so it ends.
+                s_objInvoker.BeginInvoke((MethodInvoker)delegate
+                {
+                    foreach (Form objForm in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                    {
+                        objForm.Close();
+                    }
+                });
+                objRun.AsyncWaitHandle.WaitOne(30000);
+                throw new TimeoutException("The test did not finish; open dialogs were closed.");
+            }
             if (objError != null)
             {
                 ExceptionDispatchInfo.Capture(objError).Throw();
@@ -121,6 +134,79 @@ namespace TORTEZA.FileSystemUIComponent.Tests
         {
             p_objOwner.GetType().GetMethod(p_strMethod, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public,
                 null, p_arrArgs.Select(a => a.GetType()).ToArray(), null).Invoke(p_objOwner, p_arrArgs);
+        }
+    }
+
+    /// <summary>The main form as Program.Main starts it, and the user's steps on it.</summary>
+    internal static class App
+    {
+        public static FileSystemUIComponent Open()
+        {
+            new Common();
+            FileSystemUIComponent objForm = new FileSystemUIComponent();
+            objForm.Show();
+            Ui.WaitFor(() => PartitionView(objForm) != null && DriveList(objForm).Items.Count > 0);
+            return objForm;
+        }
+
+        public static Panel Body(FileSystemUIComponent p_objForm)
+        {
+            return Ui.Field<Panel>(p_objForm, "panel_Body");
+        }
+
+        public static View.PartitionViewUsrCntrl PartitionView(FileSystemUIComponent p_objForm)
+        {
+            return Body(p_objForm).Controls.OfType<View.PartitionViewUsrCntrl>().FirstOrDefault();
+        }
+
+        public static ListView DriveList(FileSystemUIComponent p_objForm)
+        {
+            return Ui.Field<ListView>(PartitionView(p_objForm), "driveLstView");
+        }
+
+        public static TreeView ExploreTree(FileSystemUIComponent p_objForm)
+        {
+            return Ui.Field<TreeView>(p_objForm, "sysTreeViewExplore");
+        }
+
+        /// <summary>Clicks the Scan or Formatted Scan button of the first partition and waits for the tree.</summary>
+        public static void Scan(FileSystemUIComponent p_objForm, bool p_blFormatted)
+        {
+            System.Collections.Generic.List<Button> lstButtons = Ui.Field<System.Collections.Generic.List<Button>>(PartitionView(p_objForm),
+                p_blFormatted ? "m_FormateddScanButtonList" : "m_listButton");
+            lstButtons[0].Focus();
+            lstButtons[0].PerformClick();
+            Ui.WaitFor(() => !p_objForm.m_blIsScanning && ExploreTree(p_objForm).Nodes.Count > 0);
+        }
+
+        /// <summary>Presses a key as the form's shortcut handling sees it.</summary>
+        public static void Press(FileSystemUIComponent p_objForm, Keys p_keys)
+        {
+            Message objMsg = new Message();
+            p_objForm.GetType().GetMethod("ProcessCmdKey", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(p_objForm, new object[] { objMsg, p_keys });
+        }
+
+        /// <summary>Every node below the given ones, depth first.</summary>
+        public static System.Collections.Generic.IEnumerable<TreeNode> All(TreeNodeCollection p_objNodes)
+        {
+            foreach (TreeNode objNode in p_objNodes)
+            {
+                yield return objNode;
+                foreach (TreeNode objChild in All(objNode.Nodes))
+                {
+                    yield return objChild;
+                }
+            }
+        }
+
+        public static TreeNode Node(TreeView p_objTree, string p_strText)
+        {
+            return All(p_objTree.Nodes).First(n => n.Text == p_strText);
+        }
+
+        public static bool IsBold(TreeNode p_objNode)
+        {
+            return p_objNode.NodeFont != null && p_objNode.NodeFont.Bold;
         }
     }
 
