@@ -1129,11 +1129,11 @@ namespace TORTEZA.FileSystemUIComponent
         {
             try
             {
-                string strFileName = string.Empty;
+                string strFileName = Convert.ToString(e.GridCell.GridRow["Name"].Value);
                 string strExtension = string.Empty;
                 if (Common.AppSettings.IsPreviewEnabled || Common.AppSettings.IsPDF_EDB_OST_Scan_Enabled || Common.AppSettings.IsSaveEnabled)
                 {
-                    FileID objFileId = new FileID();
+                    FileID objFileId = (FileID)m_objHelper.getSelectedIds(new Dictionary<string, GridRow> { { strFileName, e.GridCell.GridRow } }, new List<string>())[0];
                     m_objFile = m_objFSUIComponentPresenter.GetFileFromID(objFileId, m_strReaderID);
                     strExtension = Settings.GetExtension(strFileName);
                 }

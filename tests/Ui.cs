@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -184,6 +185,39 @@ namespace TORTEZA.FileSystemUIComponent.Tests
         {
             Message objMsg = new Message();
             p_objForm.GetType().GetMethod("ProcessCmdKey", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(p_objForm, new object[] { objMsg, p_keys });
+        }
+
+        /// <summary>Clicks a folder of the Explore tree and waits until its files are in the grid.</summary>
+        public static SysFramework.Tools.SysGridView2.SysDataGridView2 OpenFolder(FileSystemUIComponent p_objForm, string p_strFolder)
+        {
+            TreeView objTree = ExploreTree(p_objForm);
+            TreeNode objNode = Node(objTree, p_strFolder);
+            objNode.EnsureVisible();
+            Ui.Pump(50);
+            Rectangle rctNode = objNode.Bounds;
+            p_objForm.GetType().GetMethod("sysTreeViewExplore_MouseClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(p_objForm, new object[] { objTree, new MouseEventArgs(MouseButtons.Left, 1, rctNode.X + 5, rctNode.Y + 5, 0) });
+            ExploreUsrCntrl objExplore = p_objForm.m_objExploreUsrCntrl;
+            Ui.WaitFor(() => objTree.Enabled && Ui.Field<SysFramework.Tools.SysGridView2.SysDataGridView2>(objExplore, "_newDataGridView") != null
+                && Ui.Field<SysFramework.Tools.SysGridView2.SysDataGridView2>(objExplore, "_newDataGridView").Parent != null);
+            Ui.Pump(100);
+            return Ui.Field<SysFramework.Tools.SysGridView2.SysDataGridView2>(objExplore, "_newDataGridView");
+        }
+
+        /// <summary>A click of the mouse on the grid at a point of its client area.</summary>
+        public static void ClickGrid(Control p_objGrid, int p_intX, int p_intY, MouseButtons p_button)
+        {
+            MouseEventArgs objArgs = new MouseEventArgs(p_button, 1, p_intX, p_intY, 0);
+            foreach (string strMethod in new[] { "OnMouseDown", "OnMouseUp" })
+            {
+                typeof(Control).GetMethod(strMethod, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(p_objGrid, new object[] { objArgs });
+            }
+        }
+
+        /// <summary>Grid rows are 20 pixels high below a 24-pixel header; the check box is in the first 20 pixels.</summary>
+        public static void ClickRow(Control p_objGrid, int p_intRow, int p_intX, MouseButtons p_button)
+        {
+            ClickGrid(p_objGrid, p_intX, 24 + p_intRow * 20 + 8, p_button);
         }
 
         /// <summary>Every node below the given ones, depth first.</summary>
