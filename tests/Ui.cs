@@ -32,6 +32,7 @@ namespace TORTEZA.FileSystemUIComponent.Tests
                 ManualResetEvent objReady = new ManualResetEvent(false);
                 Thread objThread = new Thread(() =>
                 {
+                    SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
                     s_objInvoker = new Control();
                     s_objInvoker.CreateControl();
                     objReady.Set();
@@ -54,18 +55,20 @@ namespace TORTEZA.FileSystemUIComponent.Tests
                     objError = ex;
                 }
             });
-            if (!objRun.AsyncWaitHandle.WaitOne(120000))
+            if (!objRun.AsyncWaitHandle.WaitOne(60000))
             {
                 // A dialog nobody answers blocks the test: close the open dialogs so it ends.
+                string strOpen = string.Empty;
                 s_objInvoker.BeginInvoke((MethodInvoker)delegate
                 {
                     foreach (Form objForm in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
                     {
+                        strOpen += " [" + objForm.Text + ": " + (objForm.Controls["lblMessage"] == null ? "" : objForm.Controls["lblMessage"].Text) + "]";
                         objForm.Close();
                     }
                 });
                 objRun.AsyncWaitHandle.WaitOne(30000);
-                throw new TimeoutException("The test did not finish; open dialogs were closed.");
+                throw new TimeoutException("The test did not finish; open dialogs were closed:" + strOpen);
             }
             if (objError != null)
             {
@@ -99,8 +102,9 @@ namespace TORTEZA.FileSystemUIComponent.Tests
         }
 
         /// <summary>
-        /// Answers the next alerts as they open, in order, by clicking the button with that text;
-        /// their messages are collected in the returned list.
+        /// Answers the next dialogs as they open, in order: an alert by clicking the button with
+        /// that text, the folder dialog with "folder:" and the folder to choose. The alerts'
+        /// messages (and links, after a '|') are collected in the returned list.
         /// </summary>
         public static System.Collections.Generic.List<string> Answer(params string[] p_arrButtons)
         {
@@ -109,12 +113,24 @@ namespace TORTEZA.FileSystemUIComponent.Tests
             System.Windows.Forms.Timer objTimer = new System.Windows.Forms.Timer { Interval = 50 };
             objTimer.Tick += delegate
             {
+                if (objAnswers.Count > 0 && objAnswers.Peek().StartsWith("folder:"))
+                {
+                    Form objDialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "DialogForm" && f.Visible);
+                    if (objDialog != null)
+                    {
+                        FolderBrowserDialog objBrowser = Field<FolderBrowserDialog>(objDialog, "owner");
+                        objBrowser.SelectedPath = objAnswers.Dequeue().Substring("folder:".Length);
+                        objDialog.DialogResult = DialogResult.OK;
+                    }
+                    return;
+                }
                 Form objAlert = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "AlertForm" && f.Visible);
                 if (objAlert == null || objAnswers.Count == 0)
                 {
                     return;
                 }
-                lstMessages.Add(objAlert.Controls["lblMessage"].Text);
+                Control objLink = objAlert.Controls["lnkLink"];
+                lstMessages.Add(objAlert.Controls["lblMessage"].Text + (objLink == null ? string.Empty : "|" + objLink.Text));
                 string strButton = objAnswers.Dequeue();
                 objAlert.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == strButton).PerformClick();
                 if (objAnswers.Count == 0)

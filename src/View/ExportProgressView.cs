@@ -46,6 +46,57 @@ namespace TORTEZA.FileSystemUIComponent.View
             objPresenter.ReadFormLabelsFromResourceFile(typeof(FileSystemUIComponent).Namespace + ".FileSystemUIComponent", typeof(FileSystemUIComponent).Assembly);
         }
 
+        private bool m_blShowing;
+        private bool m_blDisposeWhenShown;
+
+        /// <summary>
+        /// Whether the dialog takes input (its Stop button). The window itself stays enabled:
+        /// Mono does not close a disabled form.
+        /// </summary>
+        public new bool Enabled
+        {
+            get { return btnStop.Enabled; }
+            set { btnStop.Enabled = value; }
+        }
+
+        public new DialogResult ShowDialog()
+        {
+            return ShowDialog(null);
+        }
+
+        public new DialogResult ShowDialog(IWin32Window owner)
+        {
+            m_blShowing = true;
+            try
+            {
+                return owner == null ? base.ShowDialog() : base.ShowDialog(owner);
+            }
+            finally
+            {
+                m_blShowing = false;
+                if (m_blDisposeWhenShown)
+                {
+                    base.Dispose();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Disposes the dialog; while it is shown, once ShowDialog has returned (Mono's modal
+        /// loop ends only while the window still exists).
+        /// </summary>
+        public new void Dispose()
+        {
+            if (m_blShowing)
+            {
+                m_blDisposeWhenShown = true;
+            }
+            else
+            {
+                base.Dispose();
+            }
+        }
+
         private void AddRow(Label p_lblCaption, Label p_lblValue, int p_intTop)
         {
             p_lblCaption.SetBounds(12, p_intTop, 120, 20);
