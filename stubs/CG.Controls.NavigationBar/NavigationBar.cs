@@ -35,8 +35,8 @@ namespace CG.Controls.NavigationBar
     }
 
     /// <summary>
-    /// Holds ExNavigationPanels added to its Controls, one above the other; the selected one is
-    /// brought to the front. A click on a panel's button selects that panel and raises Click. A
+    /// Holds ExNavigationPanels added to its Controls; the selected one fills the space between
+    /// the header and the buttons, the others get none. A click on a panel's button selects that panel and raises Click. A
     /// panel hidden from outside (Visible = false) loses its button but can still be selected
     /// from code, which shows it. PanelsVisible limits the number of buttons.
     /// </summary>
@@ -86,7 +86,6 @@ namespace CG.Controls.NavigationBar
                 m_blSwitching = true;
                 value.Visible = true;
                 m_blSwitching = false;
-                value.BringToFront();
                 PerformLayout();
                 Invalidate();
             }
@@ -124,6 +123,20 @@ namespace CG.Controls.NavigationBar
                 SelectedPanel = objPanel;
             }
             PerformLayout();
+        }
+
+        /// <summary>
+        /// Every panel gets its window with the bar's, hidden or not: Mono gives a hidden panel
+        /// none, and a control inside it that gets one first (a tree whose nodes are expanded)
+        /// would be left outside the panel.
+        /// </summary>
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            foreach (ExNavigationPanel objPanel in m_lstPanels)
+            {
+                IntPtr hndPanel = objPanel.Handle;
+            }
         }
 
         protected override void OnControlRemoved(ControlEventArgs e)
@@ -188,7 +201,14 @@ namespace CG.Controls.NavigationBar
                 {
                     btnPanel.SetBounds(1, intBottom + lstShown.IndexOf(objPanel) * BUTTON_HEIGHT, ClientSize.Width - 2, BUTTON_HEIGHT);
                 }
-                objPanel.SetBounds(1, HEADER_HEIGHT, ClientSize.Width - 2, Math.Max(0, intBottom - HEADER_HEIGHT));
+                if (objPanel == m_objSelected)
+                {
+                    objPanel.SetBounds(1, HEADER_HEIGHT, ClientSize.Width - 2, Math.Max(0, intBottom - HEADER_HEIGHT));
+                }
+                else
+                {
+                    objPanel.SetBounds(0, 0, 0, 0);
+                }
             }
         }
 
