@@ -377,6 +377,7 @@ namespace TORTEZA.FileSystemUIComponent
                 p_dataGridView.AfterCheck += new EventHandler<GridAfterCheckEventArgs>(dataGridView_AfterCheck);
                 p_dataGridView.ColumnHeaderClick += new EventHandler<GridColumnHeaderClickEventArgs>(dataGridView_ColumnHeaderClick);
                 p_dataGridView.MouseWheel += P_dataGridView_MouseWheel;
+                p_dataGridView.DoubleClick += dataGridView_DoubleClick;
             }
             catch (Exception ex)
             {
@@ -1079,6 +1080,23 @@ namespace TORTEZA.FileSystemUIComponent
 
         private void f_ToolStrpMnuItmPreview_Click(object sender, EventArgs e)
         {
+            try
+            {
+                if (m_objFile.ActualSize > Common.AppSettings.MaxFileSizeToPreview)
+                {
+                    SysUtil.ShowAlert(Common.AppSettings.Company + " " + Common.AppSettings.Product, Common.Message.PREVIEW_LARGESIZE_MEESAGE, Choice.OK, IconType.Warning);
+                    return;
+                }
+                string strExtractedFilePath;
+                eExtractFile(m_objFile.FileID, m_objFile.Name, out strExtractedFilePath);
+                Preview objPreview = new Preview();
+                objPreview.ShowPreview(strExtractedFilePath, m_objFile);
+                objPreview.ShowDialog();
+            }
+            catch (Exception ex)
+            {
+                LogError(ex);
+            }
         }
 
         private void f_ToolStrpMnuItm_Click(object sender, EventArgs e)

@@ -142,6 +142,23 @@ namespace TORTEZA.FileSystemUIComponent.Tests
             return lstMessages;
         }
 
+        /// <summary>Once a form of that type is open, runs the action on it (e.g. to read and close a modal window).</summary>
+        public static System.Windows.Forms.Timer WhenOpen(string p_strFormType, Action<Form> p_objAction)
+        {
+            System.Windows.Forms.Timer objTimer = new System.Windows.Forms.Timer { Interval = 50 };
+            objTimer.Tick += delegate
+            {
+                Form objForm = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == p_strFormType && f.Visible);
+                if (objForm != null)
+                {
+                    objTimer.Stop();
+                    p_objAction(objForm);
+                }
+            };
+            objTimer.Start();
+            return objTimer;
+        }
+
         public static T Field<T>(object p_objOwner, string p_strName)
         {
             return (T)p_objOwner.GetType().GetField(p_strName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(p_objOwner);
