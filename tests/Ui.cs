@@ -42,6 +42,19 @@ namespace TORTEZA.FileSystemUIComponent.Tests
                 objThread.SetApartmentState(ApartmentState.STA);
                 objThread.Start();
                 objReady.WaitOne();
+                AppDomain.CurrentDomain.DomainUnload += delegate
+                {
+                    // Ends the UI thread before the runner unloads the tests.
+                    s_objInvoker.Invoke((MethodInvoker)delegate
+                    {
+                        foreach (Form objForm in Application.OpenForms.Cast<Form>().ToList())
+                        {
+                            objForm.Dispose();
+                        }
+                        Application.ExitThread();
+                    });
+                    objThread.Join(10000);
+                };
             }
             Exception objError = null;
             IAsyncResult objRun = s_objInvoker.BeginInvoke((MethodInvoker)delegate
