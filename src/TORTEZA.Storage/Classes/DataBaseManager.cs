@@ -32,12 +32,6 @@ namespace TORTEZA.FileSystemUIComponent.Classes
         private static SqliteConnection s_objScanConnection;
         private static SqliteTransaction s_objScanTransaction;
 
-        /// <summary>The scan file last made or loaded; null before the first scan.</summary>
-        public static string CurrentDatabasePath
-        {
-            get { return s_strDatabasePath; }
-        }
-
         public static string GetScanFilePath(PartitionId p_objPartitionID, ScanType p_scanType)
         {
             return Directory.GetCurrentDirectory() + Path.DirectorySeparatorChar + "Storage" + Path.DirectorySeparatorChar +

@@ -19,7 +19,6 @@ namespace SysFramework.Tools.SysPanel
             set { DoubleBuffered = value; }
         }
 
-        /// <summary>Draws a folded lower-right corner.</summary>
         public bool IsCurledEdge { get; set; }
 
         public bool Movable { get; set; }
@@ -40,16 +39,6 @@ namespace SysFramework.Tools.SysPanel
                 objForm.Location = new Point(objForm.Left + e.X - m_ptDragStart.X, objForm.Top + e.Y - m_ptDragStart.Y);
             }
             base.OnMouseMove(e);
-        }
-
-        protected override void OnPaint(PaintEventArgs e)
-        {
-            base.OnPaint(e);
-            if (IsCurledEdge)
-            {
-                Point[] arrCorner = { new Point(Width - 12, Height), new Point(Width, Height - 12), new Point(Width - 12, Height - 12) };
-                e.Graphics.FillPolygon(SystemBrushes.ControlDark, arrCorner);
-            }
         }
     }
 }
