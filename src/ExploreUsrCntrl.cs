@@ -179,14 +179,15 @@ namespace TORTEZA.FileSystemUIComponent
                 if (p_dataGridView.GridMode == Enumerators.Mode.VLIST)
                 {
                     this.HeaderCheckboxVal = CheckBoxVal;
-                    if (dataGridView.PrimaryGrid.VirtualRowCount > 0)
+                    if (p_dataGridView.PrimaryGrid.VirtualRowCount > 0)
                     {
                         // In virtual mode only the rows now on screen exist, so only they are set
                         // here. For example, first on-screen 40 and last 59 give 20 iterations, i
-                        // = 0..19. Rows paged in later get the header state in AddRowObject.
+                        // = 0..19 over rows 40..59. Rows paged in later get the header state in
+                        // AddRowObject.
                         for (int i = 0; i <= p_dataGridView.PrimaryGrid.LastOnScreenRowIndex - p_dataGridView.PrimaryGrid.FirstOnScreenRowIndex; i++)
                         {
-                            GridRow objRow = (GridRow)p_dataGridView.PrimaryGrid.GetRowFromIndex(i);
+                            GridRow objRow = (GridRow)p_dataGridView.PrimaryGrid.GetRowFromIndex(p_dataGridView.PrimaryGrid.FirstOnScreenRowIndex + i);
                             try
                             {
                                 objRow.Checked = CheckBoxVal;
@@ -198,9 +199,10 @@ namespace TORTEZA.FileSystemUIComponent
                         }
                     }
                     // Cleared after the loop, so any entries the loop's check changes produced are
-                    // dropped too. From now on the header state, with m_UncheckedRowIds, defines
-                    // the selection.
+                    // dropped too, with the rows unchecked before. From now on the header state,
+                    // with the rows unchecked after it, defines the selection.
                     m_SelectedRows.Clear();
+                    m_UncheckedRowIds.Clear();
                 }
                 else
                 {
@@ -244,7 +246,7 @@ namespace TORTEZA.FileSystemUIComponent
                     {
                         for (int i = 0; i <= dataGridView.PrimaryGrid.LastOnScreenRowIndex - dataGridView.PrimaryGrid.FirstOnScreenRowIndex; i++)
                         {
-                            GridRow objRow = (GridRow)dataGridView.PrimaryGrid.GetRowFromIndex(i);
+                            GridRow objRow = (GridRow)dataGridView.PrimaryGrid.GetRowFromIndex(dataGridView.PrimaryGrid.FirstOnScreenRowIndex + i);
                             try
                             {
                                 objRow.Checked = CheckBoxVal;
@@ -256,6 +258,7 @@ namespace TORTEZA.FileSystemUIComponent
                         }
                     }
                     m_SelectedRows.Clear();
+                    m_UncheckedRowIds.Clear();
                 }
                 else
                 {
@@ -537,6 +540,7 @@ namespace TORTEZA.FileSystemUIComponent
                 if (objControl != null)
                 {
                     this.Panel_Main.Controls.Remove(objControl);
+                    objControl.Dispose();
                 }
                 this.Panel_Main.Controls.Add(_newDataGridView);
             }
@@ -686,10 +690,11 @@ namespace TORTEZA.FileSystemUIComponent
                                             if (iABSColIndex == 0)
                                             {
                                                 // Grid column 0 is the check-box column. A row paged
-                                                // in later takes its check state from the header,
-                                                // not from the data. So rows scrolled into view
-                                                // after a header click match it.
-                                                objRow.Checked = this.HeaderCheckboxVal;
+                                                // in later takes its check state from the header and
+                                                // the user's own checks, not from the data. So rows
+                                                // scrolled into view after a header click match it.
+                                                string strRowId = Convert.ToString(p_dataRow["CompleteId"]);
+                                                objRow.Checked = this.HeaderCheckboxVal ? !m_UncheckedRowIds.Contains(strRowId) : m_SelectedRows.ContainsKey(strRowId);
                                             }
                                             else
                                             {
@@ -1041,9 +1046,8 @@ namespace TORTEZA.FileSystemUIComponent
             bool blRunning = false;
             try
             {
-                // True only when more than one matching process is found. Any error counts as not
-                // running.
-                if (System.Diagnostics.Process.GetProcessesByName("MBOXViewer.exe").Length > 1)
+                // True when a matching process is found. Any error counts as not running.
+                if (System.Diagnostics.Process.GetProcessesByName("MBOXViewer").Length > 0)
                 {
                     blRunning = true;
                 }
@@ -1253,7 +1257,7 @@ namespace TORTEZA.FileSystemUIComponent
                 }
                 else
                 {
-                    // Unchecking one row shows the header as unchecked but leaves Tag true and
+                    // Unchecking one row shows the header as unchecked but leaves Tag and
                     // HeaderCheckboxVal unchanged. Selection therefore stays "every file in the
                     // folder minus m_UncheckedRowIds". For example, 100 files with the header
                     // checked and 2 rows unchecked give 98 IDs.
@@ -1280,14 +1284,14 @@ namespace TORTEZA.FileSystemUIComponent
         {
             try
             {
-                if (dataGridView.PrimaryGrid != null && dataGridView.PrimaryGrid.Columns != null && dataGridView.PrimaryGrid.Columns.Count > 0)
+                if (_newDataGridView.PrimaryGrid != null && _newDataGridView.PrimaryGrid.Columns != null && _newDataGridView.PrimaryGrid.Columns.Count > 0)
                 {
-                    GridColumn objCol = dataGridView.PrimaryGrid.Columns[0];
+                    GridColumn objCol = _newDataGridView.PrimaryGrid.Columns[0];
                         objCol.HeaderStyles.Default.Image = Properties.Resources.Unchecked_10x10;
                         objCol.HeaderStyles.Default.ImageAlignment = Alignment.MiddleCenter;
-                        // Tag stays true while the image shows unchecked, so the header state used
-                        // for selection is kept.
-                        objCol.Tag = true;
+                        // Tag keeps the header state while the image shows unchecked, so the
+                        // header state used for selection is kept.
+                        objCol.Tag = this.HeaderCheckboxVal;
 
                 }
             }

@@ -360,7 +360,7 @@ namespace TORTEZA.FileSystemUIComponent
                 dataRow["Created Date"] = p_objFile.Created;
                 dataRow["Modified Date"] = p_objFile.Modified;
                 dataRow["Last Accessed Date"] = p_objFile.LastAccess;
-                num = p_objFile.ActualSize / 1024 / 1024;
+                num = p_objFile.ActualSize / 1024;
                 if (num == 0L)
                 {
                     dataRow["Size (KB)"] = 1L;
@@ -397,7 +397,7 @@ namespace TORTEZA.FileSystemUIComponent
                 {
                     p_Extension = p_Extension.ToLower();
                 }
-                IconReader.GetFileIcon(p_Extension, IconReader.IconSize.Small, linkOverlay: false);
+                IconReader.GetFileIcon(p_Extension, IconReader.IconSize.Small, linkOverlay: false).Dispose();
                 switch (p_Extension)
                 {
                     case ".accdb":
@@ -515,7 +515,7 @@ namespace TORTEZA.FileSystemUIComponent
                 dataRow["Created Date"] = p_objFile.Created;
                 dataRow["Modified Date"] = p_objFile.Modified;
                 dataRow["Last Accessed Date"] = p_objFile.LastAccess;
-                num = p_objFile.ActualSize / 1024 / 1024;
+                num = p_objFile.ActualSize / 1024;
                 if (num == 0L)
                 {
                     dataRow["Size (KB)"] = 1L;
@@ -633,7 +633,7 @@ namespace TORTEZA.FileSystemUIComponent
             ArrayList arrayList = new ArrayList();
             try
             {
-                for (int i = 0; i <= dataGridView.PrimaryGrid.LastOnScreenRowIndex - dataGridView.PrimaryGrid.FirstOnScreenRowIndex; i++)
+                for (int i = 0; i < dataGridView.RowCount; i++)
                 {
                     GridRow gridRow = (GridRow)dataGridView.PrimaryGrid.GetRowFromIndex(i);
                     long p_FileNodeNumber = (long)gridRow["FileNodeNumber"].Value;
@@ -825,7 +825,7 @@ namespace TORTEZA.FileSystemUIComponent
                     }
                     else
                     {
-                        p_webBrowse.DocumentText = File.ReadAllText(ExtractedFilePath);
+                        p_webBrowse.DocumentText = "<html><body><pre>" + System.Net.WebUtility.HtmlEncode(File.ReadAllText(ExtractedFilePath)) + "</pre></body></html>";
                     }
                 }
                 else
@@ -843,7 +843,7 @@ namespace TORTEZA.FileSystemUIComponent
         {
             try
             {
-                p_webBrowse.DocumentText = File.ReadAllText(ExtractedFilePath);
+                p_webBrowse.DocumentText = "<html><body><pre>" + System.Net.WebUtility.HtmlEncode(File.ReadAllText(ExtractedFilePath)) + "</pre></body></html>";
             }
             catch (Exception p_objExc)
             {
@@ -1434,8 +1434,11 @@ namespace TORTEZA.FileSystemUIComponent
                         result = treeNode.Nodes;
                         break;
                     }
-                    result = treeNode.Nodes;
-                    i = -1;
+                    if (treeNode.Level < p_iNodeLevel)
+                    {
+                        result = treeNode.Nodes;
+                        i = -1;
+                    }
                 }
             }
             catch (Exception p_objExc)

@@ -211,6 +211,7 @@ namespace TORTEZA.FileSystemUIComponent
                 // The image, both tab controls and the browser fill the same middle panel, so the
                 // others are hidden for the mail control to be the one seen.
                 picbxImage.Visible = false;
+                tbcntrlDocumentPreview.Visible = false;
                 if (m_objBrowser != null)
                     m_objBrowser.Visible = false;
                 InitializeMailCntrl();

@@ -115,5 +115,27 @@ namespace TORTEZA.FileSystemUIComponent.Tests
                 Assert.True(((GridRow)objGrid.PrimaryGrid.GetRowFromIndex(100)).Checked);
             });
         }
+
+        [Fact]
+        public void ARowUncheckedUnderTheHeaderStaysUncheckedWhenPagedAgainUntilTheHeaderIsCheckedAgain()
+        {
+            Run(objForm =>
+            {
+                ExploreUsrCntrl objExplore = objForm.m_objExploreUsrCntrl;
+                SysDataGridView2 objGrid = App.OpenFolder(objForm, "Many");
+                App.ClickGrid(objGrid, 5, 10, MouseButtons.Left);
+                App.ClickRow(objGrid, 2, 5, MouseButtons.Left);
+                App.ClickGrid(objGrid, 60, 10, MouseButtons.Left);
+                Assert.Equal("f002.txt", Name(objGrid, 2));
+                Assert.False(((GridRow)objGrid.PrimaryGrid.GetRowFromIndex(2)).Checked);
+                Assert.Equal(119, objExplore.getSelectedIdsAndPath().Count);
+
+                App.ClickGrid(objGrid, 5, 10, MouseButtons.Left);
+                Assert.Empty(objExplore.getSelectedIdsAndPath());
+                App.ClickGrid(objGrid, 5, 10, MouseButtons.Left);
+                Assert.Equal(120, objExplore.getSelectedIdsAndPath().Count);
+                Assert.True(((GridRow)objGrid.PrimaryGrid.GetRowFromIndex(2)).Checked);
+            });
+        }
     }
 }

@@ -46,6 +46,22 @@ namespace TORTEZA.FileSystemUIComponent.Tests
         }
 
         [Fact]
+        public void AMailIsShownInPlaceOfTheDocumentView()
+        {
+            Ui.Run(() =>
+            {
+                new Common();
+                using (Preview objPreview = new Preview())
+                {
+                    objPreview.Show();
+                    objPreview.ShowMail(new SysMessagingItems.Mail());
+                    Assert.True(Ui.Field<Control>(objPreview, "tbcntrlMailTabCntrl").Visible);
+                    Assert.False(Ui.Field<Control>(objPreview, "tbcntrlDocumentPreview").Visible);
+                }
+            });
+        }
+
+        [Fact]
         public void AFileOverTheSizeLimitShowsTheTooLargeAlertInsteadOfThePreview()
         {
             TestDisk.Create("TESTVOL", TestDisk.File("Docs\\huge.txt", new byte[Common.AppSettings.MaxFileSizeToPreview + 1]));

@@ -27,9 +27,10 @@ namespace TORTEZA.FileSystemUIComponent.View
         private CheckBox m_objChkBox;
         /// <summary>
         /// Running count of unticked rows from grid clicks. It drives the header checkbox and is
-        /// reset to zero after every data binding.
+        /// reset to zero after every data binding and header click.
         /// </summary>
         private int m_iUncheckCount;
+        private ContextMenuStrip m_objContextMenu;
         private FileSystemUIComponentPresenter m_objFSUIComponentPresenter;
 
 
@@ -123,6 +124,7 @@ namespace TORTEZA.FileSystemUIComponent.View
         {
             try
             {
+                m_iUncheckCount = 0;
                 SetCheckedStatus(m_objChkBox.Checked);
                 if (eSetNodeState != null)
                 {
@@ -361,7 +363,7 @@ namespace TORTEZA.FileSystemUIComponent.View
             Boolean blResult = false;
             try
             {
-                if (System.Diagnostics.Process.GetProcessesByName("MBOXViewer.exe").Length > 1)
+                if (System.Diagnostics.Process.GetProcessesByName("MBOXViewer").Length > 0)
                 {
                     blResult = true;
                 }
@@ -381,8 +383,13 @@ namespace TORTEZA.FileSystemUIComponent.View
         {
             if (e.Button == MouseButtons.Right)
             {
-                // A new menu is built on every right click, with a single Save item.
-                ContextMenuStrip menu = new ContextMenuStrip();
+                // A new menu is built on every right click, with a single Save item; the one
+                // before it is released.
+                if (m_objContextMenu != null)
+                {
+                    m_objContextMenu.Dispose();
+                }
+                ContextMenuStrip menu = m_objContextMenu = new ContextMenuStrip();
                 ToolStripMenuItem menuItmExport = new ToolStripMenuItem("Save");
                 menuItmExport.Image = Properties.Resources.extract_16;
                 menuItmExport.Click += new EventHandler(this.f_ToolStrpMnuItm_Click);
