@@ -47,13 +47,12 @@ namespace TORTEZA.FileSystemUIComponent
                                                 p_strDefaultNamespace,
                                                 p_objAssembly);
                 }
-                // These captions are fixed English text and do not change with the selected
-                // language.
-                m_objExprtPrgrsView.Title = "Exporting";
-                m_objExprtPrgrsView.DestPath = "Destination Path :";
-                m_objExprtPrgrsView.FileName = "File Name :";
-                m_objExprtPrgrsView.Progress = "Progress :";
-                m_objExprtPrgrsView.Stop = "Stop";
+                // The captions are read in the selected language.
+                m_objExprtPrgrsView.Title = GetResourceName("EXPORTPROGRESSVIEW_LBL_TITLE");
+                m_objExprtPrgrsView.DestPath = GetResourceName("EXPORTPROGRESSVIEW_LBL_DESTPATH");
+                m_objExprtPrgrsView.FileName = GetResourceName("EXPORTPROGRESSVIEW_LBL_FILENAME");
+                m_objExprtPrgrsView.Progress = GetResourceName("EXPORTPROGRESSVIEW_LBL_PROGRESS");
+                m_objExprtPrgrsView.Stop = GetResourceName("EXPORTPROGRESSVIEW_BTN_STOP");
             }
             catch (Exception objExc)
             {

@@ -97,13 +97,13 @@ namespace TORTEZA.FileSystemUIComponent
         internal string GetFileNameFromID(ComFileSystemItems.FileID p_objID, string p_objReaderID)
         {
             string strFileName = null;
-            // Null is returned when the ID is null, the reader ID is empty, or there is no
-            // view-model manager.
+            // Null is returned when the ID is null, the reader ID is empty, there is no
+            // view-model manager or no such file.
             if (p_objID != null && !string.IsNullOrEmpty(p_objReaderID))
             {
                 if (objViewModelManager != null)
                 {
-                    strFileName = objViewModelManager.GetFileObjFromFileID(p_objID, p_objReaderID).Name;
+                    strFileName = objViewModelManager.GetFileObjFromFileID(p_objID, p_objReaderID)?.Name;
                 }
                 return strFileName;
             }
@@ -907,8 +907,9 @@ namespace TORTEZA.FileSystemUIComponent
 
           
             
-            // The view-model stop flag is reset at the start of every run.
+            // The view-model stop and report flags are reset at the start of every run.
             objViewModelManager.blStopExport = false;
+            objViewModelManager.m_boolIsCSVGenerated = false;
 
             // Nothing happens and false is returned if the destination is empty or both lists are
             // null. Either list on its own may be null.
@@ -927,6 +928,7 @@ namespace TORTEZA.FileSystemUIComponent
                             // The flag is cleared as it is consumed, so the next Extract call is
                             // not stopped at once.
                             this.m_StopExtract = false;                            
+                            objViewModelManager.m_SaveFile = false;
                             return blIsExtracted;
                         }
 
@@ -935,6 +937,7 @@ namespace TORTEZA.FileSystemUIComponent
                         if (objFileSystemComponent.m_objExportWorker.CancellationPending)
                         {
                             e.Cancel = true;
+                            objViewModelManager.m_SaveFile = false;
                             return blIsExtracted;
                         }
                         // The destination is normalised to end in exactly one separator. For
@@ -954,12 +957,14 @@ namespace TORTEZA.FileSystemUIComponent
                         if (this.m_StopExtract)
                         {
                             this.m_StopExtract = false;                            
+                            objViewModelManager.m_SaveFile = false;
                             return blIsExtracted;
                         }
 
                         if (objFileSystemComponent.m_objExportWorker.CancellationPending)
                         {
                             e.Cancel = true;
+                            objViewModelManager.m_SaveFile = false;
                             return blIsExtracted;
                         }
                         // Folders are saved with the destination as given, without the

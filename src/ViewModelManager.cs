@@ -53,9 +53,9 @@ namespace TORTEZA.FileSystemUIComponent
         IStorageReader m_StorageReader;
 
         /// <summary>
-        /// Only Search assigns this, so after a search it keeps the last searched reader ID. While
-        /// it is non-empty, every eFileFound file is attributed to it rather than to the file's
-        /// parent-folder reader.
+        /// Only Search assigns this, and clears it when the search ends. While it is non-empty,
+        /// every eFileFound file is attributed to it rather than to the file's parent-folder
+        /// reader.
         /// </summary>
         string CurrentSearchReaderID;
 
@@ -361,7 +361,8 @@ namespace TORTEZA.FileSystemUIComponent
         /// <summary>
         /// Writes the file to folder\name and returns that path. Null or empty arguments return
         /// null with no work done. An existing target or a null GetFiles result returns the path
-        /// untouched. An unknown reader ID ends in the catch below.
+        /// untouched. An unknown reader ID or a failed read ends in the catch below, which returns
+        /// null.
         /// </summary>
         internal string SaveFile(FileID p_objFileID, string p_strFolderPath, string p_strFileName, string p_strReaderID)
         {
@@ -419,9 +420,8 @@ namespace TORTEZA.FileSystemUIComponent
                                                 FileMode.Append,
                                                 FileAccess.Write);
 
-                        // A read error breaks the loop silently. The partial file is kept,
-                        // timestamps are still applied, and its path is returned as for a complete
-                        // copy.
+                        // A read error ends the copy: the partial file is deleted and no path is
+                        // returned.
                         while (intBytesRead < objFile.ActualSize)
                         {
                             try
@@ -444,7 +444,10 @@ namespace TORTEZA.FileSystemUIComponent
                             }
                             catch
                             {
-                                break;
+                                // The partial file is dropped and the error reported below.
+                                fsSave.Close();
+                                File.Delete(strPath);
+                                throw;
                             }
                         }
                         fsSave.Close();
@@ -478,6 +481,7 @@ namespace TORTEZA.FileSystemUIComponent
                 }
                 catch (Exception ex)
                 {
+                    strPath = null;
                     // With reports enabled, each failure becomes one row, with commas turned into
                     // spaces so the message stays one field. The report is created once, in the
                     // folder of the first failure, and later failures in other folders are added
@@ -582,7 +586,10 @@ namespace TORTEZA.FileSystemUIComponent
                             }
                             catch
                             {
-                                break;
+                                // The partial file is dropped and the error reported below.
+                                fsSave.Close();
+                                File.Delete(strPath);
+                                throw;
                             }
                         }
                         fsSave.Close();
@@ -614,6 +621,7 @@ namespace TORTEZA.FileSystemUIComponent
                 }
                 catch (Exception ex)
                 {
+                    strPath = null;
                     if (ConfigurationSettings.IsExportReportGenerated)
                     {
                         if (!m_boolIsCSVGenerated)
@@ -1502,6 +1510,11 @@ namespace TORTEZA.FileSystemUIComponent
             }
             catch (Exception exc)
             {
+                // The file is closed, so the partial copy is not left locked.
+                if (fsSave != null)
+                {
+                    fsSave.Close();
+                }
                 // With reports enabled, a null-reference failure is recognised only by the English
                 // framework message text; on a localized framework the raw message goes into the
                 // report instead. If objFile was never resolved, nothing is written to the report
@@ -1666,6 +1679,11 @@ namespace TORTEZA.FileSystemUIComponent
             }
             catch (Exception exc)
             {
+                // The file is closed, so the partial copy is not left locked.
+                if (fsSave != null)
+                {
+                    fsSave.Close();
+                }
                 if (ConfigurationSettings.IsExportReportGenerated)
                 {
                     if (!m_boolIsCSVGenerated)
@@ -1825,6 +1843,11 @@ namespace TORTEZA.FileSystemUIComponent
             }
             catch (Exception exc)
             {
+                // The file is closed, so the partial copy is not left locked.
+                if (fsSave != null)
+                {
+                    fsSave.Close();
+                }
                 if (ConfigurationSettings.IsExportReportGenerated)
                 {
                     if (!m_boolIsCSVGenerated)
@@ -2246,6 +2269,7 @@ namespace TORTEZA.FileSystemUIComponent
                 {
                     LogError(exc);
                 }
+                CurrentSearchReaderID = null;
             }
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
@@ -43,6 +44,41 @@ namespace TORTEZA.FileSystemUIComponent.Tests
                 Assert.Contains("Name=readme.txt;Extension=.txt;Size=13 bytes", strProperties);
                 objForm.Dispose();
             });
+        }
+
+        [Fact]
+        public void ADamagedFileIsNotKeptForThePreviewAndItsSaveFailureGoesToTheSavesOwnReport()
+        {
+            // An image, so the preview shows no text of it.
+            TestDisk.Create("TESTVOL", TestDisk.File("Docs\\photo.jpg", new byte[600000]));
+            TestDisk.Damage("PHOTO   JPG", 1200000);
+            string strKept = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TempFolder", "photo.jpg");
+            File.Delete(strKept);
+            string strDestination = Path.Combine(Path.GetTempPath(), "fsuic-save-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(strDestination);
+            Common.IsDemoVersion = false;
+            try
+            {
+                Ui.Run(() =>
+                {
+                    FileSystemUIComponent objForm = App.Open();
+                    App.Scan(objForm, false);
+                    SysDataGridView2 objGrid = App.OpenFolder(objForm, "Docs");
+                    Ui.WhenOpen("Preview", objPreview => Ui.Field<Button>(objPreview, "btnClose").PerformClick());
+                    DoubleClickRow(objGrid, 0);
+                    Assert.False(File.Exists(strKept));
+
+                    App.ClickRow(objGrid, 0, 5, MouseButtons.Left);
+                    Ui.Answer("folder:" + strDestination, "OK");
+                    Ui.Field<ToolStripButton>(objForm, "toolStripBtn_Extract").PerformClick();
+                    Assert.Contains("\"photo.jpg\"", File.ReadAllText(Path.Combine(strDestination, "FailureReport.csv")));
+                    objForm.Dispose();
+                });
+            }
+            finally
+            {
+                Common.IsDemoVersion = true;
+            }
         }
 
         [Fact]

@@ -328,6 +328,29 @@ namespace TORTEZA.FileSystemUIComponent.Tests
             Directory.SetCurrentDirectory(strWork);
         }
 
+        /// <summary>
+        /// Damages the image: the directory entry of the file (its 8.3 name, e.g. "BIG     TXT")
+        /// claims more bytes than its clusters hold, so reading it stops short of its length.
+        /// </summary>
+        public static void Damage(string p_strShortName, int p_intClaimedSize)
+        {
+            byte[] bytImage = System.IO.File.ReadAllBytes(ImagePath);
+            byte[] bytName = System.Text.Encoding.ASCII.GetBytes(p_strShortName);
+            for (int i = 0; i + 32 <= bytImage.Length; i += 32)
+            {
+                int j = 0;
+                while (j < bytName.Length && bytImage[i + j] == bytName[j])
+                {
+                    j++;
+                }
+                if (j == bytName.Length)
+                {
+                    BitConverter.GetBytes(p_intClaimedSize).CopyTo(bytImage, i + 28);
+                }
+            }
+            System.IO.File.WriteAllBytes(ImagePath, bytImage);
+        }
+
         public static Tuple<string, byte[]> File(string p_strPath, byte[] p_bytData)
         {
             return Tuple.Create(p_strPath, p_bytData);

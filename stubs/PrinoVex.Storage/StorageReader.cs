@@ -385,7 +385,8 @@ namespace PrinoVex.Storage
                         }
                         if (intRead < bytBuffer.Length)
                         {
-                            Array.Resize(ref bytBuffer, intRead);
+                            // The file's clusters end before its length: a damaged file.
+                            throw new IOException("The file cannot be read past byte " + (p_lngOffset + intRead) + ".");
                         }
                         p_bytData = bytBuffer;
                         return intRead;
