@@ -24,6 +24,7 @@ namespace TORTEZA.FileSystemUIComponent
         #region Variables
         Helper m_objHelper;
         CheckBox m_objChkBox;
+        ContextMenuStrip m_objContextMenuStrip;
         public string _DGVContextMenuStripPreview = string.Empty;
         public string _DGVContextMenuStripScan = string.Empty;
         public string _DGVContextMenuStripSave = string.Empty;
@@ -1162,9 +1163,13 @@ namespace TORTEZA.FileSystemUIComponent
                 if (e.MouseEventArgs.Button == MouseButtons.Right)
                 {
                     {
-                        // A new menu is built on every right click. Each item is added only when
-                        // its setting is on.
-                        ContextMenuStrip objContextMenuStrip = new ContextMenuStrip();
+                        // A new menu is built on every right click, and the one before it is
+                        // released. Each item is added only when its setting is on.
+                        if (m_objContextMenuStrip != null)
+                        {
+                            m_objContextMenuStrip.Dispose();
+                        }
+                        ContextMenuStrip objContextMenuStrip = m_objContextMenuStrip = new ContextMenuStrip();
                         if (Common.AppSettings.IsPreviewEnabled)
                         {
                             ToolStripMenuItem f_ToolStrpMnuItmPreview = new ToolStripMenuItem(_DGVContextMenuStripPreview);

@@ -131,6 +131,10 @@ namespace TORTEZA.FileSystemUIComponent
         /// Folder node numbers read from a stored scan; AddNode bolds the folders listed here.
         /// </summary>
         public List<Int64> m_lstToMakeFolderBold = new List<Int64>();
+        /// <summary>The font of the folders drawn bold, shared by all their nodes.</summary>
+        private readonly System.Drawing.Font m_objBoldFolderFont = new System.Drawing.Font(new System.Drawing.FontFamily("Segoe UI"), 11, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Pixel);
+        /// <summary>The last right-click menu of the folder trees, released when the next one is built.</summary>
+        private ContextMenuStrip m_objTreeContextMenu;
         public string m_ObjStrDestPath;
         /// <summary>
         /// Relative to the application base directory; replaced with the partition's report name
@@ -593,6 +597,7 @@ namespace TORTEZA.FileSystemUIComponent
                 if (m_partView != null)
                 {
                     this.panel_Body.Controls.Remove(m_partView);
+                    m_partView.Dispose();
                 }
                 this.f_objPartBusyCntrl = new PartitionViewBusyControl();
                 toolStripBtn_Extract.Visible = false;
@@ -637,6 +642,7 @@ namespace TORTEZA.FileSystemUIComponent
             // Swaps the busy control for the partition list. Forward is enabled so the last folder
             // view can be reopened.
             this.panel_Body.Controls.Remove(this.f_objPartBusyCntrl );
+            this.f_objPartBusyCntrl.Dispose();
             m_partView.Dock = DockStyle.Fill;
             this.panel_Body.Controls.Add(m_partView);           
             toolStripBtnForward.Enabled = true;          
@@ -711,6 +717,7 @@ namespace TORTEZA.FileSystemUIComponent
                 sysLabelScanning.Visible = true;
                 sysLabelScanning.Text = "Reading : 0%";
                 m_lstOfFolders.Clear();
+                m_lstToMakeFolderBold.Clear();
                 m_objExploreUsrCntrl.ClearDataView();
                 exNavigationBar.SelectedPanel = exNavigationPanelExplore;
                 string strFilepath = null;
@@ -789,6 +796,7 @@ namespace TORTEZA.FileSystemUIComponent
                 sysLabelScanning.Visible = true;
                 sysLabelScanning.Text = "Reading : 0%";
                 m_lstOfFolders.Clear();
+                m_lstToMakeFolderBold.Clear();
                 m_objExploreUsrCntrl.ClearDataView();
                 string strFilepath = null;
                 // Same check as the formatted path but with the QuickScan file name.
@@ -1539,7 +1547,7 @@ namespace TORTEZA.FileSystemUIComponent
                 // AddFileInfo gives folders that receive a file during a live scan.
                 if (m_lstToMakeFolderBold.Contains(p_objFolder.FolderID.FolderNodeNumber))
                 {
-                    System.Drawing.Font _boldfont = new System.Drawing.Font(new System.Drawing.FontFamily("Segoe UI"), 11, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Pixel);
+                    System.Drawing.Font _boldfont = m_objBoldFolderFont;
                     f_objNodeToAdd.NodeFont = _boldfont;
                 }
                 if (p_objFolder.Deleted)
@@ -1843,8 +1851,8 @@ namespace TORTEZA.FileSystemUIComponent
                     try
                     {
                         // Write access is probed by creating and deleting Sys01.tmp in the chosen
-                        // folder. Only failures whose message contains "Access to the path" stop
-                        // the export; other errors are logged and the export goes ahead.
+                        // folder. Only access-denied failures stop the export; other errors are
+                        // logged and the export goes ahead.
                         using (System.IO.File.Create(strDestPath + "\\" + "Sys01.tmp"))
                         {
 
@@ -1853,7 +1861,7 @@ namespace TORTEZA.FileSystemUIComponent
                     }
                     catch (Exception ex)
                     {
-                        if (ex.Message.Contains("Access to the path"))
+                        if (ex is UnauthorizedAccessException)
                         {
                             SysUtil.ShowAlert(Common.AppSettings.Product, "Permission Denied. Please ensure that you have access permissions to the destination path.");
                             return;
@@ -2076,7 +2084,7 @@ namespace TORTEZA.FileSystemUIComponent
                     }
                     catch (Exception ex)
                     {
-                        if (ex.Message.Contains("Access to the path"))
+                        if (ex is UnauthorizedAccessException)
                         {
                             SysUtil.ShowAlert(Common.AppSettings.Product, "Permission Denied. Please ensure that you have access permissions to the destination path.");
                             return;
@@ -2150,7 +2158,7 @@ namespace TORTEZA.FileSystemUIComponent
                     }
                     catch (Exception ex)
                     {
-                        if (ex.Message.Contains("Access to the path"))
+                        if (ex is UnauthorizedAccessException)
                         {
                             SysUtil.ShowAlert(Common.AppSettings.Product, "Permission Denied. Please ensure that you have access permissions to the destination path.");
                             return;
@@ -2519,11 +2527,11 @@ namespace TORTEZA.FileSystemUIComponent
                 {
                     TreeNode[] _root = this.m_objRootNodeExplorer.Nodes.Find(p_objFile.FileID.ParentFolderID.FolderNodeNumber.ToString(), true);
 
-                    System.Drawing.Font _boldfont1 = new System.Drawing.Font(new System.Drawing.FontFamily("Segoe UI"), 11, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Pixel);
+                    System.Drawing.Font _boldfont1 = m_objBoldFolderFont;
                     _root[0].NodeFont = _boldfont1;
 
                     TreeNode[] _searchRoot = this.m_objRootNodeSearch.Nodes.Find(p_objFile.FileID.ParentFolderID.FolderNodeNumber.ToString(), true);
-                    System.Drawing.Font _boldfont = new System.Drawing.Font(new System.Drawing.FontFamily("Segoe UI"), 11, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Pixel);
+                    System.Drawing.Font _boldfont = m_objBoldFolderFont;
                     _searchRoot[0].NodeFont = _boldfont;
                     m_lstOfFolders.Add(p_objFile.FileID.ParentFolderID.FolderNodeNumber);
 
@@ -3358,7 +3366,11 @@ namespace TORTEZA.FileSystemUIComponent
                 // them again instead of reading the selected node.
                 m_intXAxis = e.X;
                 m_intYAxis = e.Y;
-                ContextMenuStrip cms = new ContextMenuStrip();
+                if (m_objTreeContextMenu != null)
+                {
+                    m_objTreeContextMenu.Dispose();
+                }
+                ContextMenuStrip cms = m_objTreeContextMenu = new ContextMenuStrip();
                 ToolStripMenuItem tcms = new ToolStripMenuItem(this._ContextMenuStripExpand);
                 tcms.Image = TORTEZA.FileSystemUIComponent.Properties.Resources.explore;
                 tcms.Click += new EventHandler(f_ToolStrpMnuItmExpand_Click);
@@ -3715,7 +3727,11 @@ namespace TORTEZA.FileSystemUIComponent
                 this.sysTreeViewSearch.SelectedNode = t;
                 m_intXAxis = e.X;
                 m_intYAxis = e.Y;
-                ContextMenuStrip cms = new ContextMenuStrip();
+                if (m_objTreeContextMenu != null)
+                {
+                    m_objTreeContextMenu.Dispose();
+                }
+                ContextMenuStrip cms = m_objTreeContextMenu = new ContextMenuStrip();
                 ToolStripMenuItem tcms = new ToolStripMenuItem(this._ContextMenuStripExpand);
                 tcms.Image = TORTEZA.FileSystemUIComponent.Properties.Resources.explore;
                 tcms.Click += new EventHandler(f_ToolStrpMnuItmExpand_Click);
@@ -3823,10 +3839,13 @@ namespace TORTEZA.FileSystemUIComponent
                         }
                         break;
                     case "Back":
-                        toolStripBtnBack_Click(this.toolStripBtnBack, new EventArgs());
+                        // Back and Forward act only while their buttons are enabled.
+                        if (this.toolStripBtnBack.Enabled)
+                            toolStripBtnBack_Click(this.toolStripBtnBack, new EventArgs());
                         break;
                     case "Forward":
-                        toolStripButton1_Click(this.toolStripBtnForward, new EventArgs());
+                        if (this.toolStripBtnForward.Enabled)
+                            toolStripButton1_Click(this.toolStripBtnForward, new EventArgs());
                         break;
                     case "Close":
                         // Goes through the Close handler, which does nothing unless Close is

@@ -218,11 +218,13 @@ namespace TORTEZA.FileSystemUIComponent.View
 					}
 				}
 				driveLstView.View = System.Windows.Forms.View.LargeIcon;
-				// Selects the first hard-disk item and shows its details. With no item in that
-				// group the index throws; the catch logs it, and the refresh and button rebuild
-				// below do not run.
-				driveLstView.Groups[0].Items[0].Selected = true;
-				addItemsToDriveListView(driveLstView.Groups[0].Items[0].Text);
+				// Selects the first hard-disk item and shows its details, when there is one; the
+				// refresh and button rebuild below run either way.
+				if (driveLstView.Groups[0].Items.Count > 0)
+				{
+					driveLstView.Groups[0].Items[0].Selected = true;
+					addItemsToDriveListView(driveLstView.Groups[0].Items[0].Text);
+				}
 				driveLstView.Refresh();
 				// Rebuilds both button sets from the final item positions, one pair for every item
 				// in the list, replacing the buttons added per item above.
@@ -561,13 +563,18 @@ namespace TORTEZA.FileSystemUIComponent.View
 		{
 			try
 			{
+				// Each button's bold font is released with it.
 				for (int i = 0; i < m_listButton.Count; i++)
 				{
+					Font objFont = m_listButton[i].Font;
 					m_listButton[i].Dispose();
+					objFont.Dispose();
 				}
 				for (int i = 0; i < m_FormateddScanButtonList.Count; i++)
 				{
+					Font objFont = m_FormateddScanButtonList[i].Font;
 					m_FormateddScanButtonList[i].Dispose();
+					objFont.Dispose();
 				}
 			}
 			catch (Exception ex)
@@ -643,7 +650,11 @@ namespace TORTEZA.FileSystemUIComponent.View
 				if (e.Button == System.Windows.Forms.MouseButtons.Right)
 				{
 					// A new menu is built on each right-click, holding the single Scan entry that
-					// scans m_Item.
+					// scans m_Item; the one before it is released.
+					if (driveLstView.ContextMenuStrip != null)
+					{
+						driveLstView.ContextMenuStrip.Dispose();
+					}
 					ContextMenuStrip objContextMenu = new ContextMenuStrip();
 					ToolStripMenuItem f_ObjToolStrip = new ToolStripMenuItem("Scan");
 					f_ObjToolStrip.Image = TORTEZA.FileSystemUIComponent.Properties.Resources.scan;
