@@ -93,8 +93,11 @@ namespace TORTEZA.FileSystemUIComponent.Tests
             {
                 App.Scan(objForm, false);
                 SysDataGridView2 objGrid = App.OpenFolder(objForm, "Mail");
-                App.ClickRow(objGrid, 0, 60, MouseButtons.Left);
-                Ui.Call(objForm.m_objExploreUsrCntrl, "f_ToolStrpMnuItmScan_Click", objForm, EventArgs.Empty);
+                App.ClickRow(objGrid, 0, 60, MouseButtons.Right);
+                ContextMenuStrip objMenu = Ui.Field<ContextMenuStrip>(objForm.m_objExploreUsrCntrl, "m_objContextMenuStrip");
+                Assert.Equal(new[] { "Scan", "Save" }, objMenu.Items.Cast<ToolStripItem>().Select(i => i.Text).ToArray());
+                objMenu.Items[0].PerformClick();
+                objMenu.Close();
                 string strLine = StandInLines(1).Single();
                 Assert.StartsWith("OutlookViewer.exe", strLine);
                 Assert.Contains("\\Mail\\box.pst box.pst 4 ", strLine);
