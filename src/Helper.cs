@@ -350,7 +350,7 @@ namespace TORTEZA.FileSystemUIComponent
 
         internal void AddRow(ref DataTable filesTable, SysFile p_objFile, bool p_bSelNodeStatus, string p_strReaderID)
         {
-            long num = 0L;
+            long lngSizeInKB = 0L;
             try
             {
                 DataRow dataRow = filesTable.NewRow();
@@ -360,14 +360,14 @@ namespace TORTEZA.FileSystemUIComponent
                 dataRow["Created Date"] = p_objFile.Created;
                 dataRow["Modified Date"] = p_objFile.Modified;
                 dataRow["Last Accessed Date"] = p_objFile.LastAccess;
-                num = p_objFile.ActualSize / 1024;
-                if (num == 0L)
+                lngSizeInKB = p_objFile.ActualSize / 1024;
+                if (lngSizeInKB == 0L)
                 {
                     dataRow["Size (KB)"] = 1L;
                 }
                 else
                 {
-                    dataRow["Size (KB)"] = num;
+                    dataRow["Size (KB)"] = lngSizeInKB;
                 }
                 dataRow["IsDeleted"] = p_objFile.Deleted;
                 dataRow["FileNodeNumber"] = p_objFile.FileID.FileNodeNumber;
@@ -386,19 +386,19 @@ namespace TORTEZA.FileSystemUIComponent
 
         internal void SetIcon(ref DataRow p_Row, string p_strFileName)
         {
-            string p_Extension = null;
+            string strExtension = null;
             try
             {
                 if (!string.IsNullOrEmpty(p_strFileName) && p_strFileName.Contains("."))
                 {
-                    p_Extension = p_strFileName.Substring(p_strFileName.LastIndexOf("."));
+                    strExtension = p_strFileName.Substring(p_strFileName.LastIndexOf("."));
                 }
-                if (!string.IsNullOrEmpty(p_Extension))
+                if (!string.IsNullOrEmpty(strExtension))
                 {
-                    p_Extension = p_Extension.ToLower();
+                    strExtension = strExtension.ToLower();
                 }
-                IconReader.GetFileIcon(p_Extension, IconReader.IconSize.Small, linkOverlay: false).Dispose();
-                switch (p_Extension)
+                IconReader.GetFileIcon(strExtension, IconReader.IconSize.Small, linkOverlay: false).Dispose();
+                switch (strExtension)
                 {
                     case ".accdb":
                     case ".mdb":
@@ -478,18 +478,18 @@ namespace TORTEZA.FileSystemUIComponent
 
         internal void SetIcon(ref GridRow p_Row, string p_strFileName)
         {
-            string p_Extension = null;
+            string strExtension = null;
             try
             {
                 if (!string.IsNullOrEmpty(p_strFileName) && p_strFileName.Contains("."))
                 {
-                    p_Extension = p_strFileName.Substring(p_strFileName.LastIndexOf("."));
+                    strExtension = p_strFileName.Substring(p_strFileName.LastIndexOf("."));
                 }
-                if (!string.IsNullOrEmpty(p_Extension))
+                if (!string.IsNullOrEmpty(strExtension))
                 {
-                    p_Extension = p_Extension.ToLower();
+                    strExtension = strExtension.ToLower();
                 }
-                Icon fileIcon = IconReader.GetFileIcon(p_Extension, IconReader.IconSize.Large, linkOverlay: false);
+                Icon fileIcon = IconReader.GetFileIcon(strExtension, IconReader.IconSize.Large, linkOverlay: false);
                 p_Row.Cells["Type"].Value = fileIcon.ToBitmap();
                 fileIcon.Dispose();
             }
@@ -502,7 +502,7 @@ namespace TORTEZA.FileSystemUIComponent
 
         internal void AddRow(ref DataTable filesTable, SysFile p_objFile, bool p_bSelNodeStatus)
         {
-            long num = 0L;
+            long lngSizeInKB = 0L;
             try
             {
                 DataRow dataRow = filesTable.NewRow();
@@ -515,14 +515,14 @@ namespace TORTEZA.FileSystemUIComponent
                 dataRow["Created Date"] = p_objFile.Created;
                 dataRow["Modified Date"] = p_objFile.Modified;
                 dataRow["Last Accessed Date"] = p_objFile.LastAccess;
-                num = p_objFile.ActualSize / 1024;
-                if (num == 0L)
+                lngSizeInKB = p_objFile.ActualSize / 1024;
+                if (lngSizeInKB == 0L)
                 {
                     dataRow["Size (KB)"] = 1L;
                 }
                 else
                 {
-                    dataRow["Size (KB)"] = num;
+                    dataRow["Size (KB)"] = lngSizeInKB;
                 }
                 dataRow["IsDeleted"] = p_objFile.Deleted;
                 dataRow["FileNodeNumber"] = p_objFile.FileID.FileNodeNumber;
@@ -636,21 +636,20 @@ namespace TORTEZA.FileSystemUIComponent
                 for (int i = 0; i < dataGridView.RowCount; i++)
                 {
                     GridRow gridRow = (GridRow)dataGridView.PrimaryGrid.GetRowFromIndex(i);
-                    long p_FileNodeNumber = (long)gridRow["FileNodeNumber"].Value;
-                    string p_strReaderID = (string)gridRow["ReaderID"].Value;
-                    long p_ParentFolderNodeNumber = (long)gridRow["ParentFolderNodeNumber"].Value;
-                    long p_PartitionID = (long)gridRow["PartitionID"].Value;
+                    long lngFileNodeNumber = (long)gridRow["FileNodeNumber"].Value;
+                    string strReaderID = (string)gridRow["ReaderID"].Value;
+                    long lngParentFolderNodeNumber = (long)gridRow["ParentFolderNodeNumber"].Value;
+                    long lngPartitionID = (long)gridRow["PartitionID"].Value;
                     if (gridRow.Checked)
                     {
-                        FileID p_objFile = new FileID();
-                        new FolderID();
-                        p_objFile.FileNodeNumber = p_FileNodeNumber;
-                        p_objFile.ParentFolderID = new FolderID();
-                        p_objFile.ParentFolderID.PartitionID = new PartitionId();
-                        p_objFile.ParentFolderID.PartitionID.PartitionIdOrOffset = p_PartitionID;
-                        p_objFile.ParentFolderID.FolderNodeNumber = p_ParentFolderNodeNumber;
-                        p_objFile.ParentFolderID.PartitionID.ReaderId = p_strReaderID;
-                        arrayList.Add(p_objFile);
+                        FileID objFileID = new FileID();
+                        objFileID.FileNodeNumber = lngFileNodeNumber;
+                        objFileID.ParentFolderID = new FolderID();
+                        objFileID.ParentFolderID.PartitionID = new PartitionId();
+                        objFileID.ParentFolderID.PartitionID.PartitionIdOrOffset = lngPartitionID;
+                        objFileID.ParentFolderID.FolderNodeNumber = lngParentFolderNodeNumber;
+                        objFileID.ParentFolderID.PartitionID.ReaderId = strReaderID;
+                        arrayList.Add(objFileID);
                     }
                 }
             }
@@ -669,22 +668,21 @@ namespace TORTEZA.FileSystemUIComponent
                 foreach (string key in p_DicSelectedRows.Keys)
                 {
                     GridRow gridRow = p_DicSelectedRows[key];
-                    long p_FileNodeNumber = (long)gridRow["FileNodeNumber"].Value;
-                    string p_strReaderID = (string)gridRow["ReaderID"].Value;
-                    long p_ParentFolderNodeNumber = (long)gridRow["ParentFolderNodeNumber"].Value;
-                    long p_PartitionID = (long)gridRow["PartitionID"].Value;
-                    string item = (string)gridRow["CompleteId"].Value;
-                    FileID p_objFile = new FileID();
-                    new FolderID();
-                    p_objFile.FileNodeNumber = p_FileNodeNumber;
-                    p_objFile.ParentFolderID = new FolderID();
-                    p_objFile.ParentFolderID.PartitionID = new PartitionId();
-                    p_objFile.ParentFolderID.PartitionID.PartitionIdOrOffset = p_PartitionID;
-                    p_objFile.ParentFolderID.FolderNodeNumber = p_ParentFolderNodeNumber;
-                    p_objFile.ParentFolderID.PartitionID.ReaderId = p_strReaderID;
-                    if (!p_lstDeselectedItem.Contains(item))
+                    long lngFileNodeNumber = (long)gridRow["FileNodeNumber"].Value;
+                    string strReaderID = (string)gridRow["ReaderID"].Value;
+                    long lngParentFolderNodeNumber = (long)gridRow["ParentFolderNodeNumber"].Value;
+                    long lngPartitionID = (long)gridRow["PartitionID"].Value;
+                    string strCompleteId = (string)gridRow["CompleteId"].Value;
+                    FileID objFileID = new FileID();
+                    objFileID.FileNodeNumber = lngFileNodeNumber;
+                    objFileID.ParentFolderID = new FolderID();
+                    objFileID.ParentFolderID.PartitionID = new PartitionId();
+                    objFileID.ParentFolderID.PartitionID.PartitionIdOrOffset = lngPartitionID;
+                    objFileID.ParentFolderID.FolderNodeNumber = lngParentFolderNodeNumber;
+                    objFileID.ParentFolderID.PartitionID.ReaderId = strReaderID;
+                    if (!p_lstDeselectedItem.Contains(strCompleteId))
                     {
-                        arrayList.Add(p_objFile);
+                        arrayList.Add(objFileID);
                     }
                 }
             }
@@ -703,23 +701,22 @@ namespace TORTEZA.FileSystemUIComponent
                 foreach (string key in p_DicSelectedRows.Keys)
                 {
                     GridRow gridRow = p_DicSelectedRows[key];
-                    long p_FileNodeNumber = (long)gridRow["FileNodeNumber"].Value;
-                    string p_strReaderID = (string)gridRow["ReaderID"].Value;
-                    long p_ParentFolderNodeNumber = (long)gridRow["ParentFolderNodeNumber"].Value;
-                    long p_PartitionID = (long)gridRow["PartitionID"].Value;
-                    string item = (string)gridRow["CompleteId"].Value;
-                    string value = (string)gridRow.Cells[8].Value;
-                    FileID p_objFile = new FileID();
-                    new FolderID();
-                    p_objFile.FileNodeNumber = p_FileNodeNumber;
-                    p_objFile.ParentFolderID = new FolderID();
-                    p_objFile.ParentFolderID.PartitionID = new PartitionId();
-                    p_objFile.ParentFolderID.PartitionID.PartitionIdOrOffset = p_PartitionID;
-                    p_objFile.ParentFolderID.FolderNodeNumber = p_ParentFolderNodeNumber;
-                    p_objFile.ParentFolderID.PartitionID.ReaderId = p_strReaderID;
-                    if (!p_lstDeselectedItem.Contains(item))
+                    long lngFileNodeNumber = (long)gridRow["FileNodeNumber"].Value;
+                    string strReaderID = (string)gridRow["ReaderID"].Value;
+                    long lngParentFolderNodeNumber = (long)gridRow["ParentFolderNodeNumber"].Value;
+                    long lngPartitionID = (long)gridRow["PartitionID"].Value;
+                    string strCompleteId = (string)gridRow["CompleteId"].Value;
+                    string strFilePath = (string)gridRow.Cells[8].Value;
+                    FileID objFileID = new FileID();
+                    objFileID.FileNodeNumber = lngFileNodeNumber;
+                    objFileID.ParentFolderID = new FolderID();
+                    objFileID.ParentFolderID.PartitionID = new PartitionId();
+                    objFileID.ParentFolderID.PartitionID.PartitionIdOrOffset = lngPartitionID;
+                    objFileID.ParentFolderID.FolderNodeNumber = lngParentFolderNodeNumber;
+                    objFileID.ParentFolderID.PartitionID.ReaderId = strReaderID;
+                    if (!p_lstDeselectedItem.Contains(strCompleteId))
                     {
-                        list.Add(new KeyValuePair<FileID, string>(p_objFile, value));
+                        list.Add(new KeyValuePair<FileID, string>(objFileID, strFilePath));
                     }
                 }
             }
@@ -735,11 +732,10 @@ namespace TORTEZA.FileSystemUIComponent
             string result = string.Empty;
             try
             {
-                string value = ".";
-                if (p_FileName.Contains(value))
+                if (p_FileName.Contains("."))
                 {
-                    int num = p_FileName.LastIndexOf(value);
-                    result = p_FileName.Substring(num);
+                    int intDotIndex = p_FileName.LastIndexOf(".");
+                    result = p_FileName.Substring(intDotIndex);
                 }
             }
             catch (Exception p_objExc)
@@ -853,17 +849,15 @@ namespace TORTEZA.FileSystemUIComponent
 
         private void RemoveAllFiles()
         {
-            string text = null;
+            string strFolderPath = null;
             try
             {
-                text = Assembly.GetExecutingAssembly().Location;
-                text = text.Substring(0, text.LastIndexOf(Path.DirectorySeparatorChar));
-                string text2 = text;
-                char directorySeparatorChar = Path.DirectorySeparatorChar;
-                text = text2 + directorySeparatorChar + "TempFolder";
-                if (Directory.Exists(text))
+                strFolderPath = Assembly.GetExecutingAssembly().Location;
+                strFolderPath = strFolderPath.Substring(0, strFolderPath.LastIndexOf(Path.DirectorySeparatorChar));
+                strFolderPath += Path.DirectorySeparatorChar + "TempFolder";
+                if (Directory.Exists(strFolderPath))
                 {
-                    string[] files = Directory.GetFiles(text);
+                    string[] files = Directory.GetFiles(strFolderPath);
                     foreach (string path in files)
                     {
                         try
@@ -888,9 +882,8 @@ namespace TORTEZA.FileSystemUIComponent
         internal bool ExtractIfMailFile(DataGridViewRow Row, out string p_strExtractedFilePath)
         {
             bool result = false;
-            string p_ExtractedFilePath;
-            string text = (p_ExtractedFilePath = string.Empty);
-            p_strExtractedFilePath = p_ExtractedFilePath;
+            string strExtractedFilePath = string.Empty;
+            p_strExtractedFilePath = string.Empty;
             try
             {
                 if (Row != null)
@@ -920,28 +913,28 @@ namespace TORTEZA.FileSystemUIComponent
                     extractFileParams.blExtractAndPreview = true;
                     extractFileParams.blIsPartial = true;
                     RemoveAllFiles();
-                    this.eExtractFile(extractFileParams, out text);
-                    if (IsMailFile(text))
+                    this.eExtractFile(extractFileParams, out strExtractedFilePath);
+                    if (IsMailFile(strExtractedFilePath))
                     {
                         try
                         {
-                            if (File.Exists(text))
+                            if (File.Exists(strExtractedFilePath))
                             {
-                                File.Delete(text);
+                                File.Delete(strExtractedFilePath);
                             }
                         }
                         catch
                         {
                         }
                         extractFileParams.blIsPartial = false;
-                        this.eExtractFile(extractFileParams, out text);
+                        this.eExtractFile(extractFileParams, out strExtractedFilePath);
                         result = true;
                     }
                     else
                     {
                         result = false;
                     }
-                    p_strExtractedFilePath = text;
+                    p_strExtractedFilePath = strExtractedFilePath;
                 }
             }
             catch (Exception p_objExc)
@@ -954,9 +947,8 @@ namespace TORTEZA.FileSystemUIComponent
         internal bool ExtractAndCheckMailFile(DataGridViewRow Row, out string p_strExtractedFilePath, bool p_blIsPartial)
         {
             bool result = false;
-            string p_ExtractedFilePath;
-            string text = (p_ExtractedFilePath = string.Empty);
-            p_strExtractedFilePath = p_ExtractedFilePath;
+            string strExtractedFilePath = string.Empty;
+            p_strExtractedFilePath = string.Empty;
             try
             {
                 if (Row != null)
@@ -981,8 +973,8 @@ namespace TORTEZA.FileSystemUIComponent
                     }
                     extractFileParams.blExtractAndPreview = true;
                     RemoveAllFiles();
-                    this.eExtractFile(extractFileParams, out text);
-                    if (IsMailFile(text))
+                    this.eExtractFile(extractFileParams, out strExtractedFilePath);
+                    if (IsMailFile(strExtractedFilePath))
                     {
                         result = true;
                     }
@@ -990,7 +982,7 @@ namespace TORTEZA.FileSystemUIComponent
                     {
                         result = false;
                     }
-                    p_strExtractedFilePath = text;
+                    p_strExtractedFilePath = strExtractedFilePath;
                 }
             }
             catch (Exception p_objExc)
@@ -1009,12 +1001,12 @@ namespace TORTEZA.FileSystemUIComponent
                 if (Row != null && p_objFile != null)
                 {
                     FileID fileID = new FileID();
-                    string text = (string)Row.Cells["FileNodeNumber"].Value;
+                    string strFileNodeNumber = (string)Row.Cells["FileNodeNumber"].Value;
                     if (((SysDataGridView)Row.DataGridView).m_dtCacheSource.Columns.Contains("ReaderID"))
                     {
                         _ = ((SysDataGridView)Row.DataGridView).m_dtCacheSource.Rows[Row.Index]["ReaderID"];
                     }
-                    fileID.FileNodeNumber = Convert.ToInt64(text);
+                    fileID.FileNodeNumber = Convert.ToInt64(strFileNodeNumber);
                     item = new CustomProperty("File Name", p_objFile.Name, isReadOnly: true, visible: true, string.Empty, "File Name");
                     customPropertyGridClass.Add(item);
                     item = new CustomProperty("Created Date", p_objFile.Created.ToString(), isReadOnly: true, visible: true, string.Empty, "Created Date");
@@ -1057,7 +1049,7 @@ namespace TORTEZA.FileSystemUIComponent
                         strReaderId = m_dtCacheSource.Rows[Row.Index]["ReaderID"].ToString();
                     }
                     FileID fileID = new FileID();
-                    string p_ExtractedFilePath = string.Empty;
+                    string strExtractedFilePath = string.Empty;
                     Common.ExtractFileParams extractFileParams = null;
                     fileID.FileNodeNumber = Convert.ToInt64(strFileNodeNumber);
                     extractFileParams = new Common.ExtractFileParams();
@@ -1071,16 +1063,16 @@ namespace TORTEZA.FileSystemUIComponent
                     RemoveAllFiles();
                     if (IsPreviewSupported(strFileName))
                     {
-                        this.eExtractFile(extractFileParams, out p_ExtractedFilePath);
+                        this.eExtractFile(extractFileParams, out strExtractedFilePath);
                         if ((strFileName.EndsWith(".eml", StringComparison.OrdinalIgnoreCase) || strFileName.EndsWith(".emlx", StringComparison.OrdinalIgnoreCase)) && this.eExtractFile != null)
                         {
                             extractFileParams.blExtractAndPreview = true;
-                            this.eExtractFile(extractFileParams, out p_ExtractedFilePath);
+                            this.eExtractFile(extractFileParams, out strExtractedFilePath);
                             var mailManipulator = new MailManipulator();
                             var attachFilterOptions = new AttachFilterOptions();
                             attachFilterOptions.ExcludeAll = false;
                             attachFilterOptions.ExcludeSpecific = false;
-                            mailManipulator.MailHeaderPropertiesMapping(p_ExtractedFilePath, string.Empty, string.Empty, attachFilterOptions);
+                            mailManipulator.MailHeaderPropertiesMapping(strExtractedFilePath, string.Empty, string.Empty, attachFilterOptions);
                             objPreview = new Preview();
                             objPreview.ShowMail(mailManipulator.m_objMail);
                             objPreview.ShowDialog();
@@ -1113,7 +1105,7 @@ namespace TORTEZA.FileSystemUIComponent
                         strReaderId = m_dtCacheSource.Rows[Row.Index]["ReaderID"].ToString();
                     }
                     FileID fileID = new FileID();
-                    string p_ExtractedFilePath = string.Empty;
+                    string strExtractedFilePath = string.Empty;
                     Common.ExtractFileParams extractFileParams = null;
                     fileID.FileNodeNumber = Convert.ToInt64(strFileNodeNumber);
                     extractFileParams = new Common.ExtractFileParams();
@@ -1126,42 +1118,40 @@ namespace TORTEZA.FileSystemUIComponent
                     }
                     RemoveAllFiles();
                     extractFileParams.blExtractAndPreview = true;
-                    string text = null;
+                    string strSourceFilePath = null;
                     if (Common._readerIdAndFileName.ContainsKey(strReaderId))
                     {
-                        Common._readerIdAndFileName.TryGetValue(strReaderId, out text);
+                        Common._readerIdAndFileName.TryGetValue(strReaderId, out strSourceFilePath);
                     }
-                    if (string.IsNullOrEmpty(text) || !text.ToLower().Contains(".dmg"))
+                    if (string.IsNullOrEmpty(strSourceFilePath) || !strSourceFilePath.ToLower().Contains(".dmg"))
                     {
-                        this.eExtractFile(extractFileParams, out p_ExtractedFilePath);
+                        this.eExtractFile(extractFileParams, out strExtractedFilePath);
                     }
                     else
                     {
-                        p_ExtractedFilePath = Common.TempFolderPathForCommandLineDMG + "\\" + removeInvalidPathChars(Path.GetFileName(text)) + "\\OlKIdentity\\" + f_objSysFile.FilePath[0];
+                        strExtractedFilePath = Common.TempFolderPathForCommandLineDMG + "\\" + removeInvalidPathChars(Path.GetFileName(strSourceFilePath)) + "\\OlKIdentity\\" + f_objSysFile.FilePath[0];
                     }
-                    if (!string.IsNullOrEmpty(p_ExtractedFilePath))
+                    if (!string.IsNullOrEmpty(strExtractedFilePath))
                     {
-                        if (File.Exists(p_ExtractedFilePath) && new FileInfo(p_ExtractedFilePath).Length > Common.AppSettings.MaxFileSizeToPreview)
+                        if (File.Exists(strExtractedFilePath) && new FileInfo(strExtractedFilePath).Length > Common.AppSettings.MaxFileSizeToPreview)
                         {
                             SysUtil.ShowAlert(Common.AppSettings.Company + " " + Common.AppSettings.Product, Common.Message.PREVIEW_LARGESIZE_MEESAGE, Choice.OK, IconType.Warning);
                             return false;
                         }
                         objPreview = new Preview();
-                        objPreview.ShowPreview(p_ExtractedFilePath, f_objSysFile);
+                        objPreview.ShowPreview(strExtractedFilePath, f_objSysFile);
                         objPreview.ShowDialog();
                         result = true;
                     }
                     else
                     {
-                        string text2 = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().CodeBase), "Images");
-                        text2 = new Uri(text2).LocalPath;
-                        if (!Directory.Exists(text2))
+                        string strImagesFolder = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().CodeBase), "Images");
+                        strImagesFolder = new Uri(strImagesFolder).LocalPath;
+                        if (!Directory.Exists(strImagesFolder))
                         {
-                            Directory.CreateDirectory(text2);
+                            Directory.CreateDirectory(strImagesFolder);
                         }
-                        string text3 = text2;
-                        char directorySeparatorChar = Path.DirectorySeparatorChar;
-                        string strIMagePath = text3 + directorySeparatorChar + Common.NoPrevAvailImageName;
+                        string strIMagePath = strImagesFolder + Path.DirectorySeparatorChar + Common.NoPrevAvailImageName;
                         if (File.Exists(strIMagePath))
                         {
                             objPreview = new Preview();
@@ -1190,14 +1180,14 @@ namespace TORTEZA.FileSystemUIComponent
                     string strFileNodeNumber = (string)Row.Cells["FileNodeNumber"].Value;
                     string strFileName = (string)Row.Cells["Name"].Value;
                     FileID fileID = new FileID();
-                    string p_ExtractedFilePath = string.Empty;
+                    string strExtractedFilePath = string.Empty;
                     Common.ExtractFileParams extractFileParams = new Common.ExtractFileParams();
                     fileID.FileNodeNumber = Convert.ToInt64(strFileNodeNumber);
                     extractFileParams.objFileID = fileID;
                     extractFileParams.strFileName = strFileName;
                     if (IsValidFileName(strFileName) && this.eExtractFile != null)
                     {
-                        this.eExtractFile(extractFileParams, out p_ExtractedFilePath);
+                        this.eExtractFile(extractFileParams, out strExtractedFilePath);
                     }
                 }
             }
@@ -1281,11 +1271,11 @@ namespace TORTEZA.FileSystemUIComponent
             {
                 FileStream fileStream = new FileStream(p_strSourceFile, FileMode.Open, FileAccess.Read);
                 BinaryReader binaryReader = new BinaryReader(fileStream);
-                byte[] p_bytMailData = binaryReader.ReadBytes(15);
-                int p_iIndex = 0;
+                byte[] bytMailData = binaryReader.ReadBytes(15);
+                int iIndex = 0;
                 fileStream.Close();
                 binaryReader.Close();
-                result = IsMBOXMarkerFound(ref p_bytMailData, ref p_iIndex);
+                result = IsMBOXMarkerFound(ref bytMailData, ref iIndex);
             }
             catch (Exception p_objExc)
             {
@@ -1321,15 +1311,14 @@ namespace TORTEZA.FileSystemUIComponent
             try
             {
                 DriveInfo[] drives = DriveInfo.GetDrives();
-                string text = string.Empty;
-                DriveInfo[] array = drives;
-                foreach (DriveInfo driveInfo in array)
+                string strDriveName = string.Empty;
+                foreach (DriveInfo driveInfo in drives)
                 {
-                    text = string.Empty;
+                    strDriveName = string.Empty;
                     if (driveInfo.DriveType == DriveType.Fixed && !string.IsNullOrEmpty(GetMountPoint(driveInfo.Name)))
                     {
-                        text = driveInfo.Name.Replace("\\", string.Empty);
-                        arrayList.Add(text);
+                        strDriveName = driveInfo.Name.Replace("\\", string.Empty);
+                        arrayList.Add(strDriveName);
                     }
                 }
             }
@@ -1346,10 +1335,10 @@ namespace TORTEZA.FileSystemUIComponent
             try
             {
                 StringBuilder stringBuilder = new StringBuilder(250);
-                string p_strDriveName = Path.GetPathRoot(p_MountPath).Replace("\\", "");
-                if (!string.IsNullOrEmpty(p_strDriveName))
+                string strDriveName = Path.GetPathRoot(p_MountPath).Replace("\\", "");
+                if (!string.IsNullOrEmpty(strDriveName))
                 {
-                    QueryDosDevice(p_strDriveName, stringBuilder, 250);
+                    QueryDosDevice(strDriveName, stringBuilder, 250);
                 }
                 if (stringBuilder.ToString().Contains("\\??\\"))
                 {
@@ -1533,38 +1522,38 @@ namespace TORTEZA.FileSystemUIComponent
             p_DicColumnNameAndIndex = new Dictionary<string, int>();
             try
             {
-                int num = 0;
+                int intColumnIndex = 0;
                 if (!Common.AppSettings.IsViewerVHDX)
                 {
                     addColumnsToGrid(ref p_dataGrid, " ", string.Empty, ColumnType.Image, null, Visible: true);
-                    p_DicColumnNameAndIndex.Add("Selected", num++);
+                    p_DicColumnNameAndIndex.Add("Selected", intColumnIndex++);
                 }
                 addColumnsToGrid(ref p_dataGrid, "Type", string.Empty, ColumnType.Image, null, Visible: true);
-                p_DicColumnNameAndIndex.Add("Type", num++);
+                p_DicColumnNameAndIndex.Add("Type", intColumnIndex++);
                 addColumnsToGrid(ref p_dataGrid, "IsDeleted", string.Empty, ColumnType.Image, null, Visible: false);
-                p_DicColumnNameAndIndex.Add("IsDeleted", num++);
+                p_DicColumnNameAndIndex.Add("IsDeleted", intColumnIndex++);
                 addColumnsToGrid(ref p_dataGrid, "Name", "Name", ColumnType.String, null, Visible: true);
-                p_DicColumnNameAndIndex.Add("Name", num++);
+                p_DicColumnNameAndIndex.Add("Name", intColumnIndex++);
                 addColumnsToGrid(ref p_dataGrid, "Created", "Created Date", ColumnType.DateTime, null, Visible: true);
-                p_DicColumnNameAndIndex.Add("Created", num++);
+                p_DicColumnNameAndIndex.Add("Created", intColumnIndex++);
                 addColumnsToGrid(ref p_dataGrid, "Modified", "Modified Date", ColumnType.DateTime, null, Visible: true);
-                p_DicColumnNameAndIndex.Add("Modified", num++);
+                p_DicColumnNameAndIndex.Add("Modified", intColumnIndex++);
                 addColumnsToGrid(ref p_dataGrid, "LastAccess", "Last Accessed Date", ColumnType.DateTime, null, Visible: true);
-                p_DicColumnNameAndIndex.Add("LastAccess", num++);
+                p_DicColumnNameAndIndex.Add("LastAccess", intColumnIndex++);
                 addColumnsToGrid(ref p_dataGrid, "SizeOnDisk", "Size (KB)", ColumnType.Double, null, Visible: true);
-                p_DicColumnNameAndIndex.Add("SizeOnDisk", num++);
+                p_DicColumnNameAndIndex.Add("SizeOnDisk", intColumnIndex++);
                 addColumnsToGrid(ref p_dataGrid, "FolderPath", "File Path", ColumnType.String, null, Visible: true);
-                p_DicColumnNameAndIndex.Add("FolderPath", num++);
+                p_DicColumnNameAndIndex.Add("FolderPath", intColumnIndex++);
                 addColumnsToGrid(ref p_dataGrid, "FileNodeNumber", string.Empty, ColumnType.String, null, Visible: false);
-                p_DicColumnNameAndIndex.Add("FileNodeNumber", num++);
+                p_DicColumnNameAndIndex.Add("FileNodeNumber", intColumnIndex++);
                 addColumnsToGrid(ref p_dataGrid, "ReaderID", string.Empty, ColumnType.String, null, Visible: false);
-                p_DicColumnNameAndIndex.Add("ReaderID", num++);
+                p_DicColumnNameAndIndex.Add("ReaderID", intColumnIndex++);
                 addColumnsToGrid(ref p_dataGrid, "ParentFolderNodeNumber", string.Empty, ColumnType.String, null, Visible: false);
-                p_DicColumnNameAndIndex.Add("ParentFolderNodeNumber", num++);
+                p_DicColumnNameAndIndex.Add("ParentFolderNodeNumber", intColumnIndex++);
                 addColumnsToGrid(ref p_dataGrid, "PartitionID", string.Empty, ColumnType.String, null, Visible: false);
-                p_DicColumnNameAndIndex.Add("PartitionID", num++);
+                p_DicColumnNameAndIndex.Add("PartitionID", intColumnIndex++);
                 addColumnsToGrid(ref p_dataGrid, "CompleteId", string.Empty, ColumnType.String, null, Visible: false);
-                p_DicColumnNameAndIndex.Add("CompleteId", num++);
+                p_DicColumnNameAndIndex.Add("CompleteId", intColumnIndex++);
             }
             catch (Exception p_objExc)
             {
@@ -1700,22 +1689,21 @@ namespace TORTEZA.FileSystemUIComponent
             {
                 foreach (DataRow row in dt_AllRecords.Rows)
                 {
-                    long p_FileNodeNumber = (long)row["FileNodeNumber"];
-                    string p_strReaderID = (string)row["ReaderID"];
-                    long p_ParentFolderNodeNumber = (long)row["ParentFolderNodeNumber"];
-                    long p_PartitionID = (long)row["PartitionID"];
-                    string item = (string)row["CompleteId"];
-                    FileID p_objFile = new FileID();
-                    new FolderID();
-                    p_objFile.FileNodeNumber = p_FileNodeNumber;
-                    p_objFile.ParentFolderID = new FolderID();
-                    p_objFile.ParentFolderID.PartitionID = new PartitionId();
-                    p_objFile.ParentFolderID.PartitionID.PartitionIdOrOffset = p_PartitionID;
-                    p_objFile.ParentFolderID.FolderNodeNumber = p_ParentFolderNodeNumber;
-                    p_objFile.ParentFolderID.PartitionID.ReaderId = p_strReaderID;
-                    if (!p_lstDeselectedItem.Contains(item))
+                    long lngFileNodeNumber = (long)row["FileNodeNumber"];
+                    string strReaderID = (string)row["ReaderID"];
+                    long lngParentFolderNodeNumber = (long)row["ParentFolderNodeNumber"];
+                    long lngPartitionID = (long)row["PartitionID"];
+                    string strCompleteId = (string)row["CompleteId"];
+                    FileID objFileID = new FileID();
+                    objFileID.FileNodeNumber = lngFileNodeNumber;
+                    objFileID.ParentFolderID = new FolderID();
+                    objFileID.ParentFolderID.PartitionID = new PartitionId();
+                    objFileID.ParentFolderID.PartitionID.PartitionIdOrOffset = lngPartitionID;
+                    objFileID.ParentFolderID.FolderNodeNumber = lngParentFolderNodeNumber;
+                    objFileID.ParentFolderID.PartitionID.ReaderId = strReaderID;
+                    if (!p_lstDeselectedItem.Contains(strCompleteId))
                     {
-                        arrayList.Add(p_objFile);
+                        arrayList.Add(objFileID);
                     }
                 }
             }
@@ -1733,23 +1721,22 @@ namespace TORTEZA.FileSystemUIComponent
             {
                 foreach (DataRow row in dt_AllRecords.Rows)
                 {
-                    long p_FileNodeNumber = (long)row["FileNodeNumber"];
-                    string p_strReaderID = (string)row["ReaderID"];
-                    long p_ParentFolderNodeNumber = (long)row["ParentFolderNodeNumber"];
-                    long p_PartitionID = (long)row["PartitionID"];
-                    string item = (string)row["CompleteId"];
-                    string value = (string)row.ItemArray[8];
-                    FileID p_objFile = new FileID();
-                    new FolderID();
-                    p_objFile.FileNodeNumber = p_FileNodeNumber;
-                    p_objFile.ParentFolderID = new FolderID();
-                    p_objFile.ParentFolderID.PartitionID = new PartitionId();
-                    p_objFile.ParentFolderID.PartitionID.PartitionIdOrOffset = p_PartitionID;
-                    p_objFile.ParentFolderID.FolderNodeNumber = p_ParentFolderNodeNumber;
-                    p_objFile.ParentFolderID.PartitionID.ReaderId = p_strReaderID;
-                    if (!p_lstDeselectedItem.Contains(item))
+                    long lngFileNodeNumber = (long)row["FileNodeNumber"];
+                    string strReaderID = (string)row["ReaderID"];
+                    long lngParentFolderNodeNumber = (long)row["ParentFolderNodeNumber"];
+                    long lngPartitionID = (long)row["PartitionID"];
+                    string strCompleteId = (string)row["CompleteId"];
+                    string strFilePath = (string)row.ItemArray[8];
+                    FileID objFileID = new FileID();
+                    objFileID.FileNodeNumber = lngFileNodeNumber;
+                    objFileID.ParentFolderID = new FolderID();
+                    objFileID.ParentFolderID.PartitionID = new PartitionId();
+                    objFileID.ParentFolderID.PartitionID.PartitionIdOrOffset = lngPartitionID;
+                    objFileID.ParentFolderID.FolderNodeNumber = lngParentFolderNodeNumber;
+                    objFileID.ParentFolderID.PartitionID.ReaderId = strReaderID;
+                    if (!p_lstDeselectedItem.Contains(strCompleteId))
                     {
-                        list.Add(new KeyValuePair<FileID, string>(p_objFile, value));
+                        list.Add(new KeyValuePair<FileID, string>(objFileID, strFilePath));
                     }
                 }
             }

@@ -77,8 +77,6 @@ namespace TORTEZA.FileSystemUIComponent.IconHelper
                 (uint)Marshal.SizeOf(shfi),
                flags);
 
-            Icon.FromHandle(shfi.hIcon);    // Load the icon from an HICON handle
-
             // Now clone the icon, so that it can be successfully stored in an ImageList
 			Icon icon = (Icon)Icon.FromHandle(shfi.hIcon).Clone();
 
