@@ -37,7 +37,7 @@ namespace TORTEZA.FileSystemUIComponent
         #region Fields
 
         AddFileViewPresenter objAddFileViewPresenter;
-        AddFileSystemViewPresenter f_objAddFileSystemViewPresenter;
+        AddFileSystemViewPresenter m_objAddFileSystemViewPresenter;
         AddFileViewWithoutBrowseOptionPresenter objAddFileViewWithoutBrowsePresenter;
         FileSystemUIComponentPresenter objFileSystemCompPresenter;
 
@@ -265,7 +265,7 @@ namespace TORTEZA.FileSystemUIComponent
                 objStorageReaderParams.Parameters = objArrParameter;
 
                 objScanParams = new FSReaderScanParams();
-                objScanParams.ScanFilter = f_objAddFileSystemViewPresenter.objScanFilter;
+                objScanParams.ScanFilter = m_objAddFileSystemViewPresenter.objScanFilter;
 
                 TORTEZA.StorageReaderManager.StorageReaderManager objManager = new TORTEZA.StorageReaderManager.StorageReaderManager();
 
@@ -301,9 +301,9 @@ namespace TORTEZA.FileSystemUIComponent
 
                 if (!Common.AppSettings.IsViewerVHDX)
                 {
-                    if (f_objAddFileSystemViewPresenter != null)
+                    if (m_objAddFileSystemViewPresenter != null)
                     {
-                        f_objAddFileSystemViewPresenter.FileClosed(objReader.FilePath);
+                        m_objAddFileSystemViewPresenter.FileClosed(objReader.FilePath);
                     }
                 }
 
@@ -345,7 +345,7 @@ namespace TORTEZA.FileSystemUIComponent
 
                     foreach (XmlNode objXmlNode in objXMLNodeList)
                     {
-                        liReturn.Add(objXmlNode.Attributes["Text"].Value.ToString());
+                        liReturn.Add(objXmlNode.Attributes["Text"].Value);
                     }
                 }
             }
@@ -376,7 +376,7 @@ namespace TORTEZA.FileSystemUIComponent
             SysFile[] objArrFile = null;
             SysFile objFile = null;
             IStorageReader objReader = null;
-            int BUFFER_SIZE = 0;
+            int intBufferSize = 0;
 
             string strDestinationPath = p_strFolderPath;
 
@@ -411,7 +411,7 @@ namespace TORTEZA.FileSystemUIComponent
                         intBytesRead = 0;
                         // 512,000 bytes per chunk with the last one trimmed: 1,200,000 bytes are
                         // read as 512,000 + 512,000 + 176,000.
-                        BUFFER_SIZE = 512000;
+                        intBufferSize = 512000;
 
                         // The target was just checked to be absent, so Append creates it; it would
                         // otherwise extend an existing file.
@@ -427,12 +427,12 @@ namespace TORTEZA.FileSystemUIComponent
                             try
                             {
 
-                                if ((objFile.ActualSize - intBytesRead) < BUFFER_SIZE)
+                                if ((objFile.ActualSize - intBytesRead) < intBufferSize)
                                 {
-                                    BUFFER_SIZE = (int)(objFile.ActualSize - intBytesRead);
+                                    intBufferSize = (int)(objFile.ActualSize - intBytesRead);
                                 }
 
-                                intReadCount = objReader.Read(p_objFileID, out bytData, intBytesRead, BUFFER_SIZE);
+                                intReadCount = objReader.Read(p_objFileID, out bytData, intBytesRead, intBufferSize);
 
                                 // Writes the whole returned array rather than intReadCount bytes,
                                 // so the reader must hand back an array sized exactly to the bytes
@@ -523,7 +523,7 @@ namespace TORTEZA.FileSystemUIComponent
             SysFile[] objArrFile = null;
             SysFile objFile = null;
             IStorageReader objReader = null;
-            int BUFFER_SIZE = 0;
+            int intBufferSize = 0;
 
             string strDestinationPath = p_strFolderPath;
 
@@ -556,7 +556,7 @@ namespace TORTEZA.FileSystemUIComponent
                         objFile = objArrFile[0];
 
                         intBytesRead = 0;
-                        BUFFER_SIZE = 512000;
+                        intBufferSize = 512000;
 
                         fsSave = new FileStream(p_strFolderPath + Path.DirectorySeparatorChar +
                                                 p_strFileName,
@@ -568,12 +568,12 @@ namespace TORTEZA.FileSystemUIComponent
                             try
                             {
 
-                                if ((objFile.ActualSize - intBytesRead) < BUFFER_SIZE)
+                                if ((objFile.ActualSize - intBytesRead) < intBufferSize)
                                 {
-                                    BUFFER_SIZE = (int)(objFile.ActualSize - intBytesRead);
+                                    intBufferSize = (int)(objFile.ActualSize - intBytesRead);
                                 }
 
-                                intReadCount = objReader.Read(p_objFileID, out bytData, intBytesRead, BUFFER_SIZE);
+                                intReadCount = objReader.Read(p_objFileID, out bytData, intBytesRead, intBufferSize);
 
                                 fsSave.Write(bytData, 0, bytData.Length);
 
@@ -743,7 +743,7 @@ namespace TORTEZA.FileSystemUIComponent
         /// in those letters matches. Names with no matching suffix open nothing. The viewer exe is
         /// resolved in this assembly's folder.
         /// </summary>
-        internal void OpenMailFileInViewer(SysFile p_objFile, string p_objReaderID)
+        internal void OpenMailFileInViewer(SysFile p_objFile, string p_strReaderID)
         {
             string strSourceFilePath = null;
             string strPath = null;
@@ -753,12 +753,12 @@ namespace TORTEZA.FileSystemUIComponent
 
             try
             {
-                if (p_objFile != null && p_objReaderID != null)
+                if (p_objFile != null && p_strReaderID != null)
                 {
 
-                    if (m_dictReaderIDToReaderObjMap != null && m_dictReaderIDToReaderObjMap.ContainsKey(p_objReaderID))
+                    if (m_dictReaderIDToReaderObjMap != null && m_dictReaderIDToReaderObjMap.ContainsKey(p_strReaderID))
                     {
-                        objReader = m_dictReaderIDToReaderObjMap[p_objReaderID];
+                        objReader = m_dictReaderIDToReaderObjMap[p_strReaderID];
                     }
 
                     if (objReader == null)
@@ -804,7 +804,7 @@ namespace TORTEZA.FileSystemUIComponent
         /// a matching suffix still goes to the MBOX viewer when its first bytes match. An empty
         /// p_strSourcePath makes the byte check throw, which is logged, and no viewer starts.
         /// </summary>
-        internal void OpenMailFileInViewer(SysFile p_objFile, string p_objReaderID, string p_strSourcePath)
+        internal void OpenMailFileInViewer(SysFile p_objFile, string p_strReaderID, string p_strSourcePath)
         {
             string strSourceFilePath = null;
             string strPath = null;
@@ -814,12 +814,12 @@ namespace TORTEZA.FileSystemUIComponent
 
             try
             {
-                if (p_objFile != null && p_objReaderID != null)
+                if (p_objFile != null && p_strReaderID != null)
                 {
 
-                    if (m_dictReaderIDToReaderObjMap != null && m_dictReaderIDToReaderObjMap.ContainsKey(p_objReaderID))
+                    if (m_dictReaderIDToReaderObjMap != null && m_dictReaderIDToReaderObjMap.ContainsKey(p_strReaderID))
                     {
-                        objReader = m_dictReaderIDToReaderObjMap[p_objReaderID];
+                        objReader = m_dictReaderIDToReaderObjMap[p_strReaderID];
                     }
 
                     if (objReader == null)
@@ -1070,24 +1070,24 @@ namespace TORTEZA.FileSystemUIComponent
         /// </summary>
         private string DoOpenFileDialog()
         {
-            string p_strPath = string.Empty;
+            string strPath = string.Empty;
 
-            Common.DifferentReaders objObj = null;
+            Common.DifferentReaders objVhdxReader = null;
 
-            Common.m_objDicDifferentReaders.TryGetValue("VHDX", out objObj);
+            Common.m_objDicDifferentReaders.TryGetValue("VHDX", out objVhdxReader);
 
             Common._strSelectedFileType = ".vhdx";
 
             OpenFileDialog objDlg = new OpenFileDialog();
-            objDlg.Filter = objObj.ReaderName + " Files(" + objObj.Extension + ")|" + objObj.Extension;
+            objDlg.Filter = objVhdxReader.ReaderName + " Files(" + objVhdxReader.Extension + ")|" + objVhdxReader.Extension;
             if (DialogResult.OK == objDlg.ShowDialog())
             {
-                p_strPath = objDlg.FileName;
-                Common.AppSettings.ReaderName = objObj.ReaderName;
+                strPath = objDlg.FileName;
+                Common.AppSettings.ReaderName = objVhdxReader.ReaderName;
             }
 
 
-            return p_strPath;
+            return strPath;
         }
 
 
@@ -1107,25 +1107,25 @@ namespace TORTEZA.FileSystemUIComponent
             {
                 liPaths = new List<string>();
 
-                string p_strPath = null;
+                string strPath = null;
 
                 #region Fetch Paths
 
                 if (!Common.AppSettings.IsViewerVHDX)
                 {
-                    if (f_objAddFileSystemViewPresenter == null)
+                    if (m_objAddFileSystemViewPresenter == null)
                     {
-                        f_objAddFileSystemViewPresenter = AddFileSystemViewPresenter.GetPresenterInstance();
+                        m_objAddFileSystemViewPresenter = AddFileSystemViewPresenter.GetPresenterInstance();
                     }
 
-                    p_strPath = f_objAddFileSystemViewPresenter.GiveSourceFilePath();
+                    strPath = m_objAddFileSystemViewPresenter.GiveSourceFilePath();
                 }
 
-                p_strPath = DoOpenFileDialog();
+                strPath = DoOpenFileDialog();
 
-                if (!string.IsNullOrEmpty(p_strPath))
+                if (!string.IsNullOrEmpty(strPath))
                 {
-                    liPaths.Add(p_strPath);
+                    liPaths.Add(strPath);
                 }
 
                 #endregion Fetch Paths
@@ -1138,9 +1138,9 @@ namespace TORTEZA.FileSystemUIComponent
                     {
                         if (!Common.AppSettings.IsViewerVHDX)
                         {
-                            if (f_objAddFileSystemViewPresenter != null)
+                            if (m_objAddFileSystemViewPresenter != null)
                             {
-                                f_objAddFileSystemViewPresenter.addSourceFilePathIfScanningSuccess(p_strPath);
+                                m_objAddFileSystemViewPresenter.addSourceFilePathIfScanningSuccess(strPath);
                             }
                         }
                         SysFramework.Tools.SysUtil.ShowAlert(Common.AppSettings.Company + " " + Common.AppSettings.Product, Common.Message.SCAN_SUCCESS, SysFramework.Tools.Choice.OK, SysFramework.Tools.IconType.INFO);
@@ -1149,9 +1149,9 @@ namespace TORTEZA.FileSystemUIComponent
                     {
                         if (!Common.AppSettings.IsViewerVHDX)
                         {
-                            if (f_objAddFileSystemViewPresenter != null)
+                            if (m_objAddFileSystemViewPresenter != null)
                             {
-                                f_objAddFileSystemViewPresenter.removeSourceFilePathIfScanningFails(p_strPath);
+                                m_objAddFileSystemViewPresenter.removeSourceFilePathIfScanningFails(strPath);
                             }
                         }
                         SysFramework.Tools.SysUtil.ShowAlert(Common.AppSettings.Company + " " + Common.AppSettings.Product, Common.Message.SCAN_FAILED, SysFramework.Tools.Choice.OK, SysFramework.Tools.IconType.INFO);
@@ -1163,16 +1163,16 @@ namespace TORTEZA.FileSystemUIComponent
                         List<string> lstTemp = new List<string>();
                         // At this point the list holds only paths that failed to scan; the copy is
                         // what the presenter removes from its collection.
-                        foreach (var item in liPaths)
+                        foreach (var strFailedPath in liPaths)
                         {
-                            lstTemp.Add(item);
+                            lstTemp.Add(strFailedPath);
                         }
 
                         if (!Common.AppSettings.IsViewerVHDX)
                         {
-                            if (f_objAddFileSystemViewPresenter != null)
+                            if (m_objAddFileSystemViewPresenter != null)
                             {
-                                f_objAddFileSystemViewPresenter.RemoveFailedFileFrmCollection(lstTemp);
+                                m_objAddFileSystemViewPresenter.RemoveFailedFileFrmCollection(lstTemp);
                             }
                         }
 
@@ -1194,17 +1194,17 @@ namespace TORTEZA.FileSystemUIComponent
 
         private void FileAddDialogThread()
         {
-            f_objAddFileSystemViewPresenter = AddFileSystemViewPresenter.GetPresenterInstance();
-            f_objAddFileSystemViewPresenter.GiveSourceFilePath();
+            m_objAddFileSystemViewPresenter = AddFileSystemViewPresenter.GetPresenterInstance();
+            m_objAddFileSystemViewPresenter.GiveSourceFilePath();
         }
 
         /// <summary>
         /// Returns false if any path fails, and keeps going with the next one after a per-path
-        /// exception. Every path that scans successfully is removed from p_strPath, leaving only
+        /// exception. Every path that scans successfully is removed from p_lstPaths, leaving only
         /// failures. Each created reader is added to the map under ReaderID.ToString(), the key
         /// every other lookup uses.
         /// </summary>
-        internal bool ProcessPartitions(ref List<string> p_strPath)
+        internal bool ProcessPartitions(ref List<string> p_lstPaths)
         {
             StorageReaderParams objStorageReaderParams = null;
             StorageParams objStorageParams = null;
@@ -1215,15 +1215,15 @@ namespace TORTEZA.FileSystemUIComponent
             IStorageReader objReader = null;
             FSReaderScanParams objScanParams = null;
 
-            bool blnFlag = true;
-            List<string> objList = null;
+            bool blnAllScanned = true;
+            List<string> lstScannedPaths = null;
 
             try
             {
-                if (p_strPath != null)
+                if (p_lstPaths != null)
                 {
-                    objList = new List<string>();
-                    foreach (string strSubPath in p_strPath)
+                    lstScannedPaths = new List<string>();
+                    foreach (string strSubPath in p_lstPaths)
                     {
                         try
                         {
@@ -1251,9 +1251,9 @@ namespace TORTEZA.FileSystemUIComponent
                             objScanParams = new FSReaderScanParams();
                             if (!Common.AppSettings.IsViewerVHDX)
                             {
-                                if (f_objAddFileSystemViewPresenter != null)
+                                if (m_objAddFileSystemViewPresenter != null)
                                 {
-                                    objScanParams.ScanFilter = f_objAddFileSystemViewPresenter.objScanFilter;
+                                    objScanParams.ScanFilter = m_objAddFileSystemViewPresenter.objScanFilter;
                                 }
                             }
                             TORTEZA.StorageReaderManager.StorageReaderManager objManager = new TORTEZA.StorageReaderManager.StorageReaderManager();
@@ -1265,7 +1265,7 @@ namespace TORTEZA.FileSystemUIComponent
                             Common._readerIdAndFileName.Add(objReader.ReaderID, objReader.FilePath);
                             if (objReader == null)
                             {
-                                blnFlag = false;
+                                blnAllScanned = false;
                                 continue;
                             }
 
@@ -1284,18 +1284,18 @@ namespace TORTEZA.FileSystemUIComponent
 
                             if (!objReader.Scan(objScanParams))
                             {
-                                blnFlag = false;
+                                blnAllScanned = false;
                             }
                             else
                             {
-                                objList.Add(strSubPath);
+                                lstScannedPaths.Add(strSubPath);
                             }
 
                             #endregion Open Appropriate Storage Reader
                         }
                         catch (Exception exc)
                         {
-                            blnFlag = false;
+                            blnAllScanned = false;
                             Common.LogFile.Error("Inner exception while scanning " + strSubPath + " file..!!!");
                             LogError(exc);
                         }
@@ -1303,21 +1303,21 @@ namespace TORTEZA.FileSystemUIComponent
                 }
                 // Removes one occurrence per success. A path listed twice and scanned twice is
                 // removed twice, so the counts stay in step.
-                foreach (string strSubPath in objList)
+                foreach (string strSubPath in lstScannedPaths)
                 {
-                    if (p_strPath.Contains(strSubPath))
+                    if (p_lstPaths.Contains(strSubPath))
                     {
-                        p_strPath.Remove(strSubPath);
+                        p_lstPaths.Remove(strSubPath);
                     }
                 }
             }
             catch (Exception exc)
             {
-                blnFlag = false;
+                blnAllScanned = false;
                 LogError(exc);
             }
 
-            return blnFlag;
+            return blnAllScanned;
         }
 
         /// <summary>
@@ -1366,12 +1366,12 @@ namespace TORTEZA.FileSystemUIComponent
         /// </summary>
         internal bool SaveFile(string p_strPath, FileID p_objFileID)
         {
-            bool blnFlag = false;
+            bool blnSaved = false;
             FileStream fsSave = null;
             long lngBytesRead = 0;
             FileID[] objArrFileID = null;
             SysFile objFile = null;
-            long intBytesRead = 0;
+            long lngTotalBytesRead = 0;
             byte[] bytData = null;
             int intProgress = 0;
             int intOldProgress = 0;
@@ -1449,7 +1449,7 @@ namespace TORTEZA.FileSystemUIComponent
                         // read as 524,288 + 524,288 + 251,424.
                         int intMaxReadBytes = 524288; //512 KB
 
-                        while (intBytesRead < objFile.ActualSize)
+                        while (lngTotalBytesRead < objFile.ActualSize)
                         {
                             // A stop request ends the copy but still closes the file and returns
                             // true, leaving a partial file in place.
@@ -1458,20 +1458,20 @@ namespace TORTEZA.FileSystemUIComponent
                                 break;
                             }
 
-                            if ((objFile.ActualSize - intBytesRead) < intMaxReadBytes)
+                            if ((objFile.ActualSize - lngTotalBytesRead) < intMaxReadBytes)
                             {
-                                intMaxReadBytes = (int)(objFile.ActualSize - intBytesRead);
+                                intMaxReadBytes = (int)(objFile.ActualSize - lngTotalBytesRead);
                             }
 
-                            lngBytesRead = m_StorageReader.Read(objFile.FileID, out bytData, intBytesRead, intMaxReadBytes);
+                            lngBytesRead = m_StorageReader.Read(objFile.FileID, out bytData, lngTotalBytesRead, intMaxReadBytes);
                             // The whole array is written, not lngBytesRead bytes, so the reader's
                             // returned array length must equal the byte count it reports.
                             fsSave.Write(bytData, 0, bytData.Length);
-                            intBytesRead += lngBytesRead;
+                            lngTotalBytesRead += lngBytesRead;
                             // Float percentage, e.g. 524,288 of 1,300,000 gives 40. Only rising
                             // values are sent to the presenter. A zero-size file never enters the
                             // loop, so there is no division by zero.
-                            intProgress = (int)(((float)intBytesRead / (float)objFile.ActualSize) * 100f);
+                            intProgress = (int)(((float)lngTotalBytesRead / objFile.ActualSize) * 100f);
                             if (intProgress > intOldProgress)
                             {
                                 objFileSystemCompPresenter.ShowFileProgress(intProgress);
@@ -1484,7 +1484,7 @@ namespace TORTEZA.FileSystemUIComponent
                         PrinoVex.Storage.StorageReader.m_objActiveTransferFile = new SysFile();
                         fsSave.Close();
                         fsSave = null;
-                        blnFlag = true;
+                        blnSaved = true;
 
                         if (ConfigurationSettings.IsPastDateAllowedInExport)
                         {
@@ -1542,7 +1542,7 @@ namespace TORTEZA.FileSystemUIComponent
                     LogError(exc);
                 }
             }
-            return blnFlag;
+            return blnSaved;
         }
 
         /// <summary>
@@ -1552,12 +1552,12 @@ namespace TORTEZA.FileSystemUIComponent
         /// </summary>
         internal bool SaveFile(string p_strPath, SysFile p_objFile)
         {
-            bool blnFlag = false;
+            bool blnSaved = false;
             FileStream fsSave = null;
             long lngBytesRead = 0;
             FileID objFileID = null;
             SysFile objFile = null;
-            long intBytesRead = 0;
+            long lngTotalBytesRead = 0;
             byte[] bytData = null;
             int intProgress = 0;
             int intOldProgress = 0;
@@ -1569,8 +1569,6 @@ namespace TORTEZA.FileSystemUIComponent
                 objFileID = p_objFile.FileID;
                 if (!string.IsNullOrEmpty(p_strPath) && objFileID != null)
                 {
-                    FileID[] p_objFileId = { objFileID };
-
                     if ((m_dictReaderIDToReaderObjMap != null) && (objFileID != null) && (objFileID.ParentFolderID != null) && !string.IsNullOrEmpty(objFileID.ParentFolderID.ReaderID))
                     {
                         if (m_dictReaderIDToReaderObjMap.ContainsKey(objFileID.ParentFolderID.ReaderID))
@@ -1626,23 +1624,23 @@ namespace TORTEZA.FileSystemUIComponent
                         fsSave = new FileStream(p_strPath, FileMode.Append, FileAccess.Write);
                         int intMaxReadBytes = 524288; //512 KB
 
-                        while (intBytesRead < objFile.ActualSize)
+                        while (lngTotalBytesRead < objFile.ActualSize)
                         {
                             if (blStopExport)
                             {
                                 break;
                             }
 
-                            if ((objFile.ActualSize - intBytesRead) < intMaxReadBytes)
+                            if ((objFile.ActualSize - lngTotalBytesRead) < intMaxReadBytes)
                             {
-                                intMaxReadBytes = (int)(objFile.ActualSize - intBytesRead);
+                                intMaxReadBytes = (int)(objFile.ActualSize - lngTotalBytesRead);
                             }
 
-                            lngBytesRead = (m_StorageReader as PrinoVex.Storage.StorageReader).Read(objFile.FileID, out bytData, intBytesRead, intMaxReadBytes, objFile.FolderPath);
+                            lngBytesRead = (m_StorageReader as PrinoVex.Storage.StorageReader).Read(objFile.FileID, out bytData, lngTotalBytesRead, intMaxReadBytes, objFile.FolderPath);
 
                             fsSave.Write(bytData, 0, bytData.Length);
-                            intBytesRead += lngBytesRead;
-                            intProgress = (int)(((float)intBytesRead / (float)objFile.ActualSize) * 100f);
+                            lngTotalBytesRead += lngBytesRead;
+                            intProgress = (int)(((float)lngTotalBytesRead / objFile.ActualSize) * 100f);
                             if (intProgress > intOldProgress)
                             {
                                 objFileSystemCompPresenter.ShowFileProgress(intProgress);
@@ -1653,7 +1651,7 @@ namespace TORTEZA.FileSystemUIComponent
                         PrinoVex.Storage.StorageReader.m_objActiveTransferFile = new SysFile();
                         fsSave.Close();
                         fsSave = null;
-                        blnFlag = true;
+                        blnSaved = true;
 
                         if (ConfigurationSettings.IsPastDateAllowedInExport)
                         {
@@ -1708,7 +1706,7 @@ namespace TORTEZA.FileSystemUIComponent
                     LogError(exc);
                 }
             }
-            return blnFlag;
+            return blnSaved;
         }
 
         /// <summary>
@@ -1717,12 +1715,11 @@ namespace TORTEZA.FileSystemUIComponent
         /// </summary>
         internal bool SaveFile(string p_strPath, FileID p_objFileID, string FolderPath)
         {
-            bool blnFlag = false;
+            bool blnSaved = false;
             FileStream fsSave = null;
             long lngBytesRead = 0;
-            FileID objFileID = p_objFileID;
             SysFile objFile = null;
-            long intBytesRead = 0;
+            long lngTotalBytesRead = 0;
             byte[] bytData = null;
             int intProgress = 0;
             int intOldProgress = 0;
@@ -1731,10 +1728,8 @@ namespace TORTEZA.FileSystemUIComponent
 
             try
             {
-                if (!string.IsNullOrEmpty(p_strPath) && objFileID != null)
+                if (!string.IsNullOrEmpty(p_strPath) && p_objFileID != null)
                 {
-                    FileID[] p_objFileId = { objFileID };
-
                     if ((m_dictReaderIDToReaderObjMap != null) && (p_objFileID != null) && (p_objFileID.ParentFolderID != null) && !string.IsNullOrEmpty(p_objFileID.ParentFolderID.ReaderID))
                     {
                         if (m_dictReaderIDToReaderObjMap.ContainsKey(p_objFileID.ParentFolderID.ReaderID))
@@ -1791,22 +1786,22 @@ namespace TORTEZA.FileSystemUIComponent
                         fsSave = new FileStream(p_strPath, FileMode.Append, FileAccess.Write);
                         int intMaxReadBytes = 524288; //512 KB
 
-                        while (intBytesRead < objFile.ActualSize)
+                        while (lngTotalBytesRead < objFile.ActualSize)
                         {
                             if (blStopExport)
                             {
                                 break;
                             }
 
-                            if ((objFile.ActualSize - intBytesRead) < intMaxReadBytes)
+                            if ((objFile.ActualSize - lngTotalBytesRead) < intMaxReadBytes)
                             {
-                                intMaxReadBytes = (int)(objFile.ActualSize - intBytesRead);
+                                intMaxReadBytes = (int)(objFile.ActualSize - lngTotalBytesRead);
                             }
 
-                            lngBytesRead = (m_StorageReader as PrinoVex.Storage.StorageReader).Read(objFile.FileID, out bytData, intBytesRead, intMaxReadBytes, objFile.FolderPath);
+                            lngBytesRead = (m_StorageReader as PrinoVex.Storage.StorageReader).Read(objFile.FileID, out bytData, lngTotalBytesRead, intMaxReadBytes, objFile.FolderPath);
                             fsSave.Write(bytData, 0, bytData.Length);
-                            intBytesRead += lngBytesRead;
-                            intProgress = (int)(((float)intBytesRead / (float)objFile.ActualSize) * 100f);
+                            lngTotalBytesRead += lngBytesRead;
+                            intProgress = (int)(((float)lngTotalBytesRead / objFile.ActualSize) * 100f);
                             if (intProgress > intOldProgress)
                             {
                                 objFileSystemCompPresenter.ShowFileProgress(intProgress);
@@ -1817,7 +1812,7 @@ namespace TORTEZA.FileSystemUIComponent
                         PrinoVex.Storage.StorageReader.m_objActiveTransferFile = new SysFile();
                         fsSave.Close();
                         fsSave = null;
-                        blnFlag = true;
+                        blnSaved = true;
 
                         if (ConfigurationSettings.IsPastDateAllowedInExport)
                         {
@@ -1872,7 +1867,7 @@ namespace TORTEZA.FileSystemUIComponent
                     LogError(exc);
                 }
             }
-            return blnFlag;
+            return blnSaved;
         }
 
         /// <summary>
@@ -1903,7 +1898,7 @@ namespace TORTEZA.FileSystemUIComponent
         private string CreateDir(string p_strDestPath, string p_strFilePath)
         {
             string strDIr = p_strDestPath;
-            string[] arr = null;
+            string[] arrFolderNames = null;
             if (string.IsNullOrEmpty(p_strFilePath) && string.IsNullOrEmpty(p_strDestPath))
             {
                 return strDIr;
@@ -1918,17 +1913,17 @@ namespace TORTEZA.FileSystemUIComponent
                     Directory.CreateDirectory(strDIr);
                 }
 
-                arr = p_strFilePath.Split(Path.DirectorySeparatorChar);
+                arrFolderNames = p_strFilePath.Split(Path.DirectorySeparatorChar);
 
-                if (arr != null && arr.Length != 0)
+                if (arrFolderNames != null && arrFolderNames.Length != 0)
                 {
-                    foreach (string item in arr)
+                    foreach (string strFolderName in arrFolderNames)
                     {
-                        if (!item.Equals(""))
+                        if (!strFolderName.Equals(""))
                         {
-                            if (!string.IsNullOrEmpty(item))
+                            if (!string.IsNullOrEmpty(strFolderName))
                             {
-                                string strNewDir = RemoveInvalidCharsFromFileName(item);
+                                string strNewDir = RemoveInvalidCharsFromFileName(strFolderName);
                                 // Dropping names made only of dots and spaces keeps "." and ".."
                                 // from pointing outside the destination, and avoids names Windows
                                 // would trim away.
@@ -1962,8 +1957,6 @@ namespace TORTEZA.FileSystemUIComponent
                             m_boolIsLongPathCSVGenerated = CreateLongPathCSVReports(p_strDestPath);
                         }
 
-                        int k = 1;
-
                         strDIr = p_strDestPath + Path.DirectorySeparatorChar + "CDTPL";
 
                         if (!Directory.Exists(strDIr))
@@ -1971,10 +1964,7 @@ namespace TORTEZA.FileSystemUIComponent
                             Directory.CreateDirectory(strDIr);
                         }
 
-                        if (k != 0)
-                        {
-                            _csvWriter[1].AddRow(p_strFilePath, p_strDestPath, " The destination path violates the file path limit imposed by operating system. Your data has been saved at " + strDIr);
-                        }
+                        _csvWriter[1].AddRow(p_strFilePath, p_strDestPath, " The destination path violates the file path limit imposed by operating system. Your data has been saved at " + strDIr);
                     }
                     else
                     {
@@ -2302,12 +2292,12 @@ namespace TORTEZA.FileSystemUIComponent
 
             FileSystemReaderParams objFSReaderParams = null;
             StorageParams objStorageParams = null;
-            object[] p_objArrParameters = null;
-            StorageReaderParams o_objParameters = null;
-            FSReaderScanParams p_objScanParams = null;
-            TORTEZA.StorageReaderManager.StorageReaderManager p_objManager = null;
-            string p_strClassName = null;
-            string p_strDllPath = null;
+            object[] objArrParameter = null;
+            StorageReaderParams objStorageReaderParams = null;
+            FSReaderScanParams objScanParams = null;
+            TORTEZA.StorageReaderManager.StorageReaderManager objManager = null;
+            string strFactoryClassName = null;
+            string strDllName = null;
 
             try
             {
@@ -2315,26 +2305,26 @@ namespace TORTEZA.FileSystemUIComponent
                 objStorageParams = new StorageParams();
                 objStorageParams.FileSystemReaderParams = objFSReaderParams;
 
-                GetClassNameFromReaderXMLFile(out p_strClassName, out p_strDllPath);
+                GetClassNameFromReaderXMLFile(out strFactoryClassName, out strDllName);
 
-                p_objArrParameters = new object[1];
-                p_objArrParameters[0] = objStorageParams;
+                objArrParameter = new object[1];
+                objArrParameter[0] = objStorageParams;
 
-                o_objParameters = new StorageReaderParams();
-                o_objParameters.DllPath = p_strDllPath;
-                o_objParameters.FactoryClassName = p_strClassName;
-                o_objParameters.Parameters = p_objArrParameters;
+                objStorageReaderParams = new StorageReaderParams();
+                objStorageReaderParams.DllPath = strDllName;
+                objStorageReaderParams.FactoryClassName = strFactoryClassName;
+                objStorageReaderParams.Parameters = objArrParameter;
 
-                p_objScanParams = new FSReaderScanParams();
+                objScanParams = new FSReaderScanParams();
                 if (!Common.AppSettings.IsViewerVHDX)
                 {
-                    if (f_objAddFileSystemViewPresenter != null)
+                    if (m_objAddFileSystemViewPresenter != null)
                     {
-                        p_objScanParams.ScanFilter = f_objAddFileSystemViewPresenter.objScanFilter;
+                        objScanParams.ScanFilter = m_objAddFileSystemViewPresenter.objScanFilter;
                     }
                 }
-                p_objManager = new TORTEZA.StorageReaderManager.StorageReaderManager();
-                m_objStorageReader = p_objManager.GetStorageReader(o_objParameters);
+                objManager = new TORTEZA.StorageReaderManager.StorageReaderManager();
+                m_objStorageReader = objManager.GetStorageReader(objStorageReaderParams);
 
                 if (objFileSystemCompPresenter == null)
                 {
@@ -2360,7 +2350,7 @@ namespace TORTEZA.FileSystemUIComponent
         /// </summary>
         public bool scanPartition(PartitionInfo p_PartInfo, bool p_FormattedScan)
         {
-            bool flag = false;
+            bool blnScanned = false;
 
             try
             {
@@ -2369,28 +2359,28 @@ namespace TORTEZA.FileSystemUIComponent
 
                 objFileSystemCompPresenter.AddFileNode(p_PartInfo.PartitionLabel + " (" + p_PartInfo.PartitionLetter + ")", m_objStorageReader.ReaderID);
 
-                FSReaderScanParams p_objScanParams = new FSReaderScanParams();
+                FSReaderScanParams objScanParams = new FSReaderScanParams();
 
                 m_ObjScanFilter.ALL = true;
-                p_objScanParams.ScanFilter = m_ObjScanFilter;
+                objScanParams.ScanFilter = m_ObjScanFilter;
 
                 if (p_FormattedScan)
                 {
-                    p_objScanParams.ScanType = ScanType.Formatted;
+                    objScanParams.ScanType = ScanType.Formatted;
                 }
                 else
                 {
-                    p_objScanParams.ScanType = ScanType.Unformatted;
+                    objScanParams.ScanType = ScanType.Unformatted;
                 }
 
-                p_objScanParams.CurrentPartitionInfoToScan = p_PartInfo;
+                objScanParams.CurrentPartitionInfoToScan = p_PartInfo;
                 m_PartitionInfo = p_PartInfo;
 
-                m_objStorageReader.Scan(p_objScanParams);
+                m_objStorageReader.Scan(objScanParams);
 
                 m_StorageReader = m_objStorageReader;
 
-                flag = true;
+                blnScanned = true;
             }
             catch (Exception exc)
             {
@@ -2403,7 +2393,7 @@ namespace TORTEZA.FileSystemUIComponent
                 m_StorageReader = m_objStorageReader;
             }
 
-            return flag;
+            return blnScanned;
         }
 
         /// <summary>True when the extracted file at the path holds a mail (MBOX or EML) the viewer can show.</summary>
