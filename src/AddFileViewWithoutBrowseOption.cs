@@ -80,7 +80,7 @@ namespace TORTEZA.FileSystemUIComponent
         /// <param name="e"></param>
         private void sysButtonOK_Click(object sender, EventArgs e)
         {
-            bool blnFilterType = false;
+            bool blnIsFilterChecked = false;
             string strFilterName = null;
 
             try
@@ -93,7 +93,7 @@ namespace TORTEZA.FileSystemUIComponent
                         // Column 0 holds the tick and column 1 the name. A null or non-bool tick
                         // throws here, leaving filters from earlier rows already set and the
                         // dialog open.
-                        blnFilterType = (bool)sysDataGridViewFilters.Rows[iCounter].Cells[0].Value;
+                        blnIsFilterChecked = (bool)sysDataGridViewFilters.Rows[iCounter].Cells[0].Value;
                         strFilterName = (string)sysDataGridViewFilters.Rows[iCounter].Cells[1].Value;
 
                         // The match is exact and case-sensitive on the column 1 text; a row
@@ -101,19 +101,19 @@ namespace TORTEZA.FileSystemUIComponent
                         switch (strFilterName)
                         {
                             case "ALL":
-                                objAddFVWithoutBrowsePresenter.objScanFilter.ALL = blnFilterType;
+                                objAddFVWithoutBrowsePresenter.objScanFilter.ALL = blnIsFilterChecked;
                                 break;
                             case "EDB":
-                                objAddFVWithoutBrowsePresenter.objScanFilter.EDB = blnFilterType;
+                                objAddFVWithoutBrowsePresenter.objScanFilter.EDB = blnIsFilterChecked;
                                 break;
                             case "OST":
-                                objAddFVWithoutBrowsePresenter.objScanFilter.OST = blnFilterType;
+                                objAddFVWithoutBrowsePresenter.objScanFilter.OST = blnIsFilterChecked;
                                 break;
                             case "PST":
-                                objAddFVWithoutBrowsePresenter.objScanFilter.PST = blnFilterType;
+                                objAddFVWithoutBrowsePresenter.objScanFilter.PST = blnIsFilterChecked;
                                 break;
                             case "MBOX":
-                                objAddFVWithoutBrowsePresenter.objScanFilter.MBOX = blnFilterType;
+                                objAddFVWithoutBrowsePresenter.objScanFilter.MBOX = blnIsFilterChecked;
                                 break;
                         }
                     }

@@ -31,11 +31,11 @@ namespace TORTEZA.FileSystemUIComponent
         /// <summary>
         /// This holds the last progress text built by SetPercent. It starts as an empty string.
         /// </summary>
-        internal string m_setPercentage;
+        internal string m_strProgressText;
 
         public FileSystemUIComponentPresenter()
         {
-            m_setPercentage = string.Empty;
+            m_strProgressText = string.Empty;
             objViewModelManager = ViewModelManager.GetManagerInstance();
             objViewModelManager.ReadAppSettings();
             // This map is keyed by reader ID and holds the ticked folder objects. Both
@@ -44,7 +44,7 @@ namespace TORTEZA.FileSystemUIComponent
         }
         public FileSystemUIComponentPresenter(FileSystemUIComponent p_objUIComponent)
         {
-            m_setPercentage = string.Empty;
+            m_strProgressText = string.Empty;
             objFileSystemComponent = p_objUIComponent;
             objViewModelManager = ViewModelManager.GetManagerInstance();
             objViewModelManager.ReadAppSettings();
@@ -94,33 +94,33 @@ namespace TORTEZA.FileSystemUIComponent
             }
         }
 
-        internal string GetFileNameFromID(ComFileSystemItems.FileID p_objID, string p_objReaderID)
+        internal string GetFileNameFromID(ComFileSystemItems.FileID p_objID, string p_strReaderID)
         {
             string strFileName = null;
             // Null is returned when the ID is null, the reader ID is empty, there is no
             // view-model manager or no such file.
-            if (p_objID != null && !string.IsNullOrEmpty(p_objReaderID))
+            if (p_objID != null && !string.IsNullOrEmpty(p_strReaderID))
             {
                 if (objViewModelManager != null)
                 {
-                    strFileName = objViewModelManager.GetFileObjFromFileID(p_objID, p_objReaderID)?.Name;
+                    strFileName = objViewModelManager.GetFileObjFromFileID(p_objID, p_strReaderID)?.Name;
                 }
                 return strFileName;
             }
             return strFileName;
         }
-        internal ComFileSystemItems.SysFile GetFileFromID(ComFileSystemItems.FileID p_objID, string p_objReaderID)
+        internal ComFileSystemItems.SysFile GetFileFromID(ComFileSystemItems.FileID p_objID, string p_strReaderID)
         {
-            ComFileSystemItems.SysFile oSysFileObejct = null;
-            if (p_objID != null && !string.IsNullOrEmpty(p_objReaderID))
+            ComFileSystemItems.SysFile objSysFile = null;
+            if (p_objID != null && !string.IsNullOrEmpty(p_strReaderID))
             {
                 if (objViewModelManager != null)
                 {
-                    oSysFileObejct = objViewModelManager.GetFileObjFromFileID(p_objID, p_objReaderID);
+                    objSysFile = objViewModelManager.GetFileObjFromFileID(p_objID, p_strReaderID);
                 }
-                return oSysFileObejct;
+                return objSysFile;
             }
-            return oSysFileObejct;
+            return objSysFile;
         }
         internal void CloseFile(string p_strReaderID)
         {
@@ -128,30 +128,30 @@ namespace TORTEZA.FileSystemUIComponent
         }
         internal void SetMailDataView(ref MailFileDataView p_objMailDataView, ComFileSystemItems.FileID p_objFileID, string p_strReaderID)
         {
-            ComFileSystemItems.SysFile p_objFile = null;
+            ComFileSystemItems.SysFile objFile = null;
             if (p_objFileID != null && p_objMailDataView != null && !string.IsNullOrEmpty(p_strReaderID))
             {            
                 try
                 {
                     if (objViewModelManager != null)
                     {
-                        p_objFile = objViewModelManager.GetFileObjFromFileID(p_objFileID, p_strReaderID);
-                        if (p_objFile != null)
+                        objFile = objViewModelManager.GetFileObjFromFileID(p_objFileID, p_strReaderID);
+                        if (objFile != null)
                         {
                                                        
-                            p_objMailDataView.NameText = p_objFile.Name;
-                            p_objMailDataView.TypeText = GetFileType(p_objFile.Name);
+                            p_objMailDataView.NameText = objFile.Name;
+                            p_objMailDataView.TypeText = GetFileType(objFile.Name);
                             // Only the first path entry is shown. If FilePath is empty, this
                             // throws and the outer catch logs it, leaving Name and Type already
                             // filled in.
-                            p_objMailDataView.FilePathText = p_objFile.FilePath[0].ToString();
-                            SetDescription(p_objMailDataView, p_objFile);
+                            p_objMailDataView.FilePathText = objFile.FilePath[0].ToString();
+                            SetDescription(p_objMailDataView, objFile);
                             // If SizeOnDisk is an integer type, the KB figure is truncated. For
                             // example, 5000 shows as "5000 (4KB)".
-                            p_objMailDataView.SizeOnDiskText = p_objFile.SizeOnDisk.ToString() + " (" + (p_objFile.SizeOnDisk / 1024).ToString() + "KB)";
+                            p_objMailDataView.SizeOnDiskText = objFile.SizeOnDisk.ToString() + " (" + (objFile.SizeOnDisk / 1024).ToString() + "KB)";
                             
-							SetIconImage(ref p_objMailDataView, p_objFile);
-							p_objMailDataView.m_objFile = p_objFile;
+							SetIconImage(ref p_objMailDataView, objFile);
+							p_objMailDataView.m_objFile = objFile;
 							if (!string.IsNullOrEmpty(p_strReaderID))
 							{
 								p_objMailDataView.m_strReaderID = p_strReaderID;
@@ -175,7 +175,7 @@ namespace TORTEZA.FileSystemUIComponent
         /// </summary>
         internal void SetMailDataView(ref MailFileDataView p_objMailDataView, ComFileSystemItems.FileID p_objFileID, string p_strReaderID, bool p_blIsMBOX)
         {
-            ComFileSystemItems.SysFile p_objFile = null;
+            ComFileSystemItems.SysFile objFile = null;
             if (p_objFileID != null && p_objMailDataView != null && !string.IsNullOrEmpty(p_strReaderID))
             {
                 try
@@ -183,18 +183,18 @@ namespace TORTEZA.FileSystemUIComponent
                     if (objViewModelManager != null)
                     {
 
-                        p_objFile = objViewModelManager.GetFileObjFromFileID(p_objFileID, p_strReaderID);
-                        if (p_objFile != null)
+                        objFile = objViewModelManager.GetFileObjFromFileID(p_objFileID, p_strReaderID);
+                        if (objFile != null)
                         {
 
-                            p_objMailDataView.NameText = p_objFile.Name;
-                            p_objMailDataView.TypeText = GetFileType(p_objFile.Name, p_blIsMBOX);
-                            p_objMailDataView.FilePathText = p_objFile.FilePath[0].ToString();
-                            SetDescription(p_objMailDataView, p_objFile, p_blIsMBOX);
-                            p_objMailDataView.SizeOnDiskText = p_objFile.SizeOnDisk.ToString() + " (" + (p_objFile.SizeOnDisk / 1024).ToString() + "KB)";
+                            p_objMailDataView.NameText = objFile.Name;
+                            p_objMailDataView.TypeText = GetFileType(objFile.Name, p_blIsMBOX);
+                            p_objMailDataView.FilePathText = objFile.FilePath[0].ToString();
+                            SetDescription(p_objMailDataView, objFile, p_blIsMBOX);
+                            p_objMailDataView.SizeOnDiskText = objFile.SizeOnDisk.ToString() + " (" + (objFile.SizeOnDisk / 1024).ToString() + "KB)";
 
-							SetIconImage(ref p_objMailDataView, p_objFile);
-							p_objMailDataView.m_objFile = p_objFile;
+							SetIconImage(ref p_objMailDataView, objFile);
+							p_objMailDataView.m_objFile = objFile;
 							if (!string.IsNullOrEmpty(p_strReaderID))
 							{
 								p_objMailDataView.m_strReaderID = p_strReaderID;
@@ -276,22 +276,22 @@ namespace TORTEZA.FileSystemUIComponent
             }
         }
         
-        private void SetIconImage(ref MailFileDataView p_objMailDataView, ComFileSystemItems.SysFile f_objFile)
+        private void SetIconImage(ref MailFileDataView p_objMailDataView, ComFileSystemItems.SysFile p_objFile)
         {
-            if (f_objFile != null && !string.IsNullOrEmpty(f_objFile.Name))
+            if (p_objFile != null && !string.IsNullOrEmpty(p_objFile.Name))
             {
                 // Only edb, pst and ost have icons. Any other name leaves IconImage as it was.
-                if (f_objFile.Name.ToLower().EndsWith(".edb"))
+                if (p_objFile.Name.ToLower().EndsWith(".edb"))
                 {
                     p_objMailDataView.IconImage = TORTEZA.FileSystemUIComponent.Properties.Resources.edb;
                     return;
                 }
-                if (f_objFile.Name.ToLower().EndsWith(".pst"))
+                if (p_objFile.Name.ToLower().EndsWith(".pst"))
                 {
                     p_objMailDataView.IconImage = TORTEZA.FileSystemUIComponent.Properties.Resources.pst;
                     return;
                 }
-                if (f_objFile.Name.ToLower().EndsWith(".ost"))
+                if (p_objFile.Name.ToLower().EndsWith(".ost"))
                 {
                     p_objMailDataView.IconImage = TORTEZA.FileSystemUIComponent.Properties.Resources.ost;
                     return;
@@ -299,52 +299,52 @@ namespace TORTEZA.FileSystemUIComponent
             }
         }
 
-        internal void MailFileViewClick(ComFileSystemItems.SysFile p_objFile, string p_objReaderID)
+        internal void MailFileViewClick(ComFileSystemItems.SysFile p_objFile, string p_strReaderID)
         {
             if (objViewModelManager != null)
             {
-                objViewModelManager.OpenMailFileInViewer(p_objFile, p_objReaderID);
+                objViewModelManager.OpenMailFileInViewer(p_objFile, p_strReaderID);
             }
         }
 
-        internal void MailFileViewClick(ComFileSystemItems.SysFile p_objFile, string p_objReaderID, string p_strSourcePath)
+        internal void MailFileViewClick(ComFileSystemItems.SysFile p_objFile, string p_strReaderID, string p_strSourcePath)
         {
             if (objViewModelManager != null)
             {
-                objViewModelManager.OpenMailFileInViewer(p_objFile, p_objReaderID, p_strSourcePath);
+                objViewModelManager.OpenMailFileInViewer(p_objFile, p_strReaderID, p_strSourcePath);
             }
         }
         private string GetFileType(string p_strName)
         {
-            string m_strFileType = null;
-            string m_strExtension = null;
+            string strFileType = null;
+            string strExtension = null;
             if (string.IsNullOrEmpty(p_strName))
             {
-                return m_strFileType;
+                return strFileType;
             }
             try
             {
                 // A name without a dot makes LastIndexOf return -1, and Substring then throws. The
                 // catch logs it and null is returned. For example, "Mail.PST" gives ".pst".
-                m_strExtension = p_strName.Substring(p_strName.LastIndexOf('.'));
-                m_strExtension = m_strExtension.ToLower();
-                switch (m_strExtension)
+                strExtension = p_strName.Substring(p_strName.LastIndexOf('.'));
+                strExtension = strExtension.ToLower();
+                switch (strExtension)
                 {
                     case ".pst":
-                        m_strFileType = objResourceManager.GetString("PST_INFO", SysUtility.AppSettings.AppLanguage);
+                        strFileType = objResourceManager.GetString("PST_INFO", SysUtility.AppSettings.AppLanguage);
                         break;
                     case ".ost":
-                        m_strFileType = objResourceManager.GetString("OST_INFO", SysUtility.AppSettings.AppLanguage);
+                        strFileType = objResourceManager.GetString("OST_INFO", SysUtility.AppSettings.AppLanguage);
                         break;
                     case ".edb":
-                        m_strFileType = objResourceManager.GetString("EDB_INFO", SysUtility.AppSettings.AppLanguage);
+                        strFileType = objResourceManager.GetString("EDB_INFO", SysUtility.AppSettings.AppLanguage);
                         break;
                     case ".mbox":
-                        m_strFileType = objResourceManager.GetString("MBOX_INFO", SysUtility.AppSettings.AppLanguage);
+                        strFileType = objResourceManager.GetString("MBOX_INFO", SysUtility.AppSettings.AppLanguage);
                         break;
                     case ".eml":
                     case ".emlx":
-                        m_strFileType = objResourceManager.GetString("EML_INFO", SysUtility.AppSettings.AppLanguage);
+                        strFileType = objResourceManager.GetString("EML_INFO", SysUtility.AppSettings.AppLanguage);
                         break;
                 }
             }
@@ -352,16 +352,16 @@ namespace TORTEZA.FileSystemUIComponent
             {
                 LogError(exc);
             }
-            return m_strFileType;
+            return strFileType;
         }
 
         private string GetFileType(string p_strName, bool p_blIsMBOXFile)
         {
-            string m_strFileType = null;
-            string m_strExtension = null;
+            string strFileType = null;
+            string strExtension = null;
             if (string.IsNullOrEmpty(p_strName))
             {
-                return m_strFileType;
+                return strFileType;
             }
             try
             {
@@ -369,29 +369,29 @@ namespace TORTEZA.FileSystemUIComponent
                 // MBOX.
                 if (p_blIsMBOXFile)
                 {
-                    m_strFileType = objResourceManager.GetString("MBOX_INFO", SysUtility.AppSettings.AppLanguage);
-                    return m_strFileType;
+                    strFileType = objResourceManager.GetString("MBOX_INFO", SysUtility.AppSettings.AppLanguage);
+                    return strFileType;
                 }
                 
-                m_strExtension = p_strName.Substring(p_strName.LastIndexOf('.'));
-                m_strExtension = m_strExtension.ToLower();
-                switch (m_strExtension)
+                strExtension = p_strName.Substring(p_strName.LastIndexOf('.'));
+                strExtension = strExtension.ToLower();
+                switch (strExtension)
                 {
                     case ".pst":
-                        m_strFileType = objResourceManager.GetString("PST_INFO", SysUtility.AppSettings.AppLanguage);
+                        strFileType = objResourceManager.GetString("PST_INFO", SysUtility.AppSettings.AppLanguage);
                         break;
                     case ".ost":
-                        m_strFileType = objResourceManager.GetString("OST_INFO", SysUtility.AppSettings.AppLanguage);
+                        strFileType = objResourceManager.GetString("OST_INFO", SysUtility.AppSettings.AppLanguage);
                         break;
                     case ".edb":
-                        m_strFileType = objResourceManager.GetString("EDB_INFO", SysUtility.AppSettings.AppLanguage);
+                        strFileType = objResourceManager.GetString("EDB_INFO", SysUtility.AppSettings.AppLanguage);
                         break;
                     case ".mbox":
-                        m_strFileType = objResourceManager.GetString("MBOX_INFO", SysUtility.AppSettings.AppLanguage);
+                        strFileType = objResourceManager.GetString("MBOX_INFO", SysUtility.AppSettings.AppLanguage);
                         break;
                     case ".eml":
                     case ".emlx":
-                        m_strFileType = objResourceManager.GetString("EML_INFO", SysUtility.AppSettings.AppLanguage);
+                        strFileType = objResourceManager.GetString("EML_INFO", SysUtility.AppSettings.AppLanguage);
                         break;
                 }
             }
@@ -399,7 +399,7 @@ namespace TORTEZA.FileSystemUIComponent
             {
                 LogError(exc);
             }
-            return m_strFileType;
+            return strFileType;
         }
 
         internal void StartClick()
@@ -457,21 +457,21 @@ namespace TORTEZA.FileSystemUIComponent
 
         internal TreeNode GetRoot(TreeNode p_objNode)
         {
-            TreeNode m_objRoot = p_objNode;
+            TreeNode objRoot = p_objNode;
             if (p_objNode == null)
                 return p_objNode;
             // This walks up to the level-0 node, which is the partition root that carries the
             // reader ID.
-            while (m_objRoot.Level != 0)
-                m_objRoot = m_objRoot.Parent;
+            while (objRoot.Level != 0)
+                objRoot = objRoot.Parent;
 
-            return m_objRoot;
+            return objRoot;
         }
 
         internal void NodeChecked(TreeNode p_objCheckedNode)
         {
             TagProperies objTagProperties = null;
-            string objTag = null;
+            string strReaderID = null;
             List<object> objLstFolders = null;
 
             if (p_objCheckedNode == null)
@@ -482,13 +482,13 @@ namespace TORTEZA.FileSystemUIComponent
                 // The root node's Tag must be a TagProperies whose objTag is a string; that string
                 // is the reader ID used as the map key. Any other shape throws, the catch logs it,
                 // and the tick is not recorded.
-                objTag = (string)((TagProperies)GetRoot(p_objCheckedNode).Tag).objTag;
+                strReaderID = (string)((TagProperies)GetRoot(p_objCheckedNode).Tag).objTag;
                 objTagProperties = (TagProperies)p_objCheckedNode.Tag;
                 if (p_objCheckedNode.Checked)
                 {
                     // If the first ticked node under a reader is not a folder, no key is created
                     // for that reader.
-                    if (!ReaderIDToSelectedFoldersMap.ContainsKey(objTag.ToString()))
+                    if (!ReaderIDToSelectedFoldersMap.ContainsKey(strReaderID.ToString()))
                     {
                         objLstFolders = new List<object>();
                         // Only folders are tracked. The runtime type name is compared in lower
@@ -496,32 +496,32 @@ namespace TORTEZA.FileSystemUIComponent
                         if (objTagProperties.objTag.GetType().ToString().ToLower().Equals("torteza.filesystemitems.sysfolder"))
                         {
                             objLstFolders.Add(objTagProperties.objTag);
-                            ReaderIDToSelectedFoldersMap.Add(objTag.ToString(), objLstFolders);
+                            ReaderIDToSelectedFoldersMap.Add(strReaderID.ToString(), objLstFolders);
                         }
                     }
                     else
                     {
-                        objLstFolders = ReaderIDToSelectedFoldersMap[objTag.ToString()];
+                        objLstFolders = ReaderIDToSelectedFoldersMap[strReaderID.ToString()];
                         if (objTagProperties.objTag.GetType().ToString().ToLower().Equals("torteza.filesystemitems.sysfolder"))
                         {
                             objLstFolders.Add(objTagProperties.objTag);
-                            ReaderIDToSelectedFoldersMap[objTag.ToString()] = objLstFolders;
+                            ReaderIDToSelectedFoldersMap[strReaderID.ToString()] = objLstFolders;
                         }
                     }
                 }
                 else
                 {
-                    if (ReaderIDToSelectedFoldersMap.ContainsKey(objTag.ToString()))
+                    if (ReaderIDToSelectedFoldersMap.ContainsKey(strReaderID.ToString()))
                     {
-                        objLstFolders = ReaderIDToSelectedFoldersMap[objTag.ToString()];
+                        objLstFolders = ReaderIDToSelectedFoldersMap[strReaderID.ToString()];
                         // List.Remove drops only the first matching entry and does nothing if the
                         // item is absent. This is why unticking a file is harmless.
                         objLstFolders.Remove(objTagProperties.objTag);
-                        ReaderIDToSelectedFoldersMap[objTag.ToString()] = objLstFolders;
+                        ReaderIDToSelectedFoldersMap[strReaderID.ToString()] = objLstFolders;
                         // A reader's key is removed once its list is empty. Because of this, an
                         // empty map means nothing is ticked.
                         if (objLstFolders.Count == 0)
-                            ReaderIDToSelectedFoldersMap.Remove(objTag.ToString());
+                            ReaderIDToSelectedFoldersMap.Remove(strReaderID.ToString());
                     }
                 }
             }
@@ -564,15 +564,15 @@ namespace TORTEZA.FileSystemUIComponent
         internal void ProcessSearch(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
             //extract the arguments
-            Common.SearchParams m_objSrchParameters = (Common.SearchParams)e.Argument;
-            if (m_objSrchParameters == null)
+            Common.SearchParams objSrchParameters = (Common.SearchParams)e.Argument;
+            if (objSrchParameters == null)
                 return;
 
             try
             {
                 // disable save file option
                 objViewModelManager.m_SaveFile = false;
-                objFileSystemComponent.m_objSrchUsrCntrl.BindDataTableToGridview(m_objSrchParameters);
+                objFileSystemComponent.m_objSrchUsrCntrl.BindDataTableToGridview(objSrchParameters);
                 // The result is the count left in Common._SearchItemCount once the grid has been
                 // bound.
                 e.Result = Common._SearchItemCount;
@@ -616,7 +616,7 @@ namespace TORTEZA.FileSystemUIComponent
         }
 
        
-        internal void AddFileNode(string p_strPath,String p_objReaderID)
+        internal void AddFileNode(string p_strPath,String p_strReaderID)
         {
             if (objFileSystemComponent != null)
             {
@@ -624,11 +624,11 @@ namespace TORTEZA.FileSystemUIComponent
                 // to the tree.
                 if (objFileSystemComponent.InvokeRequired)
                 {
-                  objFileSystemComponent.Invoke(new AddFileNode_Del(objFileSystemComponent.AddFileNodeToTreeView), new object[] { p_strPath, p_objReaderID });
+                  objFileSystemComponent.Invoke(new AddFileNode_Del(objFileSystemComponent.AddFileNodeToTreeView), new object[] { p_strPath, p_strReaderID });
                 }
                 else
                 {
-                    objFileSystemComponent.AddFileNodeToTreeView(p_strPath, p_objReaderID);
+                    objFileSystemComponent.AddFileNodeToTreeView(p_strPath, p_strReaderID);
                 }
             }
         }
@@ -783,34 +783,34 @@ namespace TORTEZA.FileSystemUIComponent
         }
         internal void SetPercent(int p_intPercent)
         {
-            string p_strMessage = null;
+            string strMessage = null;
             try
             {
                 // Loading mode uses a fixed English prefix, while scanning uses the localised one.
                 // For example, 42 in loading mode gives "Loading : 42%".
                 if (objFileSystemComponent.m_ObjScanLoadingMode)
                 {
-                    p_strMessage = "Loading : ";
+                    strMessage = "Loading : ";
                 }
                 else
                 {
                     // The scanning label is read through the shared instance from
                     // GetPresenterInstance, not through this instance.
-                    p_strMessage = objFSUICompPresenter.GetResourceName("FILESYSTEMUICOMPONENT_LABEL_SCANNING");
+                    strMessage = objFSUICompPresenter.GetResourceName("FILESYSTEMUICOMPONENT_LABEL_SCANNING");
                 }
                 // This keeps the last text shown, so it can be read without touching the control
                 // from another thread.
-                m_setPercentage = p_strMessage + p_intPercent.ToString() + "%";
+                m_strProgressText = strMessage + p_intPercent.ToString() + "%";
 
                 // Calls from a worker thread are marshalled to the UI thread. Invoke blocks the
                 // caller until the label is updated.
                 if (objFileSystemComponent.InvokeRequired)
                 {
-                    objFileSystemComponent.Invoke(new UpdateValue(UpdateLabel), new object[] { p_intPercent, p_strMessage });
+                    objFileSystemComponent.Invoke(new UpdateValue(UpdateLabel), new object[] { p_intPercent, strMessage });
                 }
                 else
                 {
-                    objFileSystemComponent.LabelScanning = p_strMessage + p_intPercent.ToString() + "%";
+                    objFileSystemComponent.LabelScanning = strMessage + p_intPercent.ToString() + "%";
                 }
             }
             catch (Exception exc)
@@ -901,7 +901,7 @@ namespace TORTEZA.FileSystemUIComponent
             bool blIsExtracted = false;
             //extract the arguments
             Common.ExportParams objExportParams = (Common.ExportParams)e.Argument;
-            string p_strDestinationPath = objExportParams.strDestPath;
+            string strDestinationPath = objExportParams.strDestPath;
             List<KeyValuePair<ComFileSystemItems.FileID, string>> IDsAndPathsList = objExportParams.listFileIdsAndPath;
             List<KeyValuePair<ComFileSystemItems.FolderID, string>> FolderIdsAndPathLst = objExportParams.listFolderIdsAndPath;
 
@@ -913,7 +913,7 @@ namespace TORTEZA.FileSystemUIComponent
 
             // Nothing happens and false is returned if the destination is empty or both lists are
             // null. Either list on its own may be null.
-            if (!string.IsNullOrEmpty(p_strDestinationPath) && (IDsAndPathsList != null || FolderIdsAndPathLst != null))
+            if (!string.IsNullOrEmpty(strDestinationPath) && (IDsAndPathsList != null || FolderIdsAndPathLst != null))
             {
                 if (IDsAndPathsList != null)
                 {
@@ -942,7 +942,7 @@ namespace TORTEZA.FileSystemUIComponent
                         }
                         // The destination is normalised to end in exactly one separator. For
                         // example, "D:\Out" and "D:\Out\\" both become "D:\Out\".
-                        objViewModelManager.SaveFile(p_strDestinationPath.TrimEnd(System.IO.Path.DirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar, entry.Key, entry.Value);
+                        objViewModelManager.SaveFile(strDestinationPath.TrimEnd(System.IO.Path.DirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar, entry.Key, entry.Value);
                     }
 
                     objViewModelManager.m_SaveFile = false;
@@ -969,7 +969,7 @@ namespace TORTEZA.FileSystemUIComponent
                         }
                         // Folders are saved with the destination as given, without the
                         // trailing-separator normalisation used for files.
-                        objViewModelManager.SaveFolder(p_strDestinationPath, Folderentry.Key, Folderentry.Value);
+                        objViewModelManager.SaveFolder(strDestinationPath, Folderentry.Key, Folderentry.Value);
                     }
 
                 }
@@ -995,32 +995,32 @@ namespace TORTEZA.FileSystemUIComponent
 
         internal string ExtractFileForPreview(string PreViewFolderPath, string p_FileName, ComFileSystemItems.FileID p_objSysFileID, string p_strReaderID)
         {
-            string p_strFilePath = null;
+            string strFilePath = null;
             // Null is returned when any of the path, name or reader ID is empty, or when there is
             // no view-model manager.
             if (!string.IsNullOrEmpty(PreViewFolderPath) && !string.IsNullOrEmpty(p_FileName) && !string.IsNullOrEmpty(p_strReaderID))
             {
                 if (objViewModelManager != null)
                 {
-                    p_strFilePath = objViewModelManager.SaveFile(p_objSysFileID, PreViewFolderPath, p_FileName, p_strReaderID);
+                    strFilePath = objViewModelManager.SaveFile(p_objSysFileID, PreViewFolderPath, p_FileName, p_strReaderID);
                 }
-                return p_strFilePath;
+                return strFilePath;
             }
-            return p_strFilePath;
+            return strFilePath;
         }
 
         internal string ExtractFileForPreview(string PreViewFolderPath, string p_FileName, ComFileSystemItems.FileID p_objSysFileID, string p_strReaderID, bool p_blIsPartial)
         {
-            string p_strFilePath = null;
+            string strFilePath = null;
             if (!string.IsNullOrEmpty(PreViewFolderPath) && !string.IsNullOrEmpty(p_FileName) && !string.IsNullOrEmpty(p_strReaderID))
             {
                 if (objViewModelManager != null)
                 {
-                    p_strFilePath = objViewModelManager.SaveFile(p_objSysFileID, PreViewFolderPath, p_FileName, p_strReaderID, p_blIsPartial);
+                    strFilePath = objViewModelManager.SaveFile(p_objSysFileID, PreViewFolderPath, p_FileName, p_strReaderID, p_blIsPartial);
                 }
-                return p_strFilePath;
+                return strFilePath;
             }
-            return p_strFilePath;
+            return strFilePath;
         }
 
         /// <summary>
