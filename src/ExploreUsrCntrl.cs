@@ -415,8 +415,7 @@ namespace TORTEZA.FileSystemUIComponent
         private bool dataGridView_event_AddRowsToGridView(DataRow p_dataRow, GridVirtualRowEventArgs e)
         {
 
-            bool bReturn=AddRowObject(p_dataRow,e);
-            return bReturn;
+            return AddRowObject(p_dataRow,e);
         }
 
         private int dataGridView_event_GetRowsCountOfTable(SuperGridBindingParams p_bindingParams)
@@ -458,15 +457,15 @@ namespace TORTEZA.FileSystemUIComponent
                 // type throws here, is logged, and the page comes back null.
                 SysFolder objFolder = (SysFolder)m_params.m_obj_Source; ;
                 m_FolderID = objFolder.FolderID;
-                string p_strSortColumn=p_bindingParams.m_objFilterParams.Sort_Column.ColumnName;
+                string strSortColumn=p_bindingParams.m_objFilterParams.Sort_Column.ColumnName;
 
-                string p_strSortOrder = p_bindingParams.m_objFilterParams.Sort_Column.sortorder.ToString();
+                string strSortOrder = p_bindingParams.m_objFilterParams.Sort_Column.sortorder.ToString();
 
                 // With no sort column the manager's default order is used. Otherwise the column
                 // name and the SortOrder text are passed through.
-                if (!string.IsNullOrEmpty(p_strSortColumn))
+                if (!string.IsNullOrEmpty(strSortColumn))
                 {
-                    dt_Return = m_objHelper.m_ObjManager.getPageOfFilesForFolder(lowerPageBoundary, rowsPerPage, objFolder.FolderID, p_strSortColumn, p_strSortOrder);
+                    dt_Return = m_objHelper.m_ObjManager.getPageOfFilesForFolder(lowerPageBoundary, rowsPerPage, objFolder.FolderID, strSortColumn, strSortOrder);
                 }
                 else
                 {
@@ -531,11 +530,11 @@ namespace TORTEZA.FileSystemUIComponent
             if (_newDataGridView != null && this.Panel_Main.Controls != null && this.Panel_Main.Controls.Count > 0)
             {
                 Control objControl = null;
-                foreach (Control item in this.Panel_Main.Controls)
+                foreach (Control objPanelControl in this.Panel_Main.Controls)
                 {
-                    if (item is SysDataGridView2)
+                    if (objPanelControl is SysDataGridView2)
                     {
-                        objControl = item;
+                        objControl = objPanelControl;
                     }
                 }
                 if (objControl != null)
@@ -973,7 +972,7 @@ namespace TORTEZA.FileSystemUIComponent
             {
                 string strId = (string)e.Row.Cells["FileNodeNumber"].Value;
                 FileID objID = new FileID();
-                string strExtractedFilePath = null;
+                string strNoPreviewImagePath = null;
                 // FileNodeNumber is held as text. A non-numeric value throws here and the preview
                 // is skipped after logging.
                 objID.FileNodeNumber = Convert.ToInt64(strId);
@@ -986,13 +985,13 @@ namespace TORTEZA.FileSystemUIComponent
                 }
                 else
                 {
-                    strExtractedFilePath = System.Reflection.Assembly.GetExecutingAssembly().Location;
+                    strNoPreviewImagePath = System.Reflection.Assembly.GetExecutingAssembly().Location;
                     // Cuts the file name from the assembly path, so the image is looked up in the
                     // Images folder next to the binaries.
-                    strExtractedFilePath = strExtractedFilePath.Substring(0, strExtractedFilePath.LastIndexOf(Path.DirectorySeparatorChar));
-                    strExtractedFilePath = strExtractedFilePath + Path.DirectorySeparatorChar
+                    strNoPreviewImagePath = strNoPreviewImagePath.Substring(0, strNoPreviewImagePath.LastIndexOf(Path.DirectorySeparatorChar));
+                    strNoPreviewImagePath = strNoPreviewImagePath + Path.DirectorySeparatorChar
                         + "Images" + Path.DirectorySeparatorChar + Common.NoPrevAvailImageName;
-                    this.ShowImage(strExtractedFilePath);
+                    this.ShowImage(strNoPreviewImagePath);
                 }
                 this.Refresh();
             }
@@ -1194,10 +1193,10 @@ namespace TORTEZA.FileSystemUIComponent
                         }
                         if (Common.AppSettings.IsSaveEnabled)
                         {
-                            ToolStripMenuItem f_ToolStrpMnuItm = new ToolStripMenuItem(_DGVContextMenuStripSave);
-                            f_ToolStrpMnuItm.Image = Properties.Resources._292ac2ae;
-                            f_ToolStrpMnuItm.Click += new EventHandler(this.f_ToolStrpMnuItm_Click);
-                            objContextMenuStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { f_ToolStrpMnuItm });
+                            ToolStripMenuItem f_ToolStrpMnuItmSave = new ToolStripMenuItem(_DGVContextMenuStripSave);
+                            f_ToolStrpMnuItmSave.Image = Properties.Resources._292ac2ae;
+                            f_ToolStrpMnuItmSave.Click += new EventHandler(this.f_ToolStrpMnuItm_Click);
+                            objContextMenuStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { f_ToolStrpMnuItmSave });
                         }
                         // Shown at the screen position of the cursor, not relative to the grid.
                         objContextMenuStrip.Show(Cursor.Position.X, Cursor.Position.Y);
@@ -1310,8 +1309,8 @@ namespace TORTEZA.FileSystemUIComponent
         {
             try
             {
-                // Column 1 has sorting disabled in InitGridView(p), and a header click on it does
-                // nothing.
+                // Column 1 has sorting disabled in InitGridView(p_dataGridView), and a header click on
+                // it does nothing.
                 if (e.GridColumn.ColumnIndex == 1)
                 {
                     return;

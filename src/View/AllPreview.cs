@@ -180,9 +180,9 @@ namespace TORTEZA.FileSystemUIComponent.View
                 m_objHelper.DataBindingComplete(ref DataGridView);
                 DataGridView.UpdateSysGridView();
             }
-            catch (Exception p_objExc)
+            catch (Exception exc)
             {
-                LogError(p_objExc);
+                LogError(exc);
             }
         }
 
@@ -298,9 +298,8 @@ namespace TORTEZA.FileSystemUIComponent.View
                 // A null string converts to 0. A non-numeric one throws, and the catch below logs
                 // it.
                 objFileID.FileNodeNumber = Convert.ToInt64(strFileNodeNumber);
-                string FileName = string.Empty;
-                FileName = m_objFSUIComponentPresenter.GetFileNameFromID(objFileID, m_strReaderID);
-                if (m_objFSUIComponentPresenter.MBOXView(FileName))
+                string strFileName = m_objFSUIComponentPresenter.GetFileNameFromID(objFileID, m_strReaderID);
+                if (m_objFSUIComponentPresenter.MBOXView(strFileName))
                 {
                     m_objFSUIComponentPresenter.SetMailDataView(ref m_objFileDataView, objFileID, m_strReaderID.ToString());
                     m_objFileDataView.Visible = true;
@@ -404,7 +403,7 @@ namespace TORTEZA.FileSystemUIComponent.View
             {
                 if (e.RowIndex == 0)
                 {
-                    DataGridViewRow p_row = DataGridView.Rows[e.RowIndex];
+                    DataGridViewRow objFirstRow = DataGridView.Rows[e.RowIndex];
                 }
             }
             catch (Exception exc)
@@ -423,7 +422,7 @@ namespace TORTEZA.FileSystemUIComponent.View
                 {
                     return;
                 }
-                DataGridViewRow p_Row = DataGridView.Rows[e.RowIndex];
+                DataGridViewRow objRow = DataGridView.Rows[e.RowIndex];
                 #region Condition: if checkbox column clicked
                 if (e.ColumnIndex == DataGridView.Columns[" "].Index)
                 {
@@ -467,32 +466,31 @@ namespace TORTEZA.FileSystemUIComponent.View
                 string BodyPath = null;
                 bool blViewModelLoaded = false;
                 SysFile objSysFile = null;
-                string strFileName = (string)p_Row.Cells["Name"].Value;
+                string strFileName = (string)objRow.Cells["Name"].Value;
                 // The viewer is used only for non-.emlx items that have a body path and when
                 // CheckIfAppRunning is false. Every other click goes to the helper preview, and
                 // then to the local PreviewSelRows if the helper returns false.
-                if (e.ColumnIndex == BodyColIndex && !strFileName.EndsWith(".emlx", StringComparison.OrdinalIgnoreCase) && m_objHelper.TryGetBodyPath(p_Row, out BodyPath) && !CheckIfAppRunning())
+                if (e.ColumnIndex == BodyColIndex && !strFileName.EndsWith(".emlx", StringComparison.OrdinalIgnoreCase) && m_objHelper.TryGetBodyPath(objRow, out BodyPath) && !CheckIfAppRunning())
                 {
-                    FileID p_objFileID = null;
-                    p_objFileID = new FileID();
-                    string strFileNodeID = (string)p_Row.Cells["FileNodeNumber"].Value;
-                    SysFramework.Tools.SysDataGridView.SysDataGridView objSysDataGridView = (SysFramework.Tools.SysDataGridView.SysDataGridView)p_Row.DataGridView;
+                    FileID objFileID = new FileID();
+                    string strFileNodeID = (string)objRow.Cells["FileNodeNumber"].Value;
+                    SysFramework.Tools.SysDataGridView.SysDataGridView objSysDataGridView = (SysFramework.Tools.SysDataGridView.SysDataGridView)objRow.DataGridView;
                     string ReaderID = null;
-                    System.Data.DataTable dtblFilesRow = objSysDataGridView.m_dtCacheSource;
+                    System.Data.DataTable dtblCacheSource = objSysDataGridView.m_dtCacheSource;
                     // ReaderID is an optional column. Without it, null is passed as the reader.
-                    if (dtblFilesRow.Columns.Contains("ReaderID"))
+                    if (dtblCacheSource.Columns.Contains("ReaderID"))
                     {
                         // The cache table is read by the grid row's index, so this depends on both
                         // keeping the same row order.
-                        ReaderID = dtblFilesRow.Rows[p_Row.Index]["ReaderID"].ToString();
+                        ReaderID = dtblCacheSource.Rows[objRow.Index]["ReaderID"].ToString();
                     }
-                    p_objFileID.FileNodeNumber = Convert.ToInt64(strFileNodeID);
-                    objSysFile = m_objFSUIComponentPresenter.GetFileFromID(p_objFileID, ReaderID);
+                    objFileID.FileNodeNumber = Convert.ToInt64(strFileNodeID);
+                    objSysFile = m_objFSUIComponentPresenter.GetFileFromID(objFileID, ReaderID);
                     m_objFSUIComponentPresenter.MailFileViewClick(objSysFile, ReaderID, BodyPath);
                 }
-                else if (!m_objHelper.PreviewSelRows(p_Row, blViewModelLoaded, objSysFile))
+                else if (!m_objHelper.PreviewSelRows(objRow, blViewModelLoaded, objSysFile))
                 {
-                    PreviewSelRows(p_Row);
+                    PreviewSelRows(objRow);
                 }
             }
             catch (Exception exc)
