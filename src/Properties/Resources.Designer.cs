@@ -279,13 +279,6 @@ namespace TORTEZA.FileSystemUIComponent.Properties {
             }
         }
         
-        internal static System.Drawing.Bitmap Bitmap_1 {
-            get {
-                object obj = ResourceManager.GetObject("Bitmap_1", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
         internal static System.Drawing.Bitmap disk1 {
             get {
                 object obj = ResourceManager.GetObject("disk1", resourceCulture);

@@ -223,7 +223,7 @@ namespace TORTEZA.FileSystemUIComponent.View
 				if (driveLstView.Groups[0].Items.Count > 0)
 				{
 					driveLstView.Groups[0].Items[0].Selected = true;
-					addItemsToDriveListView(driveLstView.Groups[0].Items[0].Text);
+					showPartitionProperties(driveLstView.Groups[0].Items[0].Text);
 				}
 				driveLstView.Refresh();
 				// Rebuilds both button sets from the final item positions, one pair for every item
@@ -331,7 +331,7 @@ namespace TORTEZA.FileSystemUIComponent.View
 			PartitionInfo objPartition = null;
 			try
 			{
-				String val = getFromattedDriveText();
+				String strItemText = getFromattedDriveText();
 
 				if (driveLstView.ContextMenuStrip != null && driveLstView.ContextMenuStrip.Items.Count > 0)
 				{
@@ -340,7 +340,7 @@ namespace TORTEZA.FileSystemUIComponent.View
 					driveLstView.ContextMenuStrip.Items.Clear();
 				}
 
-				objPartition = getSinglePartition(ref val);
+				objPartition = getSinglePartition(ref strItemText);
 				if (m_ObjBtn != null)
 				{
 					m_ObjBtn.Dispose();
@@ -365,7 +365,7 @@ namespace TORTEZA.FileSystemUIComponent.View
 				// shown at 125 by 125 pixels.
 				f_ImgList = new ImageList();
 				f_ImgList.ImageSize = new Size(125, 125);
-				f_ImgList.Images.Add(TORTEZA.FileSystemUIComponent.Properties.Resources.Bitmap_1);
+				f_ImgList.Images.Add(TORTEZA.FileSystemUIComponent.Properties.Resources.CDriveImage);
 				f_ImgList.Images.Add(TORTEZA.FileSystemUIComponent.Properties.Resources.DiskDrive);
 				f_ImgList.Images.Add(TORTEZA.FileSystemUIComponent.Properties.Resources.removableDisk);
 				f_ImgList.Images.Add(TORTEZA.FileSystemUIComponent.Properties.Resources.networkDrive);
@@ -384,14 +384,14 @@ namespace TORTEZA.FileSystemUIComponent.View
 			try
 			{	
 
-				String val = getDriveText();
+				String strItemText = getDriveText();
 
 				if (driveLstView.ContextMenuStrip != null && driveLstView.ContextMenuStrip.Items.Count > 0)
 				{
 					driveLstView.ContextMenuStrip.Items.Clear();
 				}
 
-				objPartition = getSinglePartition(ref val);
+				objPartition = getSinglePartition(ref strItemText);
 				if (m_ObjBtn != null)
 				{
 					m_ObjBtn.Dispose();
@@ -410,7 +410,7 @@ namespace TORTEZA.FileSystemUIComponent.View
 
 		private String getDriveText()
 		{
-			String val = String.Empty;
+			String strItemText = String.Empty;
 			try
 			{
 				// Button i is paired with driveLstView.Items[i], so m_listButton must hold one
@@ -420,7 +420,7 @@ namespace TORTEZA.FileSystemUIComponent.View
 				{
 					if (m_listButton[i].Focused)
 					{
-						val = driveLstView.Items[i].Text;
+						strItemText = driveLstView.Items[i].Text;
 					}
 				}
 			}
@@ -429,12 +429,12 @@ namespace TORTEZA.FileSystemUIComponent.View
 				Common.LogFile.Error(ex.Message);
 				Common.LogFile.Error(ex.StackTrace);
 			}
-			return val;
+			return strItemText;
 		}
 
 		private String getFromattedDriveText()
 		{
-			String val = String.Empty;
+			String strItemText = String.Empty;
 			try
 			{
 				// Uses the same index pairing as getDriveText, against m_FormateddScanButtonList.
@@ -442,7 +442,7 @@ namespace TORTEZA.FileSystemUIComponent.View
 				{
 					if (m_FormateddScanButtonList[i].Focused)
 					{
-						val = driveLstView.Items[i].Text;
+						strItemText = driveLstView.Items[i].Text;
 					}
 				}
 			}
@@ -451,7 +451,7 @@ namespace TORTEZA.FileSystemUIComponent.View
 				Common.LogFile.Error(ex.Message);
 				Common.LogFile.Error(ex.StackTrace);
 			}
-			return val;
+			return strItemText;
 		}
 
 		private void f_ObjToolStrip_Click(object sender, EventArgs e)
@@ -459,14 +459,14 @@ namespace TORTEZA.FileSystemUIComponent.View
 			PartitionInfo objPartition = null;
 			try
 			{
-				String val = m_Item.Text;
+				String strItemText = m_Item.Text;
 
 				if (driveLstView.ContextMenuStrip != null && driveLstView.ContextMenuStrip.Items.Count > 0)
 				{
 					driveLstView.ContextMenuStrip.Items.Clear();
 				}
 
-				objPartition = getSinglePartition(ref val);
+				objPartition = getSinglePartition(ref strItemText);
 				if (m_ObjBtn != null)
 				{
 					m_ObjBtn.Dispose();
@@ -503,13 +503,11 @@ namespace TORTEZA.FileSystemUIComponent.View
 			}
 		}
 
-		private void addItemsToDriveListView(String p_strVal)
+		private void showPartitionProperties(String p_strVal)
 		{
-			PartitionInfo objPartition = null;
 			try
 			{
-				objPartition = getSinglePartition(ref p_strVal);
-				m_objPropertyGrid.SelectedObject = objPartition;
+				m_objPropertyGrid.SelectedObject = getSinglePartition(ref p_strVal);
 				m_objPropertyGrid.ToolbarVisible = true;
 			}
 			catch (Exception ex)
@@ -663,8 +661,7 @@ namespace TORTEZA.FileSystemUIComponent.View
 					driveLstView.ContextMenuStrip.Items.Add(f_ObjToolStrip);
 				}
 
-				String val = m_Item.Text;
-				addItemsToDriveListView(val);
+				showPartitionProperties(m_Item.Text);
 			}
 			catch (Exception ex)
 			{
