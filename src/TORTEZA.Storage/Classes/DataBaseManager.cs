@@ -242,16 +242,16 @@ namespace TORTEZA.FileSystemUIComponent.Classes
 
         private static string SearchTree(List<long> p_lstFolderNodes)
         {
-            List<string> lstNames = new List<string>();
+            List<string> lstFolderSelects = new List<string>();
             for (int i = 0; i < p_lstFolderNodes.Count; i++)
             {
-                lstNames.Add("SELECT @folder" + i);
+                lstFolderSelects.Add("SELECT @folder" + i);
             }
-            if (lstNames.Count == 0)
+            if (lstFolderSelects.Count == 0)
             {
-                lstNames.Add("SELECT NULL");
+                lstFolderSelects.Add("SELECT NULL");
             }
-            return "WITH RECURSIVE Tree(Node) AS (" + string.Join(" UNION ", lstNames.ToArray()) +
+            return "WITH RECURSIVE Tree(Node) AS (" + string.Join(" UNION ", lstFolderSelects.ToArray()) +
                    " UNION SELECT Folders.FolderNodeNumber FROM Folders JOIN Tree ON Folders.ParentFolderNodeNumber = Tree.Node AND Folders.FolderNodeNumber <> Tree.Node) ";
         }
 

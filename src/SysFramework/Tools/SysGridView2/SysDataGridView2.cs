@@ -21,7 +21,7 @@ namespace SysFramework.Tools.SysGridView2
         public event GetRowsCountOfTableDelegate event_GetRowsCountOfTable;
         public event AddRowObjectDelegate event_AddRowsToGridView;
 
-        /// <summary>The page of records fetched last (rows Cache_Size apart), starting at m_iCachePageStart.</summary>
+        /// <summary>The page of up to Cache_Size records fetched last, starting at row m_iCachePageStart.</summary>
         public DataTable m_dtCacheSource;
         private int m_iCachePageStart = -1;
         private SuperGridBindingParams m_bindingParams;
