@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using SysFramework.Tools.SysGridView2;
@@ -55,7 +57,7 @@ namespace TORTEZA.FileSystemUIComponent.Tests
         {
             Run(objForm =>
             {
-                System.Collections.Generic.List<string> lstAlerts = Ui.Answer("OK");
+                List<string> lstAlerts = Ui.Answer("OK");
                 App.Press(objForm, Keys.Alt | Keys.A);
                 Assert.Equal("Example Software Disk Recovery Viewer" + Environment.NewLine + "Version 2.0.0.0" + Environment.NewLine + "\u00A9 Example Software|http://www.example.com/", lstAlerts.Single());
             });
@@ -80,7 +82,7 @@ namespace TORTEZA.FileSystemUIComponent.Tests
         {
             Run(objForm =>
             {
-                System.Collections.Generic.List<string> lstAlerts = Ui.Answer("OK");
+                List<string> lstAlerts = Ui.Answer("OK");
                 App.Press(objForm, Keys.Alt | Keys.P);
                 Assert.Equal("All pre-requisites are met.", lstAlerts.Single());
             });
@@ -112,8 +114,8 @@ namespace TORTEZA.FileSystemUIComponent.Tests
                 App.Scan(objForm, false);
                 TreeView objTree = App.ExploreTree(objForm);
                 TreeNode objDocs = App.Node(objTree, "Docs");
-                typeof(FileSystemUIComponent).GetField("m_intXAxis", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(objForm, objDocs.Bounds.X + 2);
-                typeof(FileSystemUIComponent).GetField("m_intYAxis", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(objForm, objDocs.Bounds.Y + 2);
+                typeof(FileSystemUIComponent).GetField("m_intXAxis", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(objForm, objDocs.Bounds.X + 2);
+                typeof(FileSystemUIComponent).GetField("m_intYAxis", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(objForm, objDocs.Bounds.Y + 2);
                 Ui.Call(objForm, "f_ToolStrpMnuItmExpand_Click", objForm, EventArgs.Empty);
                 Assert.True(App.Node(objTree, "Sub").IsVisible);
                 Ui.Call(objForm, "f_ToolStrpMnuItmCollapse_Click", objForm, EventArgs.Empty);
@@ -128,7 +130,7 @@ namespace TORTEZA.FileSystemUIComponent.Tests
             {
                 string strLeftOver = Path.Combine(Common.PreViewFolderPath, "left.txt");
                 File.WriteAllText(strLeftOver, "x");
-                System.Collections.Generic.List<string> lstAlerts = Ui.Answer("No", "Yes");
+                List<string> lstAlerts = Ui.Answer("No", "Yes");
                 Ui.Field<ToolStripButton>(objForm, "toolStripBtn_Exit").PerformClick();
                 Assert.False(objForm.IsDisposed);
                 Assert.True(File.Exists(strLeftOver));

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -108,7 +109,7 @@ namespace TORTEZA.FileSystemUIComponent.Tests
                 SysDataGridView2 objGrid = App.OpenFolder(objForm, "Docs");
                 bool blPreviewOpened = false;
                 System.Windows.Forms.Timer objWatch = Ui.WhenOpen("Preview", objPreview => { blPreviewOpened = true; objPreview.Close(); });
-                System.Collections.Generic.List<string> lstAlerts = Ui.Answer("OK");
+                List<string> lstAlerts = Ui.Answer("OK");
                 DoubleClickRow(objGrid, 0);
 
                 Assert.Equal(Common.Message.PREVIEW_LARGESIZE_MEESAGE, lstAlerts.Single());

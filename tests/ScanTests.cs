@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
@@ -107,7 +108,7 @@ namespace TORTEZA.FileSystemUIComponent.Tests
                 Assert.Equal(3, arrListed.Length - 1);
 
                 Ui.Field<ToolStripButton>(objForm, "toolStripBtnBack").PerformClick();
-                System.Collections.Generic.List<string> lstAsked = Ui.Answer("Yes");
+                List<string> lstAsked = Ui.Answer("Yes");
                 App.Scan(objForm, false);
                 Assert.Equal("Would you like to Load from previous scan ?", lstAsked.Single());
                 TreeView objTree = App.ExploreTree(objForm);

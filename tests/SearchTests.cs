@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Text;
@@ -71,7 +72,7 @@ namespace TORTEZA.FileSystemUIComponent.Tests
         {
             Run((objForm, objSearch) =>
             {
-                System.Collections.Generic.List<string> lstAlerts = Ui.Answer("OK");
+                List<string> lstAlerts = Ui.Answer("OK");
                 Ui.Field<Button>(objSearch, "btnSearch").PerformClick();
                 Ui.WaitFor(() => lstAlerts.Count == 1);
                 Assert.Equal("Please check the folders to search in.", lstAlerts[0]);

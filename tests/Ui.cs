@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
@@ -11,6 +12,7 @@ using DiscUtils;
 using DiscUtils.Fat;
 using DiscUtils.Partitions;
 using DiscUtils.Streams;
+using SysFramework.Tools.SysGridView2;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -119,10 +121,10 @@ namespace TORTEZA.FileSystemUIComponent.Tests
         /// that text, the folder dialog with "folder:" and the folder to choose. The alerts'
         /// messages (and links, after a '|') are collected in the returned list.
         /// </summary>
-        public static System.Collections.Generic.List<string> Answer(params string[] p_arrButtons)
+        public static List<string> Answer(params string[] p_arrButtons)
         {
-            System.Collections.Generic.List<string> lstMessages = new System.Collections.Generic.List<string>();
-            System.Collections.Generic.Queue<string> objAnswers = new System.Collections.Generic.Queue<string>(p_arrButtons);
+            List<string> lstMessages = new List<string>();
+            Queue<string> objAnswers = new Queue<string>(p_arrButtons);
             System.Windows.Forms.Timer objTimer = new System.Windows.Forms.Timer { Interval = 50 };
             objTimer.Tick += delegate
             {
@@ -219,7 +221,7 @@ namespace TORTEZA.FileSystemUIComponent.Tests
         /// <summary>Clicks the Scan or Formatted Scan button of the first partition and waits for the tree.</summary>
         public static void Scan(FileSystemUIComponent p_objForm, bool p_blFormatted)
         {
-            System.Collections.Generic.List<Button> lstButtons = Ui.Field<System.Collections.Generic.List<Button>>(PartitionView(p_objForm),
+            List<Button> lstButtons = Ui.Field<List<Button>>(PartitionView(p_objForm),
                 p_blFormatted ? "m_FormateddScanButtonList" : "m_listButton");
             lstButtons[0].Focus();
             lstButtons[0].PerformClick();
@@ -234,7 +236,7 @@ namespace TORTEZA.FileSystemUIComponent.Tests
         }
 
         /// <summary>Clicks a folder of the Explore tree and waits until its files are in the grid.</summary>
-        public static SysFramework.Tools.SysGridView2.SysDataGridView2 OpenFolder(FileSystemUIComponent p_objForm, string p_strFolder)
+        public static SysDataGridView2 OpenFolder(FileSystemUIComponent p_objForm, string p_strFolder)
         {
             TreeView objTree = ExploreTree(p_objForm);
             TreeNode objNode = Node(objTree, p_strFolder);
@@ -244,10 +246,10 @@ namespace TORTEZA.FileSystemUIComponent.Tests
             p_objForm.GetType().GetMethod("sysTreeViewExplore_MouseClick", BindingFlags.Instance | BindingFlags.NonPublic)
                 .Invoke(p_objForm, new object[] { objTree, new MouseEventArgs(MouseButtons.Left, 1, rctNode.X + 5, rctNode.Y + 5, 0) });
             ExploreUsrCntrl objExplore = p_objForm.m_objExploreUsrCntrl;
-            Ui.WaitFor(() => objTree.Enabled && Ui.Field<SysFramework.Tools.SysGridView2.SysDataGridView2>(objExplore, "_newDataGridView") != null
-                && Ui.Field<SysFramework.Tools.SysGridView2.SysDataGridView2>(objExplore, "_newDataGridView").Parent != null);
+            Ui.WaitFor(() => objTree.Enabled && Ui.Field<SysDataGridView2>(objExplore, "_newDataGridView") != null
+                && Ui.Field<SysDataGridView2>(objExplore, "_newDataGridView").Parent != null);
             Ui.Pump(100);
-            return Ui.Field<SysFramework.Tools.SysGridView2.SysDataGridView2>(objExplore, "_newDataGridView");
+            return Ui.Field<SysDataGridView2>(objExplore, "_newDataGridView");
         }
 
         /// <summary>A click of the mouse on the grid at a point of its client area.</summary>
@@ -267,7 +269,7 @@ namespace TORTEZA.FileSystemUIComponent.Tests
         }
 
         /// <summary>Every node below the given ones, depth first.</summary>
-        public static System.Collections.Generic.IEnumerable<TreeNode> All(TreeNodeCollection p_objNodes)
+        public static IEnumerable<TreeNode> All(TreeNodeCollection p_objNodes)
         {
             foreach (TreeNode objNode in p_objNodes)
             {

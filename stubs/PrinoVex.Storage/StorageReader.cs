@@ -355,9 +355,9 @@ namespace PrinoVex.Storage
         }
 
         /// <summary>As Read above, the file's path (its FolderPath) given. Throws when the file cannot be read.</summary>
-        public int Read(FileID p_objFileID, out byte[] p_bytData, long p_lngOffset, int p_intCount, string folderPath)
+        public int Read(FileID p_objFileID, out byte[] p_bytData, long p_lngOffset, int p_intCount, string p_strFolderPath)
         {
-            if (folderPath == null)
+            if (p_strFolderPath == null)
             {
                 throw new FileNotFoundException("The file is not in the current scan.");
             }
@@ -369,7 +369,7 @@ namespace PrinoVex.Storage
                     {
                         throw new IOException("The partition cannot be read.");
                     }
-                    using (Stream objStream = objVolume.FileSystem.OpenFile(FsPath(folderPath), FileMode.Open, FileAccess.Read))
+                    using (Stream objStream = objVolume.FileSystem.OpenFile(FsPath(p_strFolderPath), FileMode.Open, FileAccess.Read))
                     {
                         long lngAvailable = Math.Max(0, objStream.Length - p_lngOffset);
                         byte[] bytBuffer = new byte[(int)Math.Min(Math.Max(p_intCount, 0), lngAvailable)];
@@ -407,7 +407,7 @@ namespace PrinoVex.Storage
             }
         }
 
-        public void GetFolderFiles(FolderID p_objFolderID, string originalFilePath)
+        public void GetFolderFiles(FolderID p_objFolderID, string p_strOriginalFilePath)
         {
             GetFolderFiles(p_objFolderID);
         }
