@@ -1088,7 +1088,7 @@ namespace TORTEZA.FileSystemUIComponent
             {
                 if (m_objFile.ActualSize > Common.AppSettings.MaxFileSizeToPreview)
                 {
-                    SysUtil.ShowAlert(Common.AppSettings.Company + " " + Common.AppSettings.Product, Common.Message.PREVIEW_LARGESIZE_MEESAGE, Choice.OK, IconType.Warning);
+                    SysUtil.ShowAlert(Common.AppSettings.Company + " " + Common.AppSettings.Product, Common.Message.PREVIEW_LARGESIZE_MEESAGE, Choice.OK, IconType.WARNING);
                     return;
                 }
                 string strExtractedFilePath;
@@ -1115,7 +1115,7 @@ namespace TORTEZA.FileSystemUIComponent
                     SysUtil.ShowAlert(Common.AppSettings.Company, Common.AppSettings.Product,
                     m_objFSUIComponentPresenter.GetResourceName("FILESYSTEMUICOMPONENT_PURCHASE_PRO_VERSION"),
                     Common.MessageBoxLinkText, Settings.GetSettingValue("BuyWebsite"),
-                    Choice.OK, IconType.Warning);
+                    Choice.OK, IconType.WARNING);
                     return;
                 }
                 if (this.HeaderCheckboxVal)
@@ -1135,7 +1135,7 @@ namespace TORTEZA.FileSystemUIComponent
                 }
                 else
                 {
-                    SysUtil.ShowAlert(Common.AppSettings.Company, Common.AppSettings.Product, Common.Message.FILESYSTEMUICOMPONENT_EXPORT_SELECT_FILES, Choice.OK, IconType.Warning);
+                    SysUtil.ShowAlert(Common.AppSettings.Company, Common.AppSettings.Product, Common.Message.FILESYSTEMUICOMPONENT_EXPORT_SELECT_FILES, Choice.OK, IconType.WARNING);
                 }
             }
             catch (Exception ex)

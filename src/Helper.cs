@@ -1135,7 +1135,7 @@ namespace TORTEZA.FileSystemUIComponent
                     {
                         if (File.Exists(strExtractedFilePath) && new FileInfo(strExtractedFilePath).Length > Common.AppSettings.MaxFileSizeToPreview)
                         {
-                            SysUtil.ShowAlert(Common.AppSettings.Company + " " + Common.AppSettings.Product, Common.Message.PREVIEW_LARGESIZE_MEESAGE, Choice.OK, IconType.Warning);
+                            SysUtil.ShowAlert(Common.AppSettings.Company + " " + Common.AppSettings.Product, Common.Message.PREVIEW_LARGESIZE_MEESAGE, Choice.OK, IconType.WARNING);
                             return false;
                         }
                         objPreview = new Preview();

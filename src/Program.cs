@@ -19,7 +19,7 @@ namespace TORTEZA.FileSystemUIComponent
 
             if (CheckIfAppRunning())
             {
-                SysUtil.ShowAlert(Common.Message.COMPANY_NAME + " " + Common.Message.PRODUCT_NAME, Common.Message.ANOTHER_APP_RUNNING, Choice.OK, IconType.Warning);
+                SysUtil.ShowAlert(Common.Message.COMPANY_NAME + " " + Common.Message.PRODUCT_NAME, Common.Message.ANOTHER_APP_RUNNING, Choice.OK, IconType.WARNING);
                 return;
             }
 

@@ -1143,7 +1143,7 @@ namespace TORTEZA.FileSystemUIComponent
                                 m_objAddFileSystemViewPresenter.addSourceFilePathIfScanningSuccess(strPath);
                             }
                         }
-                        SysFramework.Tools.SysUtil.ShowAlert(Common.AppSettings.Company + " " + Common.AppSettings.Product, Common.Message.SCAN_SUCCESS, SysFramework.Tools.Choice.OK, SysFramework.Tools.IconType.INFO);
+                        SysFramework.Tools.SysUtil.ShowAlert(Common.AppSettings.Company + " " + Common.AppSettings.Product, Common.Message.SCAN_SUCCESS, SysFramework.Tools.Choice.OK, SysFramework.Tools.IconType.INFORMATION);
                     }
                     else
                     {
@@ -1154,7 +1154,7 @@ namespace TORTEZA.FileSystemUIComponent
                                 m_objAddFileSystemViewPresenter.removeSourceFilePathIfScanningFails(strPath);
                             }
                         }
-                        SysFramework.Tools.SysUtil.ShowAlert(Common.AppSettings.Company + " " + Common.AppSettings.Product, Common.Message.SCAN_FAILED, SysFramework.Tools.Choice.OK, SysFramework.Tools.IconType.INFO);
+                        SysFramework.Tools.SysUtil.ShowAlert(Common.AppSettings.Company + " " + Common.AppSettings.Product, Common.Message.SCAN_FAILED, SysFramework.Tools.Choice.OK, SysFramework.Tools.IconType.INFORMATION);
                     }
 
                     if (liPaths != null)

@@ -376,7 +376,7 @@ namespace TORTEZA.FileSystemUIComponent.View
 
         private void f_ToolStrpMnuItm_Click(object sender, EventArgs e)
         {
-            SysFramework.Tools.SysUtil.ShowAlert(TORTEZA.FileSystemUIComponent.Common.AppSettings.Company, TORTEZA.FileSystemUIComponent.Common.AppSettings.Product, TORTEZA.FileSystemUIComponent.Common.Message.FILESYSTEMUICOMPONENT_EXPORT_SELECT_FILES, Choice.OK, IconType.Information);
+            SysFramework.Tools.SysUtil.ShowAlert(TORTEZA.FileSystemUIComponent.Common.AppSettings.Company, TORTEZA.FileSystemUIComponent.Common.AppSettings.Product, TORTEZA.FileSystemUIComponent.Common.Message.FILESYSTEMUICOMPONENT_EXPORT_SELECT_FILES, Choice.OK, IconType.INFORMATION);
         }
         private void DataGridView_MouseClick(object sender, MouseEventArgs e)
         {

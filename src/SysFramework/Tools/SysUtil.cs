@@ -13,12 +13,9 @@ namespace SysFramework.Tools
 
     public enum IconType
     {
-        Warning,
         WARNING,
         QUESTION,
-        INFORMATION,
-        Information,
-        INFO
+        INFORMATION
     }
 
     /// <summary>What CheckPrerequisite is asked to check.</summary>
@@ -168,7 +165,6 @@ namespace SysFramework.Tools
             {
                 switch (p_icon)
                 {
-                    case IconType.Warning:
                     case IconType.WARNING:
                         return SystemIcons.Warning;
                     case IconType.QUESTION:
