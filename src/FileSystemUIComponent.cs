@@ -495,11 +495,11 @@ namespace TORTEZA.FileSystemUIComponent
                 // StartsWith matches by prefix, so any process whose name begins with the ExeName
                 // value is ended. A null setting or a failed Kill ends the whole loop through the
                 // empty catch.
-                string _exeName = System.Configuration.ConfigurationManager.AppSettings["ExeName"];
+                string strExeName = System.Configuration.ConfigurationManager.AppSettings["ExeName"];
                System.Diagnostics.Process[] processes = System.Diagnostics.Process.GetProcesses();
                 foreach (System.Diagnostics.Process p in processes)
                 {
-                    if (p.ProcessName.StartsWith(_exeName))
+                    if (p.ProcessName.StartsWith(strExeName))
                     {
                         p.Kill();
                     }
@@ -1050,8 +1050,8 @@ namespace TORTEZA.FileSystemUIComponent
             {
                 // A trailing backslash gives an empty last segment here; addNodeToTreeView
                 // recomputes the name without empty entries.
-                string[] SplitStrng = p_VMFolderPath.Split("\\".ToCharArray());
-                string strFolderName = SplitStrng[SplitStrng.Length - 1];
+                string[] arrPathParts = p_VMFolderPath.Split("\\".ToCharArray());
+                string strFolderName = arrPathParts[arrPathParts.Length - 1];
 
                 //Added to load in ExplorerTree
                 addNodeToTreeView(p_ReaderId, p_VMFolderPath, strFolderName, this.sysTreeViewExplore);
@@ -1080,10 +1080,10 @@ namespace TORTEZA.FileSystemUIComponent
                 {
                     // Example: "C:\VMs\Disk1\" gives "Disk1", because the empty entry from the
                     // trailing backslash is dropped.
-                    string[] SplitStrng = p_VMFolderPath.Split("\\".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+                    string[] arrPathParts = p_VMFolderPath.Split("\\".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
 
 
-                    strRootNode = SplitStrng[SplitStrng.Length - 1].Replace("\\", "");
+                    strRootNode = arrPathParts[arrPathParts.Length - 1].Replace("\\", "");
                 }
                 TreeNode tn = setMachineNodeProps(p_ReaderId, p_VMFolderPath, strRootNode);
                 // A root is added only once per reader id; a second call with the same id leaves
@@ -1185,15 +1185,15 @@ namespace TORTEZA.FileSystemUIComponent
                 TreeNode currentNode = null;
                 for (int index = 0; index < PathComponents.Length; index++)
                 {
-                    string Name = PathComponents[index];
+                    string strComponent = PathComponents[index];
                     // Empty components, e.g. from doubled separators, are skipped.
-                    if (Name != string.Empty)
+                    if (strComponent != string.Empty)
                     {
-                        if (!ParentNode.Nodes.ContainsKey(Name))
+                        if (!ParentNode.Nodes.ContainsKey(strComponent))
                         {
-                            currentNode = new TreeNode(Name);
+                            currentNode = new TreeNode(strComponent);
                             currentNode.ImageIndex = 0;
-                            currentNode.Name = Name;
+                            currentNode.Name = strComponent;
                             currentNode.Checked = DEFAULT_NODE_STATE;
 
                             ParentNode.Nodes.Add(currentNode);
@@ -1201,7 +1201,7 @@ namespace TORTEZA.FileSystemUIComponent
                         }
                         else
                         {
-                            ParentNode = ParentNode.Nodes[Name];
+                            ParentNode = ParentNode.Nodes[strComponent];
                         }
                         // The tag is set only when the last component is non-empty.
                         if (index + 1 == PathComponents.Length)
@@ -1343,7 +1343,7 @@ namespace TORTEZA.FileSystemUIComponent
         internal void AddFolderToTreeView(SysFolder p_objFolder)
         {
             TreeNode[] TreeNodeCol = null;
-            TreeNode objRootNode = null;
+            TreeNode objParentNode = null;
             TreeNode objFolderNode = null;
             TagProperies tagProp = null;
             TreeNode objFolderNodeSrch = null;
@@ -1368,8 +1368,8 @@ namespace TORTEZA.FileSystemUIComponent
                     // Cloned before either tree receives it, since one TreeNode cannot sit in two
                     // trees.
                     objFolderNodeSrch = (TreeNode)objFolderNode.Clone();
-                    AddNode(p_objFolder, ref TreeNodeCol, ref objRootNode, objFolderNode, ref m_objRootNodeExplorer, ref this.sysTreeViewExplore);
-                    AddNode(p_objFolder, ref TreeNodeCol, ref objRootNode, objFolderNodeSrch, ref m_objRootNodeSearch, ref this.sysTreeViewSearch);
+                    AddNode(p_objFolder, ref TreeNodeCol, ref objParentNode, objFolderNode, ref m_objRootNodeExplorer, ref this.sysTreeViewExplore);
+                    AddNode(p_objFolder, ref TreeNodeCol, ref objParentNode, objFolderNodeSrch, ref m_objRootNodeSearch, ref this.sysTreeViewSearch);
 
 
                 }
@@ -1509,7 +1509,7 @@ namespace TORTEZA.FileSystemUIComponent
             }
         }
 
-        private void AddNode(SysFolder p_objFolder, ref TreeNode[] f_objNodesCollection, ref TreeNode f_objParent, TreeNode f_objNodeToAdd, ref TreeNode f_objRoot, ref SysTreeView p_objTreeView)
+        private void AddNode(SysFolder p_objFolder, ref TreeNode[] p_objNodesCollection, ref TreeNode p_objParent, TreeNode p_objNodeToAdd, ref TreeNode p_objRoot, ref SysTreeView p_objTreeView)
         {
             try
             {
@@ -1534,27 +1534,26 @@ namespace TORTEZA.FileSystemUIComponent
                 // The parent is found by matching node names against ParentFolderID.ToString(). If
                 // nothing matches, the folder goes under the root's first child, or under the root
                 // itself when the root has no children yet.
-                f_objNodesCollection = f_objRoot.Nodes.Find(p_objFolder.ParentFolderID.ToString(), true);
-                if (null != f_objNodesCollection && 0 != f_objNodesCollection.Length)
-                    f_objParent = f_objNodesCollection[0];
-                else if (null != f_objRoot.Nodes && 0 < f_objRoot.Nodes.Count)
-                    f_objParent = f_objRoot.Nodes[0];
-                else if (null != f_objRoot.Nodes)
-                    f_objParent = f_objRoot;
+                p_objNodesCollection = p_objRoot.Nodes.Find(p_objFolder.ParentFolderID.ToString(), true);
+                if (null != p_objNodesCollection && 0 != p_objNodesCollection.Length)
+                    p_objParent = p_objNodesCollection[0];
+                else if (null != p_objRoot.Nodes && 0 < p_objRoot.Nodes.Count)
+                    p_objParent = p_objRoot.Nodes[0];
+                else if (null != p_objRoot.Nodes)
+                    p_objParent = p_objRoot;
 
 
                 // Folders listed from a stored scan (loading mode) are drawn bold, the same look
                 // AddFileInfo gives folders that receive a file during a live scan.
                 if (m_lstToMakeFolderBold.Contains(p_objFolder.FolderID.FolderNodeNumber))
                 {
-                    System.Drawing.Font _boldfont = m_objBoldFolderFont;
-                    f_objNodeToAdd.NodeFont = _boldfont;
+                    p_objNodeToAdd.NodeFont = m_objBoldFolderFont;
                 }
                 if (p_objFolder.Deleted)
                 {
-                    f_objNodeToAdd.ForeColor = System.Drawing.Color.Red;
+                    p_objNodeToAdd.ForeColor = System.Drawing.Color.Red;
                 }
-                f_objParent.Nodes.Add(f_objNodeToAdd);
+                p_objParent.Nodes.Add(p_objNodeToAdd);
             }
             catch (Exception ex)
             {
@@ -1840,14 +1839,14 @@ namespace TORTEZA.FileSystemUIComponent
                     SysUtil.ShowAlert(Common.AppSettings.Company, Common.AppSettings.Product, Common.Message.FILESYSTEMUICOMPONENT_EXPORT_SELECT_FOLDRS, Choice.OK, IconType.WARNING);
                     return;
                 }
-                FolderBrowserDialog FolderBrowserDialog1 = new System.Windows.Forms.FolderBrowserDialog();
-                FolderBrowserDialog1.Description = objFSUICompPresenter.GetResourceName("SELECT_FOLDER_DESC");
-                FolderBrowserDialog1.RootFolder = System.Environment.SpecialFolder.Desktop;
-                FolderBrowserDialog1.ShowNewFolderButton = true;
-                DialogResult result = FolderBrowserDialog1.ShowDialog();
+                FolderBrowserDialog objFolderDialog = new System.Windows.Forms.FolderBrowserDialog();
+                objFolderDialog.Description = objFSUICompPresenter.GetResourceName("SELECT_FOLDER_DESC");
+                objFolderDialog.RootFolder = System.Environment.SpecialFolder.Desktop;
+                objFolderDialog.ShowNewFolderButton = true;
+                DialogResult result = objFolderDialog.ShowDialog();
                 if (DialogResult.Cancel != result)
                 {
-                    strDestPath = FolderBrowserDialog1.SelectedPath;
+                    strDestPath = objFolderDialog.SelectedPath;
                     try
                     {
                         // Write access is probed by creating and deleting Sys01.tmp in the chosen
@@ -2004,7 +2003,7 @@ namespace TORTEZA.FileSystemUIComponent
         
         internal void checkForFreeSpaceOnDrive(String p_strPath, Int64 p_FileSizeOnDisk)
         {
-            bool flCheckValidDrive = false;
+            bool blLowOnSpace = false;
             try
             {
                 do
@@ -2018,7 +2017,7 @@ namespace TORTEZA.FileSystemUIComponent
                     // is found or the user picks No.
                     if (chkSpaceOfDrive.TotalFreeSpace < p_FileSizeOnDisk + 31457280)
                     {
-                        flCheckValidDrive = true;
+                        blLowOnSpace = true;
                         // No stops the export the same way the Stop button does and closes the
                         // progress form.
                         if (DialogResult.No == SysUtil.ShowAlert(Common.AppSettings.Company, Common.AppSettings.Product, "Please free up drive space and click YES to continue or NO to cancel export process.", Choice.YESNO, IconType.WARNING))
@@ -2029,17 +2028,17 @@ namespace TORTEZA.FileSystemUIComponent
                             m_objExportProgress.Dispose();
                             this.toolStripBtn_Extract.Enabled = true;
                             p_strPath = "";
-                            flCheckValidDrive = false;
+                            blLowOnSpace = false;
                             return;
                         }
                         System.IO.DriveInfo chkSpaceOfDrive2 = new System.IO.DriveInfo(p_strPath);
                         if (chkSpaceOfDrive2.TotalFreeSpace > p_FileSizeOnDisk + 31457280)
                         {
-                            flCheckValidDrive = false;
+                            blLowOnSpace = false;
                         }
                     }
                 }
-                while (flCheckValidDrive);
+                while (blLowOnSpace);
             }
             catch (Exception)
             {
@@ -2066,14 +2065,13 @@ namespace TORTEZA.FileSystemUIComponent
                     SysUtil.ShowAlert(Common.AppSettings.Company, Common.AppSettings.Product, objFSUICompPresenter.GetResourceName("FILESYSTEMUICOMPONENT_PURCHASE_PRO_VERSION"), Common.MessageBoxLinkText, Classes.Settings.GetSettingValue("BuyWebsite"), Choice.OK, IconType.WARNING);
                     return;
                 }
-                FolderBrowserDialog FolderBrowserDialog1 = new System.Windows.Forms.FolderBrowserDialog();
-                FolderBrowserDialog1.Description = objFSUICompPresenter.GetResourceName("SELECT_FOLDER_DESC");
-                FolderBrowserDialog1.RootFolder = System.Environment.SpecialFolder.Desktop;
-                DialogResult result = FolderBrowserDialog1.ShowDialog();
+                FolderBrowserDialog objFolderDialog = new System.Windows.Forms.FolderBrowserDialog();
+                objFolderDialog.Description = objFSUICompPresenter.GetResourceName("SELECT_FOLDER_DESC");
+                objFolderDialog.RootFolder = System.Environment.SpecialFolder.Desktop;
+                DialogResult result = objFolderDialog.ShowDialog();
                 if (DialogResult.Cancel != result)
                 {
-                    strDestPath = FolderBrowserDialog1.SelectedPath;
-                    strDestPath = FolderBrowserDialog1.SelectedPath;
+                    strDestPath = objFolderDialog.SelectedPath;
                     try
                     {
                         using (System.IO.File.Create(strDestPath + "\\" + "Sys01.tmp"))
@@ -2140,14 +2138,13 @@ namespace TORTEZA.FileSystemUIComponent
                     SysUtil.ShowAlert(Common.AppSettings.Company, Common.AppSettings.Product, objFSUICompPresenter.GetResourceName("FILESYSTEMUICOMPONENT_PURCHASE_PRO_VERSION"), Common.MessageBoxLinkText, Classes.Settings.GetSettingValue("BuyWebsite"), Choice.OK, IconType.WARNING);
                     return;
                 }
-                FolderBrowserDialog FolderBrowserDialog1 = new System.Windows.Forms.FolderBrowserDialog();
-                FolderBrowserDialog1.Description = objFSUICompPresenter.GetResourceName("SELECT_FOLDER_DESC");
-                FolderBrowserDialog1.RootFolder = System.Environment.SpecialFolder.Desktop;
-                DialogResult result = FolderBrowserDialog1.ShowDialog();
+                FolderBrowserDialog objFolderDialog = new System.Windows.Forms.FolderBrowserDialog();
+                objFolderDialog.Description = objFSUICompPresenter.GetResourceName("SELECT_FOLDER_DESC");
+                objFolderDialog.RootFolder = System.Environment.SpecialFolder.Desktop;
+                DialogResult result = objFolderDialog.ShowDialog();
                 if (DialogResult.Cancel != result)
                 {
-                    strDestPath = FolderBrowserDialog1.SelectedPath;
-                    strDestPath = FolderBrowserDialog1.SelectedPath;
+                    strDestPath = objFolderDialog.SelectedPath;
                     try
                     {
                         using (System.IO.File.Create(strDestPath + "\\" + "Sys01.tmp"))
@@ -2254,7 +2251,7 @@ namespace TORTEZA.FileSystemUIComponent
         private bool isSelectedFolderChecked()
         {
 
-            bool b = false;
+            bool blChecked = false;
             try
             {
                 string strPanelName = this.exNavigationBar.SelectedPanel.Name;
@@ -2263,7 +2260,7 @@ namespace TORTEZA.FileSystemUIComponent
                     case "exNavigationPanelExplore":
                         if (null != sysTreeViewExplore.SelectedNode)
                         {
-                            b = sysTreeViewExplore.SelectedNode.Checked;
+                            blChecked = sysTreeViewExplore.SelectedNode.Checked;
                         }
 
                         break;
@@ -2272,7 +2269,7 @@ namespace TORTEZA.FileSystemUIComponent
 
                         if (null != sysTreeViewSearch.SelectedNode)
                         {
-                            b = sysTreeViewSearch.SelectedNode.Checked;
+                            blChecked = sysTreeViewSearch.SelectedNode.Checked;
                         }
                         break;
                 }
@@ -2282,7 +2279,7 @@ namespace TORTEZA.FileSystemUIComponent
                 LogError(ex);
             }
 
-            return b;
+            return blChecked;
         }
 
         private System.Collections.ArrayList GetSelectedFolderIds()
@@ -2322,7 +2319,7 @@ namespace TORTEZA.FileSystemUIComponent
         /// </summary>
         private List<System.Collections.Generic.KeyValuePair<FolderID, string>> GetSelectedFolderIdsAndPath()
         {
-            List<System.Collections.Generic.KeyValuePair<FolderID, string>> arrSelFldrIDs = null;
+            List<System.Collections.Generic.KeyValuePair<FolderID, string>> lstSelFldrIDs = null;
 
             try
             {
@@ -2331,7 +2328,7 @@ namespace TORTEZA.FileSystemUIComponent
                 {
                     case "exNavigationPanelExplore":
                         {
-                            arrSelFldrIDs = this.m_objHelper.GetSelectedFolderIdsAndPath(ref this.sysTreeViewExplore);
+                            lstSelFldrIDs = this.m_objHelper.GetSelectedFolderIdsAndPath(ref this.sysTreeViewExplore);
                         }
                         break;
 
@@ -2342,7 +2339,7 @@ namespace TORTEZA.FileSystemUIComponent
                 LogError(ex);
             }
 
-            return arrSelFldrIDs;
+            return lstSelFldrIDs;
         }
         private System.Collections.ArrayList GetSelectedFileIds()
         {
@@ -2375,7 +2372,7 @@ namespace TORTEZA.FileSystemUIComponent
         /// </summary>
         private System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<FileID, string>> GetSelectedFileIdsAndPath()
         {
-            System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<FileID, string>> arrSelIds = null;
+            System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<FileID, string>> lstSelIds = null;
 
             try
             {
@@ -2383,7 +2380,7 @@ namespace TORTEZA.FileSystemUIComponent
                 switch (strPanelName)
                 {
                     case "exNavigationPanelExplore":
-                        arrSelIds = this.m_objExploreUsrCntrl.getSelectedIdsAndPath();
+                        lstSelIds = this.m_objExploreUsrCntrl.getSelectedIdsAndPath();
                         break;
 
                 }
@@ -2393,7 +2390,7 @@ namespace TORTEZA.FileSystemUIComponent
                 LogError(ex);
             }
 
-            return arrSelIds;
+            return lstSelIds;
         }
 
         /// <summary>
@@ -2409,11 +2406,9 @@ namespace TORTEZA.FileSystemUIComponent
             Icon ReturnIcon = null;
             try
             {
-                SHFILEINFO _SHFILEINFO = new SHFILEINFO();
+                SHFILEINFO objShFileInfo = new SHFILEINFO();
 
-                uint flags = SHGFI_ICON | SHGFI_USEFILEATTRIBUTES;
-
-                flags = SHGFI_ICON | SHGFI_SMALLICON | SHGFI_USEFILEATTRIBUTES;
+                uint flags = SHGFI_ICON | SHGFI_SMALLICON | SHGFI_USEFILEATTRIBUTES;
 
                 ////	use the folder icon
                 if (isFolder)
@@ -2425,18 +2420,18 @@ namespace TORTEZA.FileSystemUIComponent
                     // SHGFI_USEFILEATTRIBUTES makes the shell choose the icon from the passed
                     // attribute instead of reading a real file. That is why the constructors can
                     // pass the dummy name "hi".
-                    SHGetFileInfo(name, FILE_ATTRIBUTE_DIRECTORY, ref _SHFILEINFO, (uint)Marshal.SizeOf(_SHFILEINFO), flags);
+                    SHGetFileInfo(name, FILE_ATTRIBUTE_DIRECTORY, ref objShFileInfo, (uint)Marshal.SizeOf(objShFileInfo), flags);
                 }
                 else
                 {
-                    SHGetFileInfo(name, FILE_ATTRIBUTE_NORMAL, ref _SHFILEINFO, (uint)Marshal.SizeOf(_SHFILEINFO), flags);
+                    SHGetFileInfo(name, FILE_ATTRIBUTE_NORMAL, ref objShFileInfo, (uint)Marshal.SizeOf(objShFileInfo), flags);
                 }
 
                 //	get the _ICON
-                ReturnIcon = (Icon)System.Drawing.Icon.FromHandle(_SHFILEINFO.hIcon).Clone();
+                ReturnIcon = (Icon)System.Drawing.Icon.FromHandle(objShFileInfo.hIcon).Clone();
 
                 //	delete HICON to avoid memory leak
-                DestroyIcon(_SHFILEINFO.hIcon);
+                DestroyIcon(objShFileInfo.hIcon);
             }
             catch (Exception ex)
             {
@@ -2521,18 +2516,16 @@ namespace TORTEZA.FileSystemUIComponent
             {
                 // The first file seen in a folder bolds that folder in both trees and records its
                 // number in m_lstOfFolders; later files in the same folder skip this block. If the
-                // folder node is not found, _root[0] throws, the catch logs it, and neither the
-                // folder nor the file is counted.
+                // folder node is not found, arrFolderNodes[0] throws, the catch logs it, and
+                // neither the folder nor the file is counted.
                 if (!m_lstOfFolders.Contains(p_objFile.FileID.ParentFolderID.FolderNodeNumber))
                 {
-                    TreeNode[] _root = this.m_objRootNodeExplorer.Nodes.Find(p_objFile.FileID.ParentFolderID.FolderNodeNumber.ToString(), true);
+                    TreeNode[] arrFolderNodes = this.m_objRootNodeExplorer.Nodes.Find(p_objFile.FileID.ParentFolderID.FolderNodeNumber.ToString(), true);
 
-                    System.Drawing.Font _boldfont1 = m_objBoldFolderFont;
-                    _root[0].NodeFont = _boldfont1;
+                    arrFolderNodes[0].NodeFont = m_objBoldFolderFont;
 
-                    TreeNode[] _searchRoot = this.m_objRootNodeSearch.Nodes.Find(p_objFile.FileID.ParentFolderID.FolderNodeNumber.ToString(), true);
-                    System.Drawing.Font _boldfont = m_objBoldFolderFont;
-                    _searchRoot[0].NodeFont = _boldfont;
+                    TreeNode[] arrSearchFolderNodes = this.m_objRootNodeSearch.Nodes.Find(p_objFile.FileID.ParentFolderID.FolderNodeNumber.ToString(), true);
+                    arrSearchFolderNodes[0].NodeFont = m_objBoldFolderFont;
                     m_lstOfFolders.Add(p_objFile.FileID.ParentFolderID.FolderNodeNumber);
 
                 }
@@ -2930,11 +2923,9 @@ namespace TORTEZA.FileSystemUIComponent
             {
                 // Empties three folders but keeps the folders themselves; items that cannot be
                 // deleted are skipped one at a time.
-                string strTmp = Common.TempFolderPathForCommandLineDMG;
-                DeleteFolderItems(strTmp);
+                DeleteFolderItems(Common.TempFolderPathForCommandLineDMG);
 
-                strTmp = Common.PreViewFolderPath;
-                DeleteFolderItems(strTmp);
+                DeleteFolderItems(Common.PreViewFolderPath);
 
                 string strTempPath = Assembly.GetExecutingAssembly().Location;
                 strTempPath = strTempPath.Substring(0, strTempPath.LastIndexOf(Path.DirectorySeparatorChar));
@@ -2948,30 +2939,30 @@ namespace TORTEZA.FileSystemUIComponent
             }
         }
 
-        private void DeleteFolderItems(string f_strTmp)
+        private void DeleteFolderItems(string p_strFolderPath)
         {
             try
             {
                 // Uri.LocalPath turns a file URI into a plain path; a plain path passes through
                 // unchanged.
-                Uri _newUri = new Uri(f_strTmp);
-                f_strTmp = _newUri.LocalPath;
+                Uri _newUri = new Uri(p_strFolderPath);
+                p_strFolderPath = _newUri.LocalPath;
 
-                if (Directory.Exists(f_strTmp))
+                if (Directory.Exists(p_strFolderPath))
                 {
-                    String[] directories = Directory.GetDirectories(f_strTmp);
+                    String[] directories = Directory.GetDirectories(p_strFolderPath);
                     if (null != directories)
                     {
-                        foreach (String directorie in directories)
+                        foreach (String strDirectory in directories)
                         {
                             try
                             {
-                                Directory.Delete(directorie, true);
+                                Directory.Delete(strDirectory, true);
                             }
                             catch { }
                         }
                     }
-                    String[] files = Directory.GetFiles(f_strTmp);
+                    String[] files = Directory.GetFiles(p_strFolderPath);
                     if (null != files)
                     {
                         foreach (string file in files)
@@ -3028,11 +3019,11 @@ namespace TORTEZA.FileSystemUIComponent
 
                     // Reads ExeName from Classes.Settings, while CloseAllProcess reads it from the
                     // application config.
-                    string _exeName = Classes.Settings.GetSettingValue("ExeName");
+                    string strExeName = Classes.Settings.GetSettingValue("ExeName");
                     System.Diagnostics.Process[] processes = System.Diagnostics.Process.GetProcesses();
                     foreach (System.Diagnostics.Process p in processes)
                     {
-                        if (p.ProcessName.StartsWith(_exeName))
+                        if (p.ProcessName.StartsWith(strExeName))
                         {
                             p.Kill();
                         }
@@ -3196,8 +3187,8 @@ namespace TORTEZA.FileSystemUIComponent
                 NodeInfo objNodeInfo = (NodeInfo)e.Node.Tag;
                 if (objNodeInfo.Nodetype == NodeType.FOLDER && objNodeInfo.IsCntUpdated)
                 {
-                    SolidBrush blueBrush = new SolidBrush(e.Node.TreeView.ForeColor);
-                    SolidBrush blackBrush = new SolidBrush(System.Drawing.Color.Blue);
+                    SolidBrush objTextBrush = new SolidBrush(e.Node.TreeView.ForeColor);
+                    SolidBrush objCountBrush = new SolidBrush(System.Drawing.Color.Blue);
                     // The last word of a counted folder's text is drawn separately in blue, placed
                     // after the measured width of the rest. For example, "My Docs 12" draws " My
                     // Docs" in the tree's fore color and then "12".
@@ -3206,31 +3197,30 @@ namespace TORTEZA.FileSystemUIComponent
                     {
                         //From Node Text reading last string
 
-                        string UnReadingCount = nodeLabelText[nodeLabelText.Length - 1];
+                        string strCount = nodeLabelText[nodeLabelText.Length - 1];
 
                         //Reading the Name of Folder
                         string nodeText = " " + string.Join(" ", nodeLabelText, 0, nodeLabelText.Length - 1);
-                        float mesearingString = e.Graphics.MeasureString(nodeText, e.Node.TreeView.Font).Width;
+                        float fltNameWidth = e.Graphics.MeasureString(nodeText, e.Node.TreeView.Font).Width;
 
                         //Printing the Folder Name on Form
-                        e.Graphics.DrawString(nodeText, e.Node.TreeView.Font, blueBrush, e.Node.Bounds.X, e.Node.Bounds.Top);
+                        e.Graphics.DrawString(nodeText, e.Node.TreeView.Font, objTextBrush, e.Node.Bounds.X, e.Node.Bounds.Top);
 
 
                         //Printing the Number of Unread Msgs on Form
-                        using (System.Drawing.Font f1 = new System.Drawing.Font(e.Node.TreeView.Font, System.Drawing.FontStyle.Regular))
+                        using (System.Drawing.Font objCountFont = new System.Drawing.Font(e.Node.TreeView.Font, System.Drawing.FontStyle.Regular))
                         {
-                            e.Graphics.DrawString(UnReadingCount, f1, blackBrush, e.Bounds.Left + mesearingString, e.Bounds.Top);
+                            e.Graphics.DrawString(strCount, objCountFont, objCountBrush, e.Bounds.Left + fltNameWidth, e.Bounds.Top);
                         }
                     }
-                    blackBrush.Dispose();
-                    blueBrush.Dispose();
+                    objCountBrush.Dispose();
+                    objTextBrush.Dispose();
                 }
                 else
                 {
-                    SolidBrush blueBrush = new SolidBrush(e.Node.TreeView.ForeColor);
-                    string nodeText = Convert.ToString(e.Node.Text);
+                    SolidBrush objTextBrush = new SolidBrush(e.Node.TreeView.ForeColor);
 
-                    e.Graphics.DrawString(nodeText, e.Node.TreeView.Font, blueBrush, e.Node.Bounds.X, e.Node.Bounds.Top);
+                    e.Graphics.DrawString(e.Node.Text, e.Node.TreeView.Font, objTextBrush, e.Node.Bounds.X, e.Node.Bounds.Top);
 
                 }
             }
@@ -3370,16 +3360,16 @@ namespace TORTEZA.FileSystemUIComponent
                 {
                     m_objTreeContextMenu.Dispose();
                 }
-                ContextMenuStrip cms = m_objTreeContextMenu = new ContextMenuStrip();
-                ToolStripMenuItem tcms = new ToolStripMenuItem(this._ContextMenuStripExpand);
-                tcms.Image = TORTEZA.FileSystemUIComponent.Properties.Resources.explore;
-                tcms.Click += new EventHandler(f_ToolStrpMnuItmExpand_Click);
-                cms.Items.Add(tcms);
-                ToolStripMenuItem tcms2 = new ToolStripMenuItem(this._ContextMenuStripCollapse);
-                tcms2.Image = TORTEZA.FileSystemUIComponent.Properties.Resources.folder16;
-                tcms2.Click += new EventHandler(f_ToolStrpMnuItmCollapse_Click);
-                cms.Items.Add(tcms2);
-                cms.Show(Cursor.Position.X, Cursor.Position.Y);
+                m_objTreeContextMenu = new ContextMenuStrip();
+                ToolStripMenuItem objExpandItem = new ToolStripMenuItem(this._ContextMenuStripExpand);
+                objExpandItem.Image = TORTEZA.FileSystemUIComponent.Properties.Resources.explore;
+                objExpandItem.Click += new EventHandler(f_ToolStrpMnuItmExpand_Click);
+                m_objTreeContextMenu.Items.Add(objExpandItem);
+                ToolStripMenuItem objCollapseItem = new ToolStripMenuItem(this._ContextMenuStripCollapse);
+                objCollapseItem.Image = TORTEZA.FileSystemUIComponent.Properties.Resources.folder16;
+                objCollapseItem.Click += new EventHandler(f_ToolStrpMnuItmCollapse_Click);
+                m_objTreeContextMenu.Items.Add(objCollapseItem);
+                m_objTreeContextMenu.Show(Cursor.Position.X, Cursor.Position.Y);
             }
             else
             {
@@ -3389,11 +3379,10 @@ namespace TORTEZA.FileSystemUIComponent
                     try
                     {
 
-                        FolderID currFldrID = new FolderID();
                         TreeNode objNode = sysTreeViewExplore.GetNodeAt(e.X, e.Y);
                         TagProperies tagProp = null;
                         string readerID = null;
-                        TORTEZA.FileSystemItems.SysFolder _objFldr = null;
+                        TORTEZA.FileSystemItems.SysFolder objFolder = null;
 
 
 
@@ -3418,8 +3407,8 @@ namespace TORTEZA.FileSystemUIComponent
                             else if (null != tagProp && tagProp.objTag.GetType().ToString().ToLower().Equals("torteza.filesystemitems.sysfolder"))
                             {
                                 sysLabelScanning.Visible = true;
-                                _objFldr = (TORTEZA.FileSystemItems.SysFolder)tagProp.objTag;
-                                this.LabelScanning = _objFldr.Name;
+                                objFolder = (TORTEZA.FileSystemItems.SysFolder)tagProp.objTag;
+                                this.LabelScanning = objFolder.Name;
 
                                 // The worker and its handlers are created on the first folder
                                 // click and reused afterwards.
@@ -3439,7 +3428,7 @@ namespace TORTEZA.FileSystemUIComponent
                                 }
                                 // The reader id and the folder travel as one object array to the
                                 // presenter's ShowFolderItems.
-                                this._displayFolderItems.RunWorkerAsync(new object[] { readerID, _objFldr });
+                                this._displayFolderItems.RunWorkerAsync(new object[] { readerID, objFolder });
                                 
                                 this.LabelScanning = "Loading....";
                                 // The tree stays disabled until
@@ -3731,16 +3720,16 @@ namespace TORTEZA.FileSystemUIComponent
                 {
                     m_objTreeContextMenu.Dispose();
                 }
-                ContextMenuStrip cms = m_objTreeContextMenu = new ContextMenuStrip();
-                ToolStripMenuItem tcms = new ToolStripMenuItem(this._ContextMenuStripExpand);
-                tcms.Image = TORTEZA.FileSystemUIComponent.Properties.Resources.explore;
-                tcms.Click += new EventHandler(f_ToolStrpMnuItmExpand_Click);
-                cms.Items.Add(tcms);
-                ToolStripMenuItem tcms2 = new ToolStripMenuItem(this._ContextMenuStripCollapse);
-                tcms2.Image = TORTEZA.FileSystemUIComponent.Properties.Resources.folder16;
-                tcms2.Click += new EventHandler(f_ToolStrpMnuItmCollapse_Click);
-                cms.Items.Add(tcms2);
-                cms.Show(Cursor.Position.X, Cursor.Position.Y);
+                m_objTreeContextMenu = new ContextMenuStrip();
+                ToolStripMenuItem objExpandItem = new ToolStripMenuItem(this._ContextMenuStripExpand);
+                objExpandItem.Image = TORTEZA.FileSystemUIComponent.Properties.Resources.explore;
+                objExpandItem.Click += new EventHandler(f_ToolStrpMnuItmExpand_Click);
+                m_objTreeContextMenu.Items.Add(objExpandItem);
+                ToolStripMenuItem objCollapseItem = new ToolStripMenuItem(this._ContextMenuStripCollapse);
+                objCollapseItem.Image = TORTEZA.FileSystemUIComponent.Properties.Resources.folder16;
+                objCollapseItem.Click += new EventHandler(f_ToolStrpMnuItmCollapse_Click);
+                m_objTreeContextMenu.Items.Add(objCollapseItem);
+                m_objTreeContextMenu.Show(Cursor.Position.X, Cursor.Position.Y);
             }
         }
 
@@ -3777,11 +3766,10 @@ namespace TORTEZA.FileSystemUIComponent
             if (!string.IsNullOrEmpty(strCommand))
             {
                 //Select Tab
-                if ((int)keyData > 131120 && (int)keyData < 131129)
+                if (keyData > (Keys.Control | Keys.D0) && keyData < (Keys.Control | Keys.D9))
                 {
-                    // Key values strictly between 131120 and 131129 select a navigation panel and
-                    // return at the end of this block. Other mapped keys go on to the command
-                    // switch below.
+                    // Ctrl+1 through Ctrl+8 select a navigation panel and return at the end of
+                    // this block. Other mapped keys go on to the command switch below.
                     switch (strCommand)
                     {
                         case "exNavigationPanelExplore":
