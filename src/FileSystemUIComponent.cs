@@ -125,7 +125,7 @@ namespace TORTEZA.FileSystemUIComponent
         /// True when the user chose to load from a stored scan. It blocks the Save shortcut and
         /// stops UpdateDatabaseForFolderID from writing.
         /// </summary>
-        public bool m_ObjScanLoadingMode;
+        public bool m_blScanLoadingMode;
         public PartitionViewBusyControl f_objPartBusyCntrl;
         /// <summary>
         /// Folder node numbers read from a stored scan; AddNode bolds the folders listed here.
@@ -685,7 +685,7 @@ namespace TORTEZA.FileSystemUIComponent
                 // formatted.
                 m_FormattedScan = true;
                 m_blStopCurrentProcess = false;
-                m_ObjScanLoadingMode = false;
+                m_blScanLoadingMode = false;
                 this.panel_Body.Controls.Remove(m_partView);
                 this.panel_Body.Controls.Add(this.nonFlickerSplitContainer_Navigate);
                 toolStripBtnBack.Enabled = true;
@@ -734,7 +734,7 @@ namespace TORTEZA.FileSystemUIComponent
                     }
                     else
                     {
-                        m_ObjScanLoadingMode = true;
+                        m_blScanLoadingMode = true;
                     }
                 }
                 // Cancel the asynchronous operation.
@@ -764,7 +764,7 @@ namespace TORTEZA.FileSystemUIComponent
             {
                 objFSUICompPresenter.objViewModelManager.m_SaveFile = false;
                 m_blStopCurrentProcess = false;
-                m_ObjScanLoadingMode = false;
+                m_blScanLoadingMode = false;
                 this.panel_Body.Controls.Remove(m_partView);
                 this.panel_Body.Controls.Add(this.nonFlickerSplitContainer_Navigate);
                 toolStripBtnBack.Enabled = true;
@@ -810,7 +810,7 @@ namespace TORTEZA.FileSystemUIComponent
                     }
                     else
                     {
-                        m_ObjScanLoadingMode = true;
+                        m_blScanLoadingMode = true;
                     }
                 }
                 // Cancel the asynchronous operation.
@@ -865,7 +865,7 @@ namespace TORTEZA.FileSystemUIComponent
                 PartitionInfo currentPartInfo = (TORTEZA.FileSystemItems.PartitionInfo)e.Argument;
                 // When loading a stored scan, the saved folder list is read first so AddNode can
                 // bold those folders as the tree is rebuilt.
-                if (m_ObjScanLoadingMode)
+                if (m_blScanLoadingMode)
                 {
                     if (blFormattedScan)
                         dt_Table = m_objHelper.m_ObjManager.getAllFolderItemContent(currentPartInfo.PartitionID, ScanType.FormattedScan);
@@ -924,7 +924,7 @@ namespace TORTEZA.FileSystemUIComponent
                 UpdateTreeNodes();
                 UpdateDatabaseForFolderID();
                 m_blIsScanning = false;
-                m_ObjScanLoadingMode = false;
+                m_blScanLoadingMode = false;
                 Common.LogFile.Error(("End time : " + DateTime.Now.ToString()));
                 Common.LogFile.Error(("**********************************************************************************"));
             }
@@ -1561,7 +1561,7 @@ namespace TORTEZA.FileSystemUIComponent
             }
         }
 
-        internal void AddFileNodeToTreeView(String p_strPath, string p_objReaderID)
+        internal void AddFileNodeToTreeView(String p_strPath, string p_strReaderID)
         {
             TreeNode objRootNode = new TreeNode(p_strPath);
             TagProperies tagProp = new TagProperies();
@@ -1578,7 +1578,7 @@ namespace TORTEZA.FileSystemUIComponent
                 {
                     objRootNode.Text = objRootNode.Name;
                 }
-                tagProp.objTag = p_objReaderID;
+                tagProp.objTag = p_strReaderID;
                 objRootNode.Tag = tagProp;
                 objRootNode.ImageKey = Common.IconKeys.FileNodeIcon;
                 // A TreeNode can belong to only one tree, so the Search tree gets a clone of the
@@ -3822,7 +3822,7 @@ namespace TORTEZA.FileSystemUIComponent
                         {
                             // Save needs the folder view in the body and no scan or stored-scan
                             // load in progress.
-                            if (c is SysFramework.Widgets.NonFlickerSplitContainer && !m_blIsScanning && !m_ObjScanLoadingMode)
+                            if (c is SysFramework.Widgets.NonFlickerSplitContainer && !m_blIsScanning && !m_blScanLoadingMode)
                                 this.toolStripBtn_Extract_Click(this.toolStripBtn_Extract, new EventArgs());
                         }
                         break;
@@ -4050,7 +4050,7 @@ namespace TORTEZA.FileSystemUIComponent
                 // In loading mode the folder rows came from the stored scan, so nothing is
                 // written. A live scan writes one row per folder that received a file, then a
                 // final -100 row.
-                if (!m_ObjScanLoadingMode)
+                if (!m_blScanLoadingMode)
                 {
                     foreach (Int64 folderID in m_lstOfFolders)
                     {

@@ -788,7 +788,7 @@ namespace TORTEZA.FileSystemUIComponent
             {
                 // Loading mode uses a fixed English prefix, while scanning uses the localised one.
                 // For example, 42 in loading mode gives "Loading : 42%".
-                if (objFileSystemComponent.m_ObjScanLoadingMode)
+                if (objFileSystemComponent.m_blScanLoadingMode)
                 {
                     strMessage = "Loading : ";
                 }
