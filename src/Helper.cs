@@ -538,26 +538,26 @@ namespace TORTEZA.FileSystemUIComponent
 
         private string ConvertDateTimeFormat(DateTime currentDateTime, DateTimeConvention displayDateTimeConvention = DateTimeConvention.Default)
         {
-            string text = string.Empty;
+            string strDateTime = string.Empty;
             if (displayDateTimeConvention != DateTimeConvention.Default)
             {
                 if (displayDateTimeConvention == DateTimeConvention.DateTimeNotationInTheUnitedStates)
                 {
-                    text = "";
-                    text += GetMonthString(currentDateTime.Month);
-                    text += " ";
-                    text += currentDateTime.Day;
-                    text += ", ";
-                    text += currentDateTime.Year;
-                    text += " ";
-                    text += ConvertTime(currentDateTime);
+                    strDateTime = "";
+                    strDateTime += GetMonthString(currentDateTime.Month);
+                    strDateTime += " ";
+                    strDateTime += currentDateTime.Day;
+                    strDateTime += ", ";
+                    strDateTime += currentDateTime.Year;
+                    strDateTime += " ";
+                    strDateTime += ConvertTime(currentDateTime);
                 }
             }
             else
             {
-                text = currentDateTime.ToString();
+                strDateTime = currentDateTime.ToString();
             }
-            return text;
+            return strDateTime;
         }
 
         private string GetMonthString(int month)
@@ -607,25 +607,25 @@ namespace TORTEZA.FileSystemUIComponent
 
         private string ConvertTime(DateTime currentDateTime)
         {
-            string text = "";
+            string strTime = "";
             if (currentDateTime.Hour == 0)
             {
-                text = text + "12:" + currentDateTime.Minute + "a.m.";
+                strTime = strTime + "12:" + currentDateTime.Minute + "a.m.";
             }
             else if (currentDateTime.Hour > 0 && currentDateTime.Hour < 12)
             {
-                text = text + currentDateTime.Hour + ":" + currentDateTime.Minute + " a.m.";
+                strTime = strTime + currentDateTime.Hour + ":" + currentDateTime.Minute + " a.m.";
             }
             else if (currentDateTime.Hour >= 12)
             {
-                int num = currentDateTime.Hour - 12;
+                int intHour = currentDateTime.Hour - 12;
                 if (currentDateTime.Hour == 12)
                 {
-                    num = 12;
+                    intHour = 12;
                 }
-                text = text + num + ":" + currentDateTime.Minute + " p.m.";
+                strTime = strTime + intHour + ":" + currentDateTime.Minute + " p.m.";
             }
-            return text;
+            return strTime;
         }
 
         internal ArrayList getSelectedIds(ref SysDataGridView2 dataGridView)
@@ -1381,19 +1381,19 @@ namespace TORTEZA.FileSystemUIComponent
             {
                 if (!string.IsNullOrEmpty(p_strToParse))
                 {
-                    string value = "\"";
-                    int num = -1;
-                    int num2 = -1;
-                    int num3 = 0;
-                    num = p_strToParse.IndexOf(value);
-                    if (-1 != num)
+                    string strQuote = "\"";
+                    int intStart = -1;
+                    int intEnd = -1;
+                    int intLength = 0;
+                    intStart = p_strToParse.IndexOf(strQuote);
+                    if (-1 != intStart)
                     {
-                        num++;
-                        num2 = p_strToParse.IndexOf(value, num);
-                        if (-1 != num2)
+                        intStart++;
+                        intEnd = p_strToParse.IndexOf(strQuote, intStart);
+                        if (-1 != intEnd)
                         {
-                            num3 = num2 - num;
-                            result = p_strToParse.Substring(num, num3);
+                            intLength = intEnd - intStart;
+                            result = p_strToParse.Substring(intStart, intLength);
                         }
                     }
                 }
