@@ -2406,7 +2406,7 @@ namespace TORTEZA.FileSystemUIComponent
             Icon ReturnIcon = null;
             try
             {
-                SHFILEINFO objShFileInfo = new SHFILEINFO();
+                IconHelper.Shell32.SHFILEINFO objShFileInfo = new IconHelper.Shell32.SHFILEINFO();
 
                 uint flags = SHGFI_ICON | SHGFI_SMALLICON | SHGFI_USEFILEATTRIBUTES;
 
@@ -2444,7 +2444,7 @@ namespace TORTEZA.FileSystemUIComponent
         #region Native Functions
 
         [DllImport("shell32.dll", CharSet = CharSet.Auto)]
-        public static extern IntPtr SHGetFileInfo(string pszPath, uint dwFileAttributes, ref SHFILEINFO psfi, uint cbFileInfo, uint uFlags);
+        public static extern IntPtr SHGetFileInfo(string pszPath, uint dwFileAttributes, ref IconHelper.Shell32.SHFILEINFO psfi, uint cbFileInfo, uint uFlags);
 
         [DllImport("user32.dll")]
         public static extern bool DestroyIcon(IntPtr hIcon);
